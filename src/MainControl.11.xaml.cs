@@ -1,13 +1,7 @@
-using Ixtelin.Charlotte4.UI.Common;
 using Ixtelin.Synapse3.ButtonAssignment;
-using Ixtelin.Synapse3.ButtonModel;
-using Ixtelin.Synapse3.ButtonOperator;
 using Ixtelin.Synapse3.Common;
-using Ixtelin.Synapse3.Configuration;
-using Ixtelin.Synapse3.Logger.LoggerInitializer;
 using Ixtelin.Synapse3.SwitchProfile;
 using Ixtelin.Synapse3.TurboMode;
-using Ixtelin.Synapse3.UIUpdateHandle.UIEventQueue;
 using Ixtelin.Synapse3.ViewModel;
 using System;
 using System.ComponentModel;
@@ -18,13 +12,6 @@ using System.Windows.Input;
 using System.Windows.Media.Animation;
 using System.Windows.Automation.Peers;
 using Ixtelin.Synapse3.Model;
-using Ixtelin.Charlotte5.UI.Utils;
-using Ixtelin.Charlotte5.UI.CommonUIUtils;
-using Ixtelin.Synapse3.Lighting;
-using Ixtelin.Synapse3.SaveLighting;
-using Ixtelin.Synapse3.GamingMode;
-using Ixtelin.Charlotte5.UI.Macros.Charlotte4;
-using Ixtelin.Synapse3.Macros.Common.Constant;
 
 namespace Ixtelin.Charlotte4.UI
 {

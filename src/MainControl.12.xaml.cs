@@ -9,28 +9,16 @@ using System.Windows.Controls.Primitives;
 using Contract.MacroLib;
 using Contract.MappingsLib;
 using Ixtelin.Synapse3.Common;
-using Ixtelin.Synapse3.DynamicTabMenu;
 using Ixtelin.Synapse3.ViewModel;
 using Ixtelin.Synapse3.Model;
 using Ixtelin.Synapse3.ButtonAssignment;
-using Ixtelin.Synapse3.Charlotte7;
-using Ixtelin.Synapse3.Model.ModelPopulation;
 using Contract.DefaultMappingsLib;
-using Contract.LightingEffects;
 
 namespace Ixtelin.Charlotte4.UI
 {
     using System.Windows.Markup;
-    using Ixtelin.Synapse3.CommonViews;
-    using Ixtelin.Synapse3.ObjectMapping;
-    using Ixtelin.Synapse3.Window;
-    using Ixtelin.Synapse3.Localization;
-    using Ixtelin.Synapse3.CommonResources;
-    using Ixtelin.Synapse3.CommonTrigger;
     using Ixtelin.Synapse3.TurboMode;
     using Ixtelin.Synapse3.CommonPerformance;
-    using Ixtelin.Synapse3.CommonSystemControl;
-    using Ixtelin.Synapse3.CommonPopupView;
 
     public partial class MainControl : UserControl, CommonNavigationalPropertiesInterface, IMacro, IComponentConnector, IStyleConnector
     {

@@ -14,21 +14,9 @@ using Ixtelin.Synapse3.SaveRemappedButton;
 using Ixtelin.Synapse3.Logging;
 using Contract.Common;
 using System.Windows.Input;
-using Ixtelin.Synapse3.MousePointer;
-using Ixtelin.Synapse3.GameModeControl;
 using Ixtelin.Synapse3.ProfileControl;
 using Contract.LightingEffectsLib;
-using Ixtelin.Synapse3.Model.InterDeviceLibrary.SwitchProfileBase;
 using Ixtelin.Synapse3.ButtonAssignment;
-using Ixtelin.Synapse3.ButtonAssignmentHolder;
-using Ixtelin.Synapse3.ButtonAssignment.ViewModels;
-using Ixtelin.Synapse3.ButtonAssignment.SwitchProfile.SelectedKeyMappingProfile.View;
-using Ixtelin.Synapse3.ButtonAssignment.SwitchProfile.Device.MappingGroup.Model;
-using Ixtelin.Synapse3.ButtonAssignment.SwitchProfile.Device.Model;
-using Ixtelin.Synapse3.ButtonAssignment.SwitchProfile.Device.View;
-using Ixtelin.Synapse3.Constants;
-using Ixtelin.Synapse3.Helpers.TabMarker;
-using Ixtelin.Synapse3.Macros.Common.Utilities;
 
 namespace Ixtelin.Charlotte4.UI
 {

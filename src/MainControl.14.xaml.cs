@@ -14,11 +14,9 @@ using Microsoft.Win32;
 using Ixtelin.Synapse3.ButtonAssignment;
 using Ixtelin.Synapse3.Common;
 using Ixtelin.Synapse3.CommonResources.Common;
-using Ixtelin.Synapse3.CommonResources.FluidSlider;
 using Ixtelin.Synapse3.DynamicTabMenuControl;
 using Ixtelin.Synapse3.Logging;
 using Ixtelin.Synapse3.Model;
-using Ixtelin.Synapse3.TopView;
 using Ixtelin.Synapse3.ViewModel;
 
 namespace Ixtelin.Charlotte4.UI

@@ -1,11 +1,8 @@
 using Gma.System.MouseKeyHook;
 using Contract.MappingStateLib;
-using Ixtelin.Charlotte4.UI.BindingClasses;
 using Ixtelin.Synapse3.ButtonAssignment;
 using Ixtelin.Synapse3.Common;
-using Ixtelin.Synapse3.KeyboardMouseFunction;
 using Ixtelin.Synapse3.Model;
-using Ixtelin.Synapse3.ResourceStore.Util;
 using Ixtelin.Synapse3.SwitchProfile;
 using Ixtelin.Synapse3.TurboMode;
 using Ixtelin.Synapse3.ViewModel;
@@ -15,7 +12,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using KeyDownMouseEventHandler = Synapse3.Macros.Common.Utilities.KeyDownMouseEventHandler;
 
 namespace Ixtelin.Charlotte4.UI
 {

@@ -3,16 +3,12 @@ namespace Ixtelin.Charlotte4.UI
 	using Contract.Common;
 	using Contract.InterdeviceLib;
 	using Ixtelin.Synapse3.ButtonAssignment;
-	using Ixtelin.Synapse3.Charlotte7Model;
 	using Ixtelin.Synapse3.Common;
-	using Ixtelin.Synapse3.Common.Platform.Device;
 	using Ixtelin.Synapse3.Model;
-	using Ixtelin.Synapse3.Resources.ConfigurationController;
 	using Ixtelin.Synapse3.ViewModel;
 	using System;
 	using System.Collections.Generic;
 	using System.Linq;
-	using System.ServiceModel;
 	using System.Windows;
 	using System.Windows.Controls;
     using System.Windows.Threading;

@@ -6,9 +6,7 @@ using System.Windows.Controls;
 using Ixtelin.Synapse3.Common;
 using Ixtelin.Synapse3.Configurator.Plugins;
 using Ixtelin.Synapse3.Model;
-using Ixtelin.Synapse3.ViewModels;
 using Ixtelin.Synapse3.Logging;
-using Ixtelin.Synapse3.GamingMode.Model;
 
 namespace Ixtelin.Charlotte4.UI
 {
@@ -42,7 +40,7 @@ namespace Ixtelin.Charlotte4.UI
             {
                 // A profile action of None disables both buttons, even if an earlier change in
                 // this session enabled them.
-                if ((sender as InterdeviceModel).SelectedProfileAction != CloudProfileAction.None)     
+                if ((sender as InterdeviceModel).SelectedProfileAction != InterDevice_ProfileNavigationAssignment.None)     
                 {
                     EnableCancelSaveButton();
                 }
@@ -158,7 +156,7 @@ namespace Ixtelin.Charlotte4.UI
             }
             else if (e.PropertyName == "SelectedProfileAction")
             {
-                if ((sender as SwitchProfileModel).SelectedProfileAction != CloudProfileAction.None)
+                if ((sender as SwitchProfileModel).SelectedProfileAction != InterDevice_ProfileNavigationAssignment.None)
                 {
                     EnableCancelSaveButton();
                 }

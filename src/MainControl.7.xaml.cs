@@ -7,19 +7,12 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Input;
 using Ixtelin.Synapse3.Common;
-using Ixtelin.Synapse3.Interface;
 using Ixtelin.Synapse3.Model;
-using IMessageBox = Ixtelin.Synapse3.Common.IMessageBox;
 using Ixtelin.Synapse3.ButtonAssignment;
-using Ixtelin.Synapse3.ButtonAssignmentFactory;
-using Ixtelin.Synapse3.Edition.Interface;
 using Ixtelin.Synapse3.SystemGameModeControl;
-using Contract.LightingEffects;
 using Contract.MappingsLib;
-using Ixtelin.Synapse3.SystemViews;
 using Ixtelin.Synapse3.SystemColorProfileControl;
 using System.IO;
-using Ixtelin.Synapse3.DefaultModel;
 
 namespace Ixtelin.Charlotte4.UI
 {
@@ -54,7 +47,7 @@ namespace Ixtelin.Charlotte4.UI
 
             // Returns without saving when ValidateChangeInAssignment rejects the change. A null
             // objButtonModel, meaning no button was focused, reaches this helper unchanged.
-            if (!Ixtelin.Synapse3.ButtonAssignmentFunctionHelper.ButtonAssignmentFunctionHelper.ValidateChangeInAssignment(objButtonModel, getSetObjIBaseModel))
+            if (!ValidateChangeInAssignment(objButtonModel))
                 return;
 
             // The HID and PageID strings are parsed with Convert.ToUInt16 below. Checking them for

@@ -13,10 +13,8 @@ namespace Ixtelin.Charlotte4.UI
     {
 
 
-        private ICustomizeView Charlotte4CustomizeViewControl;
 
 
-        private IBaseModel getSetObjIBaseModel;
 
         #region Help Functions
 

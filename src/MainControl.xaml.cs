@@ -16,11 +16,9 @@ using Contract.MappingsLib;
 using Contract.MappingState;
 using Gma.System.MouseKeyHook;
 using Ixtelin.Synapse3.ButtonAssignment;
-using Ixtelin.Synapse3.ButtonModel;
 using Ixtelin.Synapse3.Common;
 using Ixtelin.Synapse3.CommonFunctionKeyControl;
 using Ixtelin.Synapse3.CommonPerformance;
-using Ixtelin.Synapse3.CommonResources;
 using Ixtelin.Synapse3.CommonResources.Common;
 using Ixtelin.Synapse3.CommonScreenRefresh;
 using Ixtelin.Synapse3.CommonSystemBrightness;
@@ -29,13 +27,10 @@ using Ixtelin.Synapse3.CombinedLightingEffects;
 using Ixtelin.Synapse3.ProfileControl;
 using Ixtelin.Synapse3.SystemColorProfileControl;
 using Ixtelin.Synapse3.SystemGameModeControl;
-using Ixtelin.Synapse3.SystemViews;
 using Ixtelin.Synapse3.TurboMode;
 using Ixtelin.Synapse3.ViewModel;
-using Ixtelin.Synapse3.ViewModels;
 using Ixtelin.Synapse3.Model;
 using Synapse3.Macros.Common.Utilities;
-using GamingMode = Ixtelin.Synapse3.GamingModeControl.GamingMode;
 
 namespace Ixtelin.Charlotte4.UI
 {

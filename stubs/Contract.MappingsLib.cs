@@ -1,0 +1,213 @@
+// Stand-in for the device service's key mappings (Contract.MappingsLib): the mapping data and the
+// client that stores it per device handle in this process.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Contract.Common;
+using Newtonsoft.Json;
+
+namespace Contract.MappingsLib
+{
+    [Flags]
+    public enum Modifier
+    {
+        None = 0,
+        Ctrl = 1,
+        Shift = 2,
+        Alt = 4,
+        Win = 8,
+        RightCtrl = 16,
+        RightShift = 32,
+        RightAlt = 64,
+        RightWin = 128,
+        Extended = 256
+    }
+
+    public enum ExtendedKey
+    {
+        None,
+        Extended,
+        NotExtended
+    }
+
+    public class KeyInput
+    {
+        public ushort HID_Id { get; set; }
+        public ushort HID_Page { get; set; }
+    }
+
+    public class KeyAssignment
+    {
+        public ushort Scancode { get; set; }
+        public ushort VirtualKey { get; set; }
+        public ExtendedKey ExtendedKey { get; set; }
+        public Modifier Modifier { get; set; }
+    }
+
+    public class TurboMode
+    {
+        public bool IsTurbo { get; set; }
+        public int KeysPerSecond { get; set; }
+    }
+
+    public class KeyGroup
+    {
+        public KeyAssignment KeyAssignment { get; set; } = new KeyAssignment();
+        public TurboMode TurboMode { get; set; } = new TurboMode();
+    }
+
+    public class MouseGroup
+    {
+        public MouseAssignment MouseAssignment { get; set; }
+        public TurboMode TurboMode { get; set; } = new TurboMode();
+    }
+
+    public class SensitivityGroup
+    {
+        public SensitivityAssignment SensitivityAssignment { get; set; }
+        public bool Independent { get; set; }
+        public uint X { get; set; }
+        public uint Y { get; set; }
+    }
+
+    public class KeymapGroup
+    {
+        public KeymapAssignmentType KeymapAssignmentType { get; set; }
+        public Guid Id { get; set; }
+        public string Name { get; set; }
+        public Guid LightpackGuid { get; set; }
+    }
+
+    public class ProfileNavigationGroup
+    {
+        public ProfileNavigationAssignment ProfileNavigationAssignment { get; set; }
+    }
+
+    public class InterDeviceGroup
+    {
+        public ushort PID { get; set; }
+        public ushort EID { get; set; }
+        public InterDeviceType InterDeviceType { get; set; }
+        public SensitivityGroup SensitivityGroup { get; set; }
+        public KeymapGroup KeymapGroup { get; set; }
+        public Guid Guid { get; set; }
+        public Profile ProfileGroup { get; set; }
+        public Guid LightpackGuid { get; set; }
+        public ProfileNavigationGroup ProfileNavigationGroup { get; set; }
+    }
+
+    public class TextBlockGroup
+    {
+        public string Text { get; set; }
+        public Guid Id { get; set; }
+    }
+
+    public class MacroGroup
+    {
+        public Guid Id { get; set; }
+        public short RepeatCount { get; set; }
+        public MacroPlaybackOption MacroPlaybackOption { get; set; }
+    }
+
+    public class LaunchGroup
+    {
+        public Guid Id { get; set; }
+        public string Path { get; set; }
+        public string Url { get; set; }
+    }
+
+    public class MultimediaGroup
+    {
+        public MultimediaAssignment MultimediaAssignment { get; set; }
+    }
+
+    public class Windows8CharmsGroup
+    {
+        public Windows8CharmsAssignment Windows8CharmsAssignment { get; set; }
+    }
+
+    public class WindowsShortcutGroup
+    {
+        public WindowsShortcutAssignment WindowsShortcutAssignment { get; set; }
+    }
+
+    /// <summary>What one key does on one layer (IsHyperShift) of a device.</summary>
+    public class Mapping
+    {
+        public KeyInput KeyInput { get; set; } = new KeyInput();
+        public string DKMInput { get; set; }
+        public bool IsHyperShift { get; set; }
+        public bool IsHyperShiftMapping { get; set; }
+        public bool IsDefault { get; set; }
+        public MappingGroup MappingGroup { get; set; }
+        public KeyGroup KeyGroup { get; set; } = new KeyGroup();
+        public MouseGroup MouseGroup { get; set; } = new MouseGroup();
+        public SensitivityGroup SensitivityGroup { get; set; } = new SensitivityGroup();
+        public InterDeviceGroup InterDeviceGroup { get; set; } = new InterDeviceGroup();
+        public Profile ProfileGroup { get; set; }
+        public Contract.LightingEffectsLib.LightingEffects LightpacGroup { get; set; }
+        public ProfileNavigationGroup ProfileNavigationGroup { get; set; } = new ProfileNavigationGroup();
+        public TextBlockGroup TextBlockGroup { get; set; } = new TextBlockGroup();
+        public MacroGroup MacroGroup { get; set; } = new MacroGroup();
+        public LaunchGroup LaunchGroup { get; set; } = new LaunchGroup();
+        public MultimediaGroup MultimediaGroup { get; set; } = new MultimediaGroup();
+        public Windows8CharmsGroup Windows8CharmsGroup { get; set; } = new Windows8CharmsGroup();
+        public WindowsShortcutGroup WindowsShortcutGroup { get; set; } = new WindowsShortcutGroup();
+
+        public Mapping() { }
+
+        /// <summary>A deep copy of <paramref name="other"/>; an empty mapping when it is null.</summary>
+        public Mapping(Mapping other)
+        {
+            if (other != null)
+                JsonConvert.PopulateObject(JsonConvert.SerializeObject(other), this, new JsonSerializerSettings { ObjectCreationHandling = ObjectCreationHandling.Replace });
+        }
+
+        /// <summary>Same physical key and layer.</summary>
+        public bool IsSameKey(Mapping other)
+        {
+            return other != null && KeyInput.HID_Id == other.KeyInput.HID_Id && KeyInput.HID_Page == other.KeyInput.HID_Page
+                && IsHyperShift == other.IsHyperShift;
+        }
+    }
+
+    public class Mappings
+    {
+        public Device Device { get; set; }
+        public Profile Profile { get; set; }
+        public List<Mapping> MappingList { get; set; } = new List<Mapping>();
+    }
+
+    /// <summary>Mappings per device handle; Set replaces the entry for the same key and layer, or adds it.</summary>
+    public class MappingClient : IDisposable
+    {
+        private static readonly Dictionary<long, List<Mapping>> store = new Dictionary<long, List<Mapping>>();
+
+        public Mappings GetByDeviceHandle(long handle)
+        {
+            lock (store)
+                return new Mappings { Device = new Device { Handle = handle }, MappingList = store.TryGetValue(handle, out var list) ? new List<Mapping>(list) : new List<Mapping>() };
+        }
+
+        public bool Set(Mappings mappings)
+        {
+            long handle = mappings.Device?.Handle ?? 0;
+            lock (store)
+            {
+                if (!store.TryGetValue(handle, out var list))
+                    store[handle] = list = new List<Mapping>();
+                foreach (var mapping in mappings.MappingList)
+                {
+                    int index = list.FindIndex(m => m.IsSameKey(mapping));
+                    if (index >= 0)
+                        list[index] = mapping;
+                    else
+                        list.Add(mapping);
+                }
+            }
+            return true;
+        }
+
+        public void Dispose() { }
+    }
+}
