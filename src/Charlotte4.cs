@@ -13,6 +13,9 @@ namespace Ixtelin.Charlotte4.UI
         private string buttonActionName;
         private bool isButtonListVisible;
         private bool isButtonActionVisible;
+        private bool isCallFromUI = true;
+        private bool isCallFromRemoveProfile;
+        private bool isFromMacro;
         private ObservableCollection<Charlotte4Profile> getProfileList = new ObservableCollection<Charlotte4Profile>();
 
         public Charlotte4Profile SelectedProfile { get => selectedProfile; set => Set(ref selectedProfile, value); }
@@ -21,12 +24,12 @@ namespace Ixtelin.Charlotte4.UI
         public string ButtonActionName { get => buttonActionName; set => Set(ref buttonActionName, value); }
 
         /// <summary>False while the device, not the user, switches the profile.</summary>
-        public bool IsCallFromUI { get; set; } = true;
+        public bool IsCallFromUI { get => isCallFromUI; set => Set(ref isCallFromUI, value); }
 
-        public bool IsCallFromRemoveProfile { get; set; }
+        public bool IsCallFromRemoveProfile { get => isCallFromRemoveProfile; set => Set(ref isCallFromRemoveProfile, value); }
 
-        /// <summary>True in the macro form, which loads data without a panel.</summary>
-        public bool IsFromMacro { get; set; }
+        /// <summary>While true, the panel does not act on profile and key changes.</summary>
+        public bool IsFromMacro { get => isFromMacro; set => Set(ref isFromMacro, value); }
 
         public bool IsButtonListVisible { get => isButtonListVisible; set => Set(ref isButtonListVisible, value); }
 
