@@ -82,7 +82,6 @@ namespace Ixtelin.Synapse3.Model
     {
         private string groupImage;
         private bool isGroupVisible = true;
-        public string GroupName { get; set; }
         public string GroupImage { get => groupImage; set => Set(ref groupImage, value); }
         public bool IsGroupVisible { get => isGroupVisible; set => Set(ref isGroupVisible, value); }
         public List<ButtonModel> ButtonList { get; set; } = new List<ButtonModel>();
