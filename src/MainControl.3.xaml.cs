@@ -658,6 +658,7 @@ namespace Ixtelin.Charlotte4.UI
             {
                 globalHook.KeyDownExt -= GlobalHook_KeyDownExt;
                 globalHook.KeyUpExt -= GlobalHook_KeyUpExt;
+                globalHook.MouseClick -= GlobalHook_MouseClick;
                 globalHook.Dispose();
             }
         }

@@ -80,6 +80,7 @@ namespace Ixtelin.Charlotte4.UI
 					this.globalHook = Hook.GlobalEvents();
 					this.globalHook.KeyDownExt += new EventHandler<KeyEventArgsExt>(this.GlobalHook_KeyDownExt);
                     this.globalHook.KeyUpExt += new EventHandler<KeyEventArgsExt>(this.GlobalHook_KeyUpExt);
+                    this.globalHook.MouseClick += this.GlobalHook_MouseClick;
                     
                     // State 0 pauses the device mappings during key capture. A global mouse click
                     // sets state 1 again.

@@ -63,16 +63,23 @@ namespace Ixtelin.Synapse3.ButtonAssignment
         public bool IsXYSensitivity { get; set; }
         public int X { get; set; }
         public int Y { get; set; }
+
+        internal static MouseDPIModel Of(SensitivityStage stage)
+        {
+            return new MouseDPIModel { IsXYSensitivity = stage?.IsXYSensitivityEnabled ?? false, X = stage?.XValue ?? 0, Y = stage?.YValue ?? 0 };
+        }
     }
 
+    /// <summary>Shows the SensitivityModel in DataContext.</summary>
     public class SensitivityType : UserControl, BtnAssignmentScreenInterface
     {
-        public MouseDPIModel GetMouseDPIModel { get; } = new MouseDPIModel();
+        public MouseDPIModel GetMouseDPIModel => MouseDPIModel.Of((DataContext as SensitivityModel)?.Stage);
     }
 
+    /// <summary>Shows the InterdeviceModel in DataContext.</summary>
     public class InterDevice : UserControl, BtnAssignmentScreenInterface
     {
-        public MouseDPIModel GetMouseDPIModel { get; } = new MouseDPIModel();
+        public MouseDPIModel GetMouseDPIModel => MouseDPIModel.Of((DataContext as InterdeviceModel)?.ObjSensitivityModel?.Stage);
     }
 
     /// <summary>The keyboard-function editor: a panel whose TextBlock "txtKeyCode" shows the recorded key.</summary>

@@ -7,6 +7,7 @@ using System.Collections.ObjectModel;
 using System.Collections.Specialized;
 using System.ComponentModel;
 using System.Linq;
+using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Media;
@@ -52,6 +53,14 @@ namespace Ixtelin.Synapse3.Common
             field = value;
             OnPropertyChanged(propertyName);
         }
+    }
+
+    /// <summary>The fixed text of an enum member, which GetStringValue returns.</summary>
+    [AttributeUsage(AttributeTargets.Field)]
+    public class StringValueAttribute : Attribute
+    {
+        public StringValueAttribute(string value) { Value = value; }
+        public string Value { get; }
     }
 
     public interface ICustomizeView
@@ -172,13 +181,24 @@ namespace Ixtelin.Synapse3.Common
         /// <summary>Saves the settings; the stand-in host keeps them in memory only.</summary>
         public static void UpdateSetting() { }
 
-        /// <summary>The enum member's name.</summary>
-        public static string GetStringValue(Enum value) { return value.ToString(); }
+        /// <summary>The first-declared member of the value, so that a value's aliases share its texts.</summary>
+        private static FieldInfo Member(Enum value)
+        {
+            return value.GetType().GetFields(BindingFlags.Public | BindingFlags.Static).FirstOrDefault(f => Equals(f.GetValue(null), value));
+        }
+
+        /// <summary>The member's string value where it declares one, else its name.</summary>
+        public static string GetStringValue(Enum value)
+        {
+            var member = Member(value);
+            return member?.GetCustomAttribute<StringValueAttribute>()?.Value ?? member?.Name ?? value.ToString();
+        }
 
         /// <summary>The host's string for the enum member, or its name when the host has none.</summary>
         public static string GetLocalizedValue(Enum value)
         {
-            return Application.Current?.TryFindResource(value.ToString())?.ToString() ?? value.ToString();
+            string name = Member(value)?.Name ?? value.ToString();
+            return Application.Current?.TryFindResource(name)?.ToString() ?? name;
         }
 
         public static Contract.Common.Device ConvertDevice(DeviceInfo device)

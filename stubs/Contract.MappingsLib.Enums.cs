@@ -1,211 +1,220 @@
-// Stand-in for the device service's mapping enums (Contract.MappingsLib): every member the plug-in names.
+// Stand-in for the device service's mapping enums (Contract.MappingsLib): every member the plug-in
+// names. Where the plug-in's save and reload paths call one value by two names, the second name is
+// an alias of the first.
 namespace Contract.MappingsLib
 {
     public enum MappingGroup
     {
-        DisableMapping,
-        Disabled,
-        HyperShift,
-        InterDevice,
-        InterDeviceMapping,
-        IxtelinHshift,
         Keyboard,
-        KeyboardMapping,
-        KeymapMapping,
-        Launch,
-        LaunchProgram,
-        LightingEffectsMapping,
-        LightpAcProfile,
-        Macro,
-        MacroMapping,
-        MiddleMapping,
-        Model,
+        KeyboardMapping = Keyboard,
         Mouse,
-        MouseMapping,
-        Multimedia,
-        NativeAssignment,
-        Profile,
-        ProfileMapping,
-        ProfileNavigationMapping,
-        Sensitivity,
-        SensitivityMapping,
-        SwitchLightpac,
+        MouseMapping = Mouse,
         Text,
-        TextFunction,
-        Windows8Charm,
+        TextFunction = Text,
+        Launch,
+        LaunchProgram = Launch,
+        Disabled,
+        DisableMapping = Disabled,
+        HyperShift,
+        IxtelinHshift = HyperShift,
+        Sensitivity,
+        SensitivityMapping = Sensitivity,
+        InterDevice,
+        InterDeviceMapping = InterDevice,
+        Macro,
+        MacroMapping = Macro,
         WindowsShortcut,
-        WindowsShortcutMapping
+        WindowsShortcutMapping = WindowsShortcut,
+        /// <summary>Switch to a fixed profile, with or without a light pack.</summary>
+        Profile,
+        ProfileMapping = Profile,
+        LightpAcProfile = Profile,
+        /// <summary>Profile navigation (next, previous, cycle).</summary>
+        NativeAssignment,
+        ProfileNavigationMapping = NativeAssignment,
+        KeymapMapping,
+        SwitchLightpac,
+        LightingEffectsMapping = SwitchLightpac,
+        Multimedia,
+        Windows8Charm,
+        MiddleMapping
     }
 
     public enum MouseAssignment
     {
-        BackButton,
-        Down,
-        ForwardButton,
-        Left,
         LeftClick,
-        MiddleButton,
-        Mouse_BackWheel,
-        Mouse_ForwardWheel,
-        Mouse_Left,
-        Mouse_Right,
-        Mouse_Wheel_Down,
-        Mouse_Wheel_Down_Tilt,
-        Mouse_Wheel_Up,
-        Mouse_Wheel_Up_Tilt,
-        Right,
+        Mouse_Left = LeftClick,
         RightClick,
-        ThirdClick,
-        ThumbButton1,
+        Mouse_Right = RightClick,
         Up,
-        XYScroll
+        Mouse_Wheel_Up = Up,
+        Down,
+        Mouse_Wheel_Down = Down,
+        Left,
+        Mouse_Wheel_Up_Tilt = Left,
+        Right,
+        Mouse_Wheel_Down_Tilt = Right,
+        ForwardButton,
+        Mouse_ForwardWheel = ForwardButton,
+        BackButton,
+        Mouse_BackWheel = BackButton,
+        ThirdClick,
+        MiddleButton = ThirdClick,
+        XYScroll,
+        ThumbButton1
     }
 
     public enum MultimediaAssignment
     {
-        MicrophoneMute,
-        Music_Mute,
-        Music_Next,
-        Music_Play,
-        Music_Previous,
-        Music_Volume_Down,
-        Music_Volume_Up,
-        NextTrack,
-        Pause,
         PlayPause,
-        PreviousTrack,
+        Music_Play = PlayPause,
         SpeakerMute,
-        Stop,
+        Music_Mute = SpeakerMute,
         VolumeDown,
+        Music_Volume_Down = VolumeDown,
         VolumeUp,
-        WWW_Back,
-        WWW_Forward,
-        WWW_Next,
-        WWW_Stop,
-        WWW_Web_Home,
+        Music_Volume_Up = VolumeUp,
+        PreviousTrack,
+        Music_Previous = PreviousTrack,
+        NextTrack,
+        Music_Next = NextTrack,
+        Stop,
+        WWW_Stop = Stop,
         WebHome,
-        WebSearch
+        WWW_Web_Home = WebHome,
+        Pause,
+        MicrophoneMute,
+        WebSearch,
+        WWW_Back,
+        WWW_Next,
+        WWW_Forward
     }
 
     public enum WindowsShortcutAssignment
     {
-        AeroPeek,
-        CloseActiveWindow,
-        CycleThroughTaskbar,
-        Explorer,
-        FlipThrough3D,
-        LockPC,
-        MaximizeActiveWindow,
-        MinimizeActiveWindow,
-        MinimizeAll,
-        MinimizeAllButActive,
-        MinimizeAllWindows,
-        MinimizeDesktopWindows,
-        Mute,
-        Next,
-        OpenExplorer,
-        Play,
-        Previous,
-        RenameFile,
-        Run,
-        ShowAllOpenWindows,
         ShowDesktop,
+        OpenExplorer,
+        ShowAllOpenWindows,
+        MinimizeDesktopWindows,
+        MinimizeAllWindows,
+        CloseActiveWindow,
+        RenameFile,
         ShowRun,
-        Stop,
+        LockPC,
+        MinimizeActiveWindow,
+        MaximizeActiveWindow,
+        Explorer,
+        MinimizeAll,
+        Run,
+        AeroPeek,
+        FlipThrough3D,
+        MinimizeAllButActive,
+        CycleThroughTaskbar,
         ToggleAeroEffects,
         ToggleThrough3D,
+        VolK,
         VolJ,
-        VolK
+        Mute,
+        Play,
+        Stop,
+        Previous,
+        Next
     }
 
     public enum Windows8CharmsAssignment
     {
-        Bookmark,
-        Cancel,
-        Confirm,
+        Share,
+        Search,
+        Settings,
         Devices,
+        Start,
+        Confirm,
+        Cancel,
         Dock,
-        Edge,
+        Bookmark,
         NextWindow,
         PreviousWindow,
         Reader,
-        Search,
-        Settings,
-        Share,
-        Start,
+        Edge,
         Wedge
     }
 
     public enum KeymapAssignmentType
     {
+        /// <summary>Switch to a fixed keymap.</summary>
         Assignment,
-        Cycle,
-        CycleBackwards,
-        KeymapAssignmentType_GoTo,
-        KeymapAssignmentType_GoToFirstKeymap,
-        KeymapAssignmentType_GoToLastKeymap,
-        KeymapAssignmentType_GoToNextKeymap,
-        KeymapAssignmentType_GoToPrevKeyMap,
-        KeymapAssignmentType_ToggleFirstAndLast,
+        KeymapAssignmentType_GoTo = Assignment,
+        /// <summary>Switch to a fixed keymap and a light pack.</summary>
+        WithLightpac,
+        KeymapAssignmentType_GoToNextKeymap = WithLightpac,
         Next,
+        KeymapAssignmentType_GoToFirstKeymap = Next,
         Previous,
-        WithLightpac
+        KeymapAssignmentType_GoToPrevKeyMap = Previous,
+        Cycle,
+        KeymapAssignmentType_ToggleFirstAndLast = Cycle,
+        CycleBackwards,
+        KeymapAssignmentType_GoToLastKeymap = CycleBackwards
     }
 
     public enum InterDeviceType
     {
-        Keymap,
-        Keymaps,
-        Lightpac,
-        PNG,
-        Profile,
-        ProfileGroup,
-        ProfileNavigation,
         Sensitivity,
-        SwitchProfile
+        Keymap,
+        Keymaps = Keymap,
+        Profile,
+        ProfileGroup = Profile,
+        /// <summary>A fixed profile and a light pack.</summary>
+        Lightpac,
+        SwitchProfile = Lightpac,
+        ProfileNavigation,
+        PNG = ProfileNavigation
     }
 
+    /// <summary>0, the default, is no navigation.</summary>
     public enum ProfileNavigationAssignment
     {
-        Cycle,
-        CycleBackwards,
-        GoToFirstProfile,
-        GoToNextProfile,
-        GoToPrevProfile,
-        Next,
+        Next = 1,
+        GoToNextProfile = Next,
         Previous,
-        ToggleFirstAndLastProfile
+        GoToPrevProfile = Previous,
+        Cycle,
+        ToggleFirstAndLastProfile = Cycle,
+        CycleBackwards,
+        GoToFirstProfile = CycleBackwards
     }
 
+    /// <summary>Value 4 is left free: the plug-in gives that id to its play-sequence option.</summary>
     public enum MacroPlaybackOption
     {
-        Off,
-        On,
-        OnRelease,
-        PlayForInfinity,
-        PlayPressAndReleaseOrder,
-        PlayRepeatedlyWhenClicked,
-        PlayRepeatedlyWhenHeld,
-        PlayUntilClickedAgain,
-        PressAndHold,
-        Repeat,
-        WhlieHold
+        Off = 0,
+        On = 1,
+        PlayUntilClickedAgain = On,
+        OnRelease = 2,
+        PlayPressAndReleaseOrder = OnRelease,
+        WhlieHold = 3,
+        PlayRepeatedlyWhenHeld = WhlieHold,
+        PressAndHold = WhlieHold,
+        Repeat = 5,
+        PlayRepeatedlyWhenClicked = Repeat,
+        PlayForInfinity = 6
     }
 
     public enum SensitivityAssignment
     {
-        DPICycleDown,
-        DPICycleUp,
-        DPIDown,
-        DPIMaximum,
-        DPIUp,
+        /// <summary>Custom X/Y sensitivity.</summary>
         Drive,
-        Extreme,
-        Fast,
-        Lighting,
-        Medium,
-        Slow,
-        SuperFast
+        Slow = Drive,
+        DPIDown,
+        Medium = DPIDown,
+        DPIUp,
+        Fast = DPIUp,
+        DPICycleUp,
+        SuperFast = DPICycleUp,
+        DPICycleDown,
+        Lighting = DPICycleDown,
+        DPIMaximum,
+        Extreme = DPIMaximum
     }
 
     public enum HardwareKeyType

@@ -137,15 +137,16 @@ namespace Contract.MappingsLib
         public KeyInput KeyInput { get; set; } = new KeyInput();
         public string DKMInput { get; set; }
         public bool IsHyperShift { get; set; }
-        public bool IsHyperShiftMapping { get; set; }
+        [JsonIgnore]
+        public bool IsHyperShiftMapping { get => IsHyperShift; set => IsHyperShift = value; }
         public bool IsDefault { get; set; }
         public MappingGroup MappingGroup { get; set; }
         public KeyGroup KeyGroup { get; set; } = new KeyGroup();
         public MouseGroup MouseGroup { get; set; } = new MouseGroup();
         public SensitivityGroup SensitivityGroup { get; set; } = new SensitivityGroup();
         public InterDeviceGroup InterDeviceGroup { get; set; } = new InterDeviceGroup();
-        public Profile ProfileGroup { get; set; }
-        public Contract.LightingEffectsLib.LightingEffects LightpacGroup { get; set; }
+        public Profile ProfileGroup { get; set; } = new Profile();
+        public Contract.LightingEffectsLib.LightingEffects LightpacGroup { get; set; } = new Contract.LightingEffectsLib.LightingEffects();
         public ProfileNavigationGroup ProfileNavigationGroup { get; set; } = new ProfileNavigationGroup();
         public TextBlockGroup TextBlockGroup { get; set; } = new TextBlockGroup();
         public MacroGroup MacroGroup { get; set; } = new MacroGroup();

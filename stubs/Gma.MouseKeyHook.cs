@@ -21,6 +21,7 @@ namespace Gma.System.MouseKeyHook
     {
         event EventHandler<KeyEventArgsExt> KeyDownExt;
         event EventHandler<KeyEventArgsExt> KeyUpExt;
+        event MouseEventHandler MouseClick;
     }
 
     public static class Hook
@@ -31,6 +32,7 @@ namespace Gma.System.MouseKeyHook
         {
             public event EventHandler<KeyEventArgsExt> KeyDownExt { add { } remove { } }
             public event EventHandler<KeyEventArgsExt> KeyUpExt { add { } remove { } }
+            public event MouseEventHandler MouseClick { add { } remove { } }
             public void Dispose() { }
         }
     }

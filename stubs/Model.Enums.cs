@@ -1,241 +1,263 @@
-// Stand-in for the host program's assignment enums (Ixtelin.Synapse3.Model): every member the plug-in names.
+// Stand-in for the host program's assignment enums (Ixtelin.Synapse3.Model): every member the
+// plug-in names. Where the plug-in's files call one action by several names, the later names are
+// aliases of the first, which UtilityFunctions reads for the action's text.
+using Ixtelin.Synapse3.Common;
+
 namespace Ixtelin.Synapse3.Model
 {
+    /// <summary>A key's assignment; its string value is the name of the function in the key's function list.</summary>
     public enum AssignmentType
     {
-        Default,
-        Disable,
-        Disabled,
-        HyperShift,
-        Hypershift,
-        InterDevice,
-        Keyboard,
-        KeyboardFunction,
-        Launch,
-        LaunchProgram,
-        LightingEffect,
-        Lightpac,
-        MacroProfile,
-        Mouse,
-        Multimedia,
-        Profile,
-        Sensitivity,
-        Text,
-        TextFunction,
-        Windows8Charm,
-        WindowsShortcut
+        [StringValue("DEFAULT")] Default,
+        [StringValue("KEYBOARD FUNCTION")] KeyboardFunction,
+        Keyboard = KeyboardFunction,
+        [StringValue("MOUSE FUNCTION")] Mouse,
+        [StringValue("SENSITIVITY")] Sensitivity,
+        [StringValue("INTER-DEVICE")] InterDevice,
+        [StringValue("MACRO")] MacroProfile,
+        [StringValue("SWITCH PROFILE")] Profile,
+        [StringValue("SWITCH LIGHTING")] LightingEffect,
+        Lightpac = LightingEffect,
+        [StringValue("LAUNCH PROGRAM")] LaunchProgram,
+        Launch = LaunchProgram,
+        [StringValue("MULTIMEDIA")] Multimedia,
+        [StringValue("WINDOWS 8 CHARMS")] Windows8Charm,
+        [StringValue("WINDOWS SHORTCUTS")] WindowsShortcut,
+        [StringValue("TEXT FUNCTION")] TextFunction,
+        Text = TextFunction,
+        [StringValue("DISABLE")] Disable,
+        Disabled = Disable,
+        [StringValue("IXTELIN HYPERSHIFT")] HyperShift,
+        Hypershift = HyperShift
     }
 
     public enum MouseAssignmentType
     {
-        BackButton,
-        BackwardScroll,
-        FifthButton,
-        ForwardButton,
-        ForwardScroll,
-        FourthButton,
         LeftClick,
-        MiddleClick,
         RightClick,
-        ScrollDown,
-        ScrollDownTilt,
-        ScrollLeft,
-        ScrollRight,
         ScrollUp,
-        ScrollUpTilt,
+        ScrollDown,
+        ScrollLeft,
+        ScrollUpTilt = ScrollLeft,
+        ScrollRight,
+        ScrollDownTilt = ScrollRight,
+        ForwardButton,
+        ForwardScroll = ForwardButton,
+        BackButton,
+        BackwardScroll = BackButton,
         ThirdButton,
+        MiddleClick = ThirdButton,
+        XYScroll,
         ThumbButton1,
-        XYScroll
+        FourthButton,
+        FifthButton
     }
 
     public enum MultimediaAssignmentType
     {
-        Back,
-        Forward,
-        Home,
-        Mute,
-        MuteMicrophone,
-        MuteSpeaker,
-        Next,
-        NextTrack,
-        Play,
         PlayPause,
-        Previous,
-        PreviousTrack,
-        Stop,
+        Play = PlayPause,
+        MuteSpeaker,
+        Mute = MuteSpeaker,
         VolumeDown,
         VolumeUp,
+        PreviousTrack,
+        Previous = PreviousTrack,
+        NextTrack,
+        Next = NextTrack,
+        Stop,
         WebHome,
-        WebSearch
+        Home = WebHome,
+        MuteMicrophone,
+        WebSearch,
+        Back,
+        Forward
     }
 
     public enum WindowsShortcutAssignmentType
     {
-        AeroPeek,
-        CloseActiveWindow,
-        CycleThroughTaskbar,
-        Explorer,
-        FlipThrough3D,
-        LockPC,
-        MaximizeActiveWindow,
-        MinimizeActiveWindow,
-        MinimizeAll,
-        MinimizeAllButActive,
-        MinimizeAllWindows,
-        MinimizeDesktopWindows,
-        Mute,
-        Next,
-        OpenExplorer,
-        Play,
-        Previous,
-        RenameFile,
-        Run,
-        ShowAllOpenWindows,
         ShowDesktop,
+        OpenExplorer,
+        ShowAllOpenWindows,
+        MinimizeDesktopWindows,
+        MinimizeAllWindows,
+        CloseActiveWindow,
+        RenameFile,
         ShowRun,
-        Stop,
+        LockPC,
+        MinimizeActiveWindow,
+        MaximizeActiveWindow,
+        Explorer,
+        MinimizeAll,
+        Run,
+        AeroPeek,
+        FlipThrough3D,
+        MinimizeAllButActive,
+        CycleThroughTaskbar,
         ToggleAeroEffects,
         ToggleThrough3D,
+        VolK,
         VolJ,
-        VolK
+        Mute,
+        Play,
+        Stop,
+        Previous,
+        Next
     }
 
     public enum Windows8CharmsAssignmentType
     {
-        Bookmark,
-        Cancel,
-        Confirm,
+        Share,
+        Search,
+        Settings,
         Devices,
+        Start,
+        Confirm,
+        Cancel,
         DockWindows,
-        Edge,
+        Bookmark,
         NextWindow,
         PreviousWindow,
         Reader,
-        Search,
-        Settings,
-        Share,
-        Start,
+        Edge,
         Wedge
+    }
+
+    public enum SensitivityAssignmentType
+    {
+        /// <summary>Custom sensitivity, the type that carries X and Y.</summary>
+        Drive,
+        Slow = Drive,
+        SENSITIVITYSWITCHER = Drive,
+        CUSTOM = Drive,
+        Default = Drive,
+        DPIDown,
+        Medium = DPIDown,
+        DPIUp,
+        Fast = DPIUp,
+        DPICycleUp,
+        SuperFast = DPICycleUp,
+        DPICycleDown,
+        Lighting = DPICycleDown,
+        DPIMaximum,
+        Extreme = DPIMaximum,
+        /// <summary>Sensitivity adjusted on the fly.</summary>
+        OnTheFly,
+        SENSITIVITYADJUST = OnTheFly,
+        ONTHEFLY = OnTheFly,
+        Ignore = OnTheFly
     }
 
     public enum HyperShiftAssignmentType
     {
         DEFAULT,
-        Default,
+        Default = DEFAULT,
         HyperShift
     }
 
-    public enum InterDevice_ProfileNavigationAssignment
-    {
-        ChangeProfile,
-        CycleImages,
-        CycleKeymapsBackward,
-        CycleKeymapsForward,
-        CycleProfiles,
-        CycleProfilesBackward,
-        CycleProfilesForward,
-        FirstKeyMappingProfile,
-        FirstProfile,
-        GoTo,
-        GoToFirstKeyMap,
-        GoToFirstProfile,
-        GoToKeyMap,
-        GoToLastKeyMap,
-        GoToNextProfile,
-        GoToPrevKeyMap,
-        GoToPrevProfile,
-        KeyMapNavigation_On_ChangeProfile,
-        KeyMapping,
-        KeyMappingProfileDecrement,
-        KeyMappingProfileIncrement,
-        KeyMappingProfileSetOnlyToKeyMappingProfile,
-        KeyMappingProfileToggleBetweenTwoKeyMappingProfiles,
-        LastImage,
-        LastKeyMappingProfile,
-        LastProfile,
-        Next,
-        NextImage,
-        NextKeyMapping,
-        NextKeyMappingProfile,
-        NextKeymap,
-        NextProfile,
-        None,
-        PageDown,
-        PageUp,
-        Previous,
-        PreviousImage,
-        PreviousKeyMapping,
-        PreviousKeyMappingProfile,
-        PreviousKeymap,
-        PreviousProfile,
-        ProfileDecrement,
-        ProfileIncrement,
-        ProfileSetOnlyToProfile,
-        ProfileSwitchProfileAndKeymappingProfile,
-        ProfileToggleBetweenTwoProfiles,
-        StepThroughNext,
-        StepThroughPrevious,
-        SwitchKeyMapProfile_Next,
-        SwitchKeyMapProfile_Previous,
-        SwitchKeyMapProfile_StepThroughNext,
-        SwitchKeyMapProfile_StepThroughPrevious,
-        SwitchKeyMappingModeProfile,
-        SwitchKeyMappingProfile,
-        SwitchKeymapProfileLightingPac,
-        SwitchProfile,
-        SwitchProfiles,
-        SwitchToKeyMappingProfile,
-        SwitchToProfile,
-        SwitchToSpecifiedProfile,
-        ToggleFirstAndLastKeymap,
-        ToggleFirstAndLastProfile
-    }
-
-    public enum SensitivityAssignmentType
-    {
-        CUSTOM,
-        DPICycleDown,
-        DPICycleUp,
-        DPIDown,
-        DPIMaximum,
-        DPIUp,
-        Default,
-        Drive,
-        Extreme,
-        Fast,
-        Ignore,
-        Lighting,
-        Medium,
-        ONTHEFLY,
-        OnTheFly,
-        SENSITIVITYADJUST,
-        SENSITIVITYSWITCHER,
-        Slow,
-        SuperFast
-    }
-
+    /// <summary>The same values as Contract.MappingsLib.MacroPlaybackOption; 4 is the play-sequence option.</summary>
     public enum PlayBackOptionsEnum
     {
-        Off,
-        On,
-        OnRelease,
-        PlayForInfinity,
-        PlayPressAndReleaseOrder,
-        PlayRepeatedlyWhenClicked,
-        PlayRepeatedlyWhenHeld,
-        PlayUntilClickedAgain,
-        Repeat,
-        WhileHold
+        Off = 0,
+        On = 1,
+        PlayUntilClickedAgain = On,
+        OnRelease = 2,
+        PlayPressAndReleaseOrder = OnRelease,
+        WhileHold = 3,
+        PlayRepeatedlyWhenHeld = WhileHold,
+        Repeat = 5,
+        PlayRepeatedlyWhenClicked = Repeat,
+        PlayForInfinity = 6
+    }
+
+    /// <summary>The playback option that simple macros get: they loop (PlayForInfinity).</summary>
+    public enum Playback
+    {
+        Loop = (int)PlayBackOptionsEnum.PlayForInfinity
+    }
+
+    /// <summary>What a switch-profile or inter-device key does with profiles and keymaps.</summary>
+    public enum InterDevice_ProfileNavigationAssignment
+    {
+        None = -1,
+
+        /// <summary>Switch to a fixed profile.</summary>
+        SwitchToSpecifiedProfile,
+        SwitchProfiles = SwitchToSpecifiedProfile,
+        GoTo = SwitchToSpecifiedProfile,
+        ChangeProfile = SwitchToSpecifiedProfile,
+        SwitchProfile = SwitchToSpecifiedProfile,
+        ProfileSwitchProfileAndKeymappingProfile = SwitchToSpecifiedProfile,
+        SwitchToProfile = SwitchToSpecifiedProfile,
+
+        NextProfile,
+        GoToNextProfile = NextProfile,
+        Next = NextProfile,
+        ProfileIncrement = NextProfile,
+
+        PreviousProfile,
+        GoToPrevProfile = PreviousProfile,
+        Previous = PreviousProfile,
+        ProfileDecrement = PreviousProfile,
+
+        CycleProfiles,
+        CycleProfilesForward = CycleProfiles,
+        ToggleFirstAndLastProfile = CycleProfiles,
+        StepThroughNext = CycleProfiles,
+        FirstProfile = CycleProfiles,
+        PageUp = CycleProfiles,
+        ProfileToggleBetweenTwoProfiles = CycleProfiles,
+
+        LastProfile,
+        CycleProfilesBackward = LastProfile,
+        GoToFirstProfile = LastProfile,
+        StepThroughPrevious = LastProfile,
+        PageDown = LastProfile,
+        ProfileSetOnlyToProfile = LastProfile,
+
+        /// <summary>Switch another device to a fixed keymap.</summary>
+        SwitchKeyMappingModeProfile,
+        KeyMapping = SwitchKeyMappingModeProfile,
+        GoToKeyMap = SwitchKeyMappingModeProfile,
+        KeyMapNavigation_On_ChangeProfile = SwitchKeyMappingModeProfile,
+        SwitchKeyMappingProfile = SwitchKeyMappingModeProfile,
+        SwitchKeymapProfileLightingPac = SwitchKeyMappingModeProfile,
+        SwitchToKeyMappingProfile = SwitchKeyMappingModeProfile,
+
+        NextImage,
+        NextKeymap = NextImage,
+        GoToFirstKeyMap = NextImage,
+        SwitchKeyMapProfile_Next = NextImage,
+        NextKeyMappingProfile = NextImage,
+        KeyMappingProfileIncrement = NextImage,
+
+        PreviousImage,
+        PreviousKeymap = PreviousImage,
+        GoToPrevKeyMap = PreviousImage,
+        SwitchKeyMapProfile_Previous = PreviousImage,
+        PreviousKeyMappingProfile = PreviousImage,
+        KeyMappingProfileDecrement = PreviousImage,
+
+        CycleImages,
+        CycleKeymapsForward = CycleImages,
+        ToggleFirstAndLastKeymap = CycleImages,
+        SwitchKeyMapProfile_StepThroughNext = CycleImages,
+        FirstKeyMappingProfile = CycleImages,
+        NextKeyMapping = CycleImages,
+        KeyMappingProfileToggleBetweenTwoKeyMappingProfiles = CycleImages,
+
+        LastImage,
+        CycleKeymapsBackward = LastImage,
+        GoToLastKeyMap = LastImage,
+        SwitchKeyMapProfile_StepThroughPrevious = LastImage,
+        LastKeyMappingProfile = LastImage,
+        PreviousKeyMapping = LastImage,
+        KeyMappingProfileSetOnlyToKeyMappingProfile = LastImage
     }
 
     public enum DisableAssignmentType
     {
         Disable
-    }
-
-    public enum Playback
-    {
-        Loop
     }
 
     public enum GamingModeState
@@ -250,5 +272,4 @@ namespace Ixtelin.Synapse3.Model
         CouldNotSwitchProfile,
         CouldNotSwitchLightpac
     }
-
 }

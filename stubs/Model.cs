@@ -120,7 +120,7 @@ namespace Ixtelin.Synapse3.Model
     public class MouseFunctionModel : BaseModel
     {
         private FunctionItem selectedFunction;
-        public List<FunctionItem> Functions { get; set; } = Enum.GetValues(typeof(MouseAssignmentType)).Cast<Enum>()
+        public List<FunctionItem> Functions { get; set; } = Enum.GetValues(typeof(MouseAssignmentType)).Cast<Enum>().Distinct()
             .Select(f => new FunctionItem { Function = UtilityFunctions.GetLocalizedValue(f) }).ToList();
         public FunctionItem SelectedFunction { get => selectedFunction; set => Set(ref selectedFunction, value); }
         public TurboModeModel TurboMode { get; set; }
@@ -129,7 +129,7 @@ namespace Ixtelin.Synapse3.Model
     public class MultimediaModel : BaseModel
     {
         private FunctionItem selectedFunction;
-        public List<FunctionItem> MultimediaFunctions { get; set; } = Enum.GetValues(typeof(MultimediaAssignmentType)).Cast<Enum>()
+        public List<FunctionItem> MultimediaFunctions { get; set; } = Enum.GetValues(typeof(MultimediaAssignmentType)).Cast<Enum>().Distinct()
             .Select(f => new FunctionItem { Function = UtilityFunctions.GetLocalizedValue(f) }).ToList();
         public FunctionItem SelectedFunction { get => selectedFunction; set => Set(ref selectedFunction, value); }
     }
@@ -142,7 +142,7 @@ namespace Ixtelin.Synapse3.Model
     public class Windows8CharmsModel : BaseModel
     {
         private CharmItem selectedCharm;
-        public List<CharmItem> CharmsList { get; set; } = Enum.GetValues(typeof(Windows8CharmsAssignmentType)).Cast<Enum>()
+        public List<CharmItem> CharmsList { get; set; } = Enum.GetValues(typeof(Windows8CharmsAssignmentType)).Cast<Enum>().Distinct()
             .Select(c => new CharmItem { Name = UtilityFunctions.GetLocalizedValue(c) }).ToList();
         public CharmItem SelectedCharm { get => selectedCharm; set => Set(ref selectedCharm, value); }
     }
@@ -155,7 +155,7 @@ namespace Ixtelin.Synapse3.Model
     public class WindowsShortcutsModel : BaseModel
     {
         private ShortcutItem selectedShortcut;
-        public List<ShortcutItem> ShortcutsList { get; set; } = Enum.GetValues(typeof(WindowsShortcutAssignmentType)).Cast<Enum>()
+        public List<ShortcutItem> ShortcutsList { get; set; } = Enum.GetValues(typeof(WindowsShortcutAssignmentType)).Cast<Enum>().Distinct()
             .Select(s => new ShortcutItem { Shourtcut = UtilityFunctions.GetLocalizedValue(s) }).ToList();
         public ShortcutItem SelectedShortcut { get => selectedShortcut; set => Set(ref selectedShortcut, value); }
     }
@@ -185,7 +185,7 @@ namespace Ixtelin.Synapse3.Model
         }
 
         public bool IsHyperShift { get; set; }
-        public List<SensitivityTypeItem> SensitivityTypes { get; set; } = Enum.GetValues(typeof(SensitivityAssignmentType)).Cast<Enum>()
+        public List<SensitivityTypeItem> SensitivityTypes { get; set; } = Enum.GetValues(typeof(SensitivityAssignmentType)).Cast<Enum>().Distinct()
             .Select(t => new SensitivityTypeItem { Type = UtilityFunctions.GetLocalizedValue(t) }).ToList();
         public SensitivityTypeItem SelectedType { get => selectedType; set => Set(ref selectedType, value); }
         public SensitivityStage Stage { get; set; } = new SensitivityStage();
@@ -204,15 +204,10 @@ namespace Ixtelin.Synapse3.Model
         private PlaybackOption selectedPlybackOption = new PlaybackOption();
         private short repeatCount = 1;
 
-        /// <summary>The playback choices; Id 4 is left to the sequence option that the plug-in adds.</summary>
-        public ObservableCollection<PlaybackOption> PlaybackOptions { get; set; } = new ObservableCollection<PlaybackOption>
-        {
-            new PlaybackOption { Id = 0, Option = UtilityFunctions.GetLocalizedValue(PlayBackOptionsEnum.Off) },
-            new PlaybackOption { Id = 1, Option = UtilityFunctions.GetLocalizedValue(PlayBackOptionsEnum.On) },
-            new PlaybackOption { Id = 2, Option = UtilityFunctions.GetLocalizedValue(PlayBackOptionsEnum.OnRelease) },
-            new PlaybackOption { Id = 3, Option = UtilityFunctions.GetLocalizedValue(PlayBackOptionsEnum.WhileHold) },
-            new PlaybackOption { Id = 5, Option = UtilityFunctions.GetLocalizedValue(PlayBackOptionsEnum.Repeat) }
-        };
+        /// <summary>The playback choices, by the id of their MacroPlaybackOption; the plug-in adds id 4, play sequence.</summary>
+        public ObservableCollection<PlaybackOption> PlaybackOptions { get; set; } = new ObservableCollection<PlaybackOption>(
+            Enum.GetValues(typeof(PlayBackOptionsEnum)).Cast<PlayBackOptionsEnum>().Distinct()
+                .Select(o => new PlaybackOption { Id = (int)o, Option = UtilityFunctions.GetLocalizedValue(o) }));
         public List<Macro> AvailableMacros { get; set; } = new List<Macro>();
         public Macro SelectedMacro { get => selectedMacro; set => Set(ref selectedMacro, value); }
         public Macro NewMacro { get => newMacro; set => Set(ref newMacro, value); }
@@ -274,6 +269,7 @@ namespace Ixtelin.Synapse3.Model
         public InterdeviceModel(bool isHyperShift)
         {
             ObjSensitivityModel = new SensitivityModel(isHyperShift);
+            selectedDevice = new ConnectedDevice { Device = new Device() };
         }
 
         public ObservableCollection<ConnectedDevice> ConnectedDevices { get; set; } = new ObservableCollection<ConnectedDevice>();
