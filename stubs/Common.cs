@@ -169,14 +169,9 @@ namespace Ixtelin.Synapse3.Common
 
         public static void RaiseMacroDataLoadedEvent() { MacroDataLoaded?.Invoke(); }
 
-        public static void RaiseLanguageChange() { LanguageChange?.Invoke(); }
-
         public static void SetCurrentPluginCallBack(CallBackType type, Func<object, bool> callBack) { currentPluginCallBack = callBack; }
 
         public static void RemoveCurrentPluginCallBack() { currentPluginCallBack = null; }
-
-        /// <summary>Asks the current plug-in whether the host's action must stop (true) or may go on.</summary>
-        public static bool InvokeCurrentPluginCallBack(object argument) { return currentPluginCallBack?.Invoke(argument) ?? false; }
 
         /// <summary>Saves the settings; the stand-in host keeps them in memory only.</summary>
         public static void UpdateSetting() { }

@@ -113,11 +113,10 @@ namespace Contract.MappingStateLib
 
 namespace Contract.MappingState
 {
+    /// <summary>Pauses or resumes the device's own mappings; the stand-in device has none to pause.</summary>
     public class MappingStateClient : IDisposable
     {
-        public static Contract.MappingStateLib.MappingState Current { get; private set; } = new Contract.MappingStateLib.MappingState { State = 1 };
-
-        public void Set(Contract.MappingStateLib.MappingState state) { Current = state; }
+        public void Set(Contract.MappingStateLib.MappingState state) { }
 
         public void Dispose() { }
     }

@@ -39,10 +39,6 @@ namespace Contract.Common
         public event ProfileChangedHandler OnProfileChanged;
         public event MappingsChangedHandler OnMappingsChanged;
         public event ResetOnboardMemChangedHandler OnEventResetOnboardMemChanged;
-
-        internal void RaiseProfileChanged(Device device, Guid profileId) { OnProfileChanged?.Invoke(device, profileId); }
-        internal void RaiseMappingsChanged(Contract.MappingsLib.Mappings mappings) { OnMappingsChanged?.Invoke(mappings); }
-        internal void RaiseResetOnboardMem(Device device, bool success) { OnEventResetOnboardMemChanged?.Invoke(device, success); }
     }
 
     /// <summary>Profiles per device handle: a device starts with one profile, which is active.</summary>

@@ -17,9 +17,7 @@ namespace Ixtelin.Synapse3.ProfileControl
         public event Action<bool> ResetProfile;
         public event Func<bool> InvokeProfileActions;
 
-        public string SelectedProfileName { get; private set; }
-
-        public void SetProfile(string name) { SelectedProfileName = name; }
+        public void SetProfile(string name) { }
 
         public bool IsProfileWindowFocused() { return IsKeyboardFocusWithin; }
 
