@@ -13,15 +13,10 @@ namespace Ixtelin.Charlotte4.UI
     /// </summary>
     public class Charlotte5VM
     {
-        private readonly FrameworkElement busyAnimation;
-        private readonly SynchronizationContext uiContext;
-
         /// <param name="busyAnimation">the element shown while the panel loads</param>
         /// <param name="uiContext">the context of the thread that built the panel</param>
         public Charlotte5VM(FrameworkElement busyAnimation, SynchronizationContext uiContext)
         {
-            this.busyAnimation = busyAnimation;
-            this.uiContext = uiContext;
         }
 
         public Charlotte4 GetCharlotte4 { get; } = new Charlotte4();

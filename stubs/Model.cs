@@ -32,6 +32,12 @@ namespace Ixtelin.Synapse3.Model
 
         /// <summary>Choice lists are built from the host's strings when a model is made; nothing to redo here.</summary>
         public virtual void UpdateTranslations() { }
+
+        /// <summary>The text of each action of an enum, once for an action and its aliases.</summary>
+        protected static IEnumerable<string> Texts(Type enumType)
+        {
+            return Enum.GetValues(enumType).Cast<Enum>().Distinct().Select(UtilityFunctions.GetLocalizedValue);
+        }
     }
 
     public class AssignmentFunctions : ObservableObjectModel
@@ -120,8 +126,8 @@ namespace Ixtelin.Synapse3.Model
     public class MouseFunctionModel : BaseModel
     {
         private FunctionItem selectedFunction;
-        public List<FunctionItem> Functions { get; set; } = Enum.GetValues(typeof(MouseAssignmentType)).Cast<Enum>().Distinct()
-            .Select(f => new FunctionItem { Function = UtilityFunctions.GetLocalizedValue(f) }).ToList();
+        public List<FunctionItem> Functions { get; set; } = Texts(typeof(MouseAssignmentType))
+            .Select(text => new FunctionItem { Function = text }).ToList();
         public FunctionItem SelectedFunction { get => selectedFunction; set => Set(ref selectedFunction, value); }
         public TurboModeModel TurboMode { get; set; }
     }
@@ -129,8 +135,8 @@ namespace Ixtelin.Synapse3.Model
     public class MultimediaModel : BaseModel
     {
         private FunctionItem selectedFunction;
-        public List<FunctionItem> MultimediaFunctions { get; set; } = Enum.GetValues(typeof(MultimediaAssignmentType)).Cast<Enum>().Distinct()
-            .Select(f => new FunctionItem { Function = UtilityFunctions.GetLocalizedValue(f) }).ToList();
+        public List<FunctionItem> MultimediaFunctions { get; set; } = Texts(typeof(MultimediaAssignmentType))
+            .Select(text => new FunctionItem { Function = text }).ToList();
         public FunctionItem SelectedFunction { get => selectedFunction; set => Set(ref selectedFunction, value); }
     }
 
@@ -142,8 +148,8 @@ namespace Ixtelin.Synapse3.Model
     public class Windows8CharmsModel : BaseModel
     {
         private CharmItem selectedCharm;
-        public List<CharmItem> CharmsList { get; set; } = Enum.GetValues(typeof(Windows8CharmsAssignmentType)).Cast<Enum>().Distinct()
-            .Select(c => new CharmItem { Name = UtilityFunctions.GetLocalizedValue(c) }).ToList();
+        public List<CharmItem> CharmsList { get; set; } = Texts(typeof(Windows8CharmsAssignmentType))
+            .Select(text => new CharmItem { Name = text }).ToList();
         public CharmItem SelectedCharm { get => selectedCharm; set => Set(ref selectedCharm, value); }
     }
 
@@ -155,8 +161,8 @@ namespace Ixtelin.Synapse3.Model
     public class WindowsShortcutsModel : BaseModel
     {
         private ShortcutItem selectedShortcut;
-        public List<ShortcutItem> ShortcutsList { get; set; } = Enum.GetValues(typeof(WindowsShortcutAssignmentType)).Cast<Enum>().Distinct()
-            .Select(s => new ShortcutItem { Shourtcut = UtilityFunctions.GetLocalizedValue(s) }).ToList();
+        public List<ShortcutItem> ShortcutsList { get; set; } = Texts(typeof(WindowsShortcutAssignmentType))
+            .Select(text => new ShortcutItem { Shourtcut = text }).ToList();
         public ShortcutItem SelectedShortcut { get => selectedShortcut; set => Set(ref selectedShortcut, value); }
     }
 
@@ -185,8 +191,8 @@ namespace Ixtelin.Synapse3.Model
         }
 
         public bool IsHyperShift { get; set; }
-        public List<SensitivityTypeItem> SensitivityTypes { get; set; } = Enum.GetValues(typeof(SensitivityAssignmentType)).Cast<Enum>().Distinct()
-            .Select(t => new SensitivityTypeItem { Type = UtilityFunctions.GetLocalizedValue(t) }).ToList();
+        public List<SensitivityTypeItem> SensitivityTypes { get; set; } = Texts(typeof(SensitivityAssignmentType))
+            .Select(text => new SensitivityTypeItem { Type = text }).ToList();
         public SensitivityTypeItem SelectedType { get => selectedType; set => Set(ref selectedType, value); }
         public SensitivityStage Stage { get; set; } = new SensitivityStage();
         public List<SensitivityStage> SensitivityStages { get; set; } = new List<SensitivityStage>();
