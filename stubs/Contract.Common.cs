@@ -15,6 +15,7 @@ namespace Contract.Common
         public string Layout { get; set; }
     }
 
+    /// <summary>A device's profile; two profiles are the same profile when their ProfileId is.</summary>
     public class Profile
     {
         public Guid ProfileId { get; set; }
@@ -24,6 +25,16 @@ namespace Contract.Common
         public Profile Clone()
         {
             return (Profile)MemberwiseClone();
+        }
+
+        public override bool Equals(object obj)
+        {
+            return obj is Profile other && other.ProfileId == ProfileId;
+        }
+
+        public override int GetHashCode()
+        {
+            return ProfileId.GetHashCode();
         }
     }
 
@@ -41,7 +52,7 @@ namespace Contract.Common
         public event ResetOnboardMemChangedHandler OnEventResetOnboardMemChanged;
     }
 
-    /// <summary>Profiles per device handle: a device starts with one profile, which is active.</summary>
+    /// <summary>Profiles per device handle: a device starts with two profiles, the first active.</summary>
     public class ProfileControllerClient : IDisposable
     {
         private static readonly Dictionary<long, List<Profile>> profiles = new Dictionary<long, List<Profile>>();
@@ -53,9 +64,9 @@ namespace Contract.Common
             {
                 if (!profiles.TryGetValue(handle, out var list))
                 {
-                    var first = new Profile { ProfileId = Guid.NewGuid(), Name = "Profile 1", Device = new Device { Handle = handle } };
-                    profiles[handle] = list = new List<Profile> { first };
-                    active[handle] = first.ProfileId;
+                    list = new[] { "Profile 1", "Profile 2" }.Select(name => new Profile { ProfileId = Guid.NewGuid(), Name = name, Device = new Device { Handle = handle } }).ToList();
+                    profiles[handle] = list;
+                    active[handle] = list[0].ProfileId;
                 }
                 return list;
             }

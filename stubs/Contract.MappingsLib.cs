@@ -1,5 +1,5 @@
 // Stand-in for the device service's key mappings (Contract.MappingsLib): the mapping data and the
-// client that stores it per device handle in this process.
+// client that stores it per device and profile in this process.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -179,25 +179,42 @@ namespace Contract.MappingsLib
         public List<Mapping> MappingList { get; set; } = new List<Mapping>();
     }
 
-    /// <summary>Mappings per device handle; Set replaces the entry for the same key and layer, or adds it.</summary>
+    /// <summary>
+    /// Mappings per device and profile: a profile starts with copies of the device's factory
+    /// mappings. Set replaces the entry for the same key and layer, or adds it. Mappings go in and
+    /// out as copies, so the caller's later edits do not reach the stored ones.
+    /// </summary>
     public class MappingClient : IDisposable
     {
-        private static readonly Dictionary<long, List<Mapping>> store = new Dictionary<long, List<Mapping>>();
+        private static readonly Dictionary<(long, Guid), List<Mapping>> store = new Dictionary<(long, Guid), List<Mapping>>();
 
+        /// <summary>The stored list of the profile, the device's active one when none is given.</summary>
+        private static List<Mapping> For(long handle, Profile profile)
+        {
+            var key = (handle, (profile ?? new ProfileControllerClient().GetActiveProfileByDeviceHandle(handle)).ProfileId);
+            lock (store)
+            {
+                if (!store.TryGetValue(key, out var list))
+                    store[key] = list = Contract.DefaultMappingsLib.DefaultMappingClient.FactoryMappings();
+                return list;
+            }
+        }
+
+        /// <summary>The mappings of the device's active profile.</summary>
         public Mappings GetByDeviceHandle(long handle)
         {
+            var profile = new ProfileControllerClient().GetActiveProfileByDeviceHandle(handle);
+            var list = For(handle, profile);
             lock (store)
-                return new Mappings { Device = new Device { Handle = handle }, MappingList = store.TryGetValue(handle, out var list) ? new List<Mapping>(list) : new List<Mapping>() };
+                return new Mappings { Device = new Device { Handle = handle }, Profile = profile, MappingList = list.Select(m => new Mapping(m)).ToList() };
         }
 
         public bool Set(Mappings mappings)
         {
-            long handle = mappings.Device?.Handle ?? 0;
+            var list = For(mappings.Device?.Handle ?? 0, mappings.Profile);
             lock (store)
             {
-                if (!store.TryGetValue(handle, out var list))
-                    store[handle] = list = new List<Mapping>();
-                foreach (var mapping in mappings.MappingList)
+                foreach (var mapping in mappings.MappingList.Select(m => new Mapping(m)))
                 {
                     int index = list.FindIndex(m => m.IsSameKey(mapping));
                     if (index >= 0)
