@@ -1,14 +1,19 @@
 // Stand-ins for the host program's assignment editors (Ixtelin.Synapse3.ButtonAssignment) and the
 // helpers around them: the editor factory, the keyboard-function recorder state, and the
-// switch-profile, function-list and inter-device helpers. The editors are plain UserControls that
-// show their model; the host program draws them.
+// switch-profile, function-list and inter-device helpers. The editors are plain UserControls built
+// in code, whose lists, boxes and check boxes are bound to the model in their DataContext; the host
+// program's own drawing is left out.
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Globalization;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using System.Windows.Data;
 using Contract.InterdeviceLib;
+using Contract.LightingEffectsLib;
 using Contract.MappingsLib;
 using Ixtelin.Synapse3.Common;
 using Ixtelin.Synapse3.Model;
@@ -23,35 +28,165 @@ namespace Ixtelin.Synapse3.ButtonAssignment
     public class DefaultButtonAssignment : UserControl, BtnAssignmentScreenInterface { }
     public class HypershiftControl : UserControl, BtnAssignmentScreenInterface { }
     public class DisableControl : UserControl, BtnAssignmentScreenInterface { }
-    public class MouseFunction : UserControl, BtnAssignmentScreenInterface { }
-    public class MultiMedia : UserControl, BtnAssignmentScreenInterface { }
-    public class Windows8Charms : UserControl, BtnAssignmentScreenInterface { }
-    public class WindowsShortCuts : UserControl, BtnAssignmentScreenInterface { }
-    public class AssignMacro : UserControl, BtnAssignmentScreenInterface { }
-    public class SwitchProfile : UserControl, BtnAssignmentScreenInterface { }
-    public class SwitchLighting : UserControl, BtnAssignmentScreenInterface { }
 
-    public class TextFunction : UserControl, BtnAssignmentScreenInterface
+    /// <summary>An editor made of labelled rows, each bound to the model in DataContext.</summary>
+    public abstract class EditorRows : UserControl
     {
-        private readonly TextBox textBox = new TextBox();
+        private readonly StackPanel rows = new StackPanel();
+
+        protected EditorRows() { Content = rows; }
+
+        /// <summary>
+        /// A ComboBox listing the path <paramref name="items"/> (null: the caller sets ItemsSource),
+        /// showing <paramref name="display"/>; the pick goes TwoWay to the path <paramref name="selected"/>.
+        /// </summary>
+        protected ComboBox Choice(string label, string items, string display, string selected)
+        {
+            var box = new ComboBox { DisplayMemberPath = display };
+            // ItemsSource is bound first, so that a new DataContext brings the list before the pick.
+            if (items != null)
+                box.SetBinding(ItemsControl.ItemsSourceProperty, new Binding(items));
+            box.SetBinding(Selector.SelectedItemProperty, new Binding(selected) { Mode = BindingMode.TwoWay });
+            return Row(label, box);
+        }
+
+        /// <summary>A ComboBox of the profile actions that <paramref name="actions"/> gives, picking SelectedProfileAction.</summary>
+        protected void ActionChoice(Binding actions)
+        {
+            var box = new ComboBox { DisplayMemberPath = "Value", SelectedValuePath = "Key" };
+            box.SetBinding(ItemsControl.ItemsSourceProperty, actions);
+            box.SetBinding(Selector.SelectedValueProperty, new Binding("SelectedProfileAction") { Mode = BindingMode.TwoWay });
+            Row("Action", box);
+        }
+
+        /// <summary>A TextBox that updates the path on every change.</summary>
+        protected TextBox Text(string label, string path)
+        {
+            var box = new TextBox();
+            box.SetBinding(TextBox.TextProperty, new Binding(path) { UpdateSourceTrigger = UpdateSourceTrigger.PropertyChanged });
+            return Row(label, box);
+        }
+
+        /// <summary>A CheckBox or RadioButton bound TwoWay to the path.</summary>
+        protected void Toggle(ToggleButton box, string path)
+        {
+            box.SetBinding(ToggleButton.IsCheckedProperty, new Binding(path));
+            Row(null, box);
+        }
+
+        protected T Row<T>(string label, T element) where T : UIElement
+        {
+            if (label != null)
+                rows.Children.Add(new TextBlock { Text = label });
+            rows.Children.Add(element);
+            return element;
+        }
+
+        private static readonly InterDevice_ProfileNavigationAssignment[] profileActions =
+        {
+            InterDevice_ProfileNavigationAssignment.SwitchToSpecifiedProfile, InterDevice_ProfileNavigationAssignment.NextProfile,
+            InterDevice_ProfileNavigationAssignment.PreviousProfile, InterDevice_ProfileNavigationAssignment.CycleProfiles,
+            InterDevice_ProfileNavigationAssignment.LastProfile
+        };
+
+        private static readonly InterDevice_ProfileNavigationAssignment[] keymapActions =
+        {
+            InterDevice_ProfileNavigationAssignment.SwitchKeyMappingModeProfile, InterDevice_ProfileNavigationAssignment.NextImage,
+            InterDevice_ProfileNavigationAssignment.PreviousImage, InterDevice_ProfileNavigationAssignment.CycleImages,
+            InterDevice_ProfileNavigationAssignment.LastImage
+        };
+
+        /// <summary>The actions of the switch-profile option, or of the switch-keymap one, with their texts.</summary>
+        protected static List<KeyValuePair<InterDevice_ProfileNavigationAssignment, string>> Actions(bool keymap)
+        {
+            return (keymap ? keymapActions : profileActions)
+                .Select(a => new KeyValuePair<InterDevice_ProfileNavigationAssignment, string>(a, UtilityFunctions.GetLocalizedValue(a))).ToList();
+        }
+    }
+
+    public class MouseFunction : EditorRows, BtnAssignmentScreenInterface
+    {
+        public MouseFunction() { Choice("Function", "Functions", "Function", "SelectedFunction"); }
+    }
+
+    public class MultiMedia : EditorRows, BtnAssignmentScreenInterface
+    {
+        public MultiMedia() { Choice("Function", "MultimediaFunctions", "Function", "SelectedFunction"); }
+    }
+
+    public class Windows8Charms : EditorRows, BtnAssignmentScreenInterface
+    {
+        public Windows8Charms() { Choice("Charm", "CharmsList", "Name", "SelectedCharm"); }
+    }
+
+    public class WindowsShortCuts : EditorRows, BtnAssignmentScreenInterface
+    {
+        public WindowsShortCuts() { Choice("Shortcut", "ShortcutsList", "Shourtcut", "SelectedShortcut"); }
+    }
+
+    /// <summary>Shows the MacrosConfigrationModel in DataContext.</summary>
+    public class AssignMacro : EditorRows, BtnAssignmentScreenInterface
+    {
+        public AssignMacro()
+        {
+            Choice("Macro", "AvailableMacros", "Name", "SelectedMacro");
+            Choice("Playback", "PlaybackOptions", "Option", "SelectedPlybackOption");
+            Text("Repeat count", "RepeatCount");
+        }
+    }
+
+    /// <summary>Shows the SwitchProfileModel in DataContext.</summary>
+    public class SwitchProfile : EditorRows, BtnAssignmentScreenInterface
+    {
+        public SwitchProfile()
+        {
+            ActionChoice(new Binding { Source = Actions(false) });
+            Choice("Profile", "AllProfiles", "Name", "SelectedProfile");
+            Choice("Light pack", "LightPacs", "Name", "SelectedLightPac");
+            Toggle(new CheckBox { Content = "Switch the light pack too" }, "SwitchLightpacsProfile");
+        }
+    }
+
+    /// <summary>Shows the SwitchLightingModel in DataContext.</summary>
+    public class SwitchLighting : EditorRows, BtnAssignmentScreenInterface
+    {
+        public SwitchLighting() { Choice("Light pack", "AllLightpacs", "Name", "SelectedLightpac"); }
+    }
+
+    public class TextFunction : EditorRows, BtnAssignmentScreenInterface
+    {
+        private readonly TextBox textBox;
 
         public TextFunction()
         {
-            textBox.SetBinding(TextBox.TextProperty, new System.Windows.Data.Binding("TextValue"));
-            Content = textBox;
+            textBox = Text(null, "TextValue");
         }
 
         public bool IsTextBoxFocused() { return textBox.IsKeyboardFocused; }
     }
 
-    public class LaunchProgram : UserControl, BtnAssignmentScreenInterface
+    /// <summary>Launches a program or opens a website: a choice of the two, each with its box.</summary>
+    public class LaunchProgram : EditorRows, BtnAssignmentScreenInterface
     {
-        private readonly TextBox websiteBox = new TextBox();
+        private readonly TextBox websiteBox;
 
         public LaunchProgram()
         {
-            websiteBox.SetBinding(TextBox.TextProperty, new System.Windows.Data.Binding("SiteAddress"));
-            Content = websiteBox;
+            Toggle(new RadioButton { Content = "Program" }, "SelectedProgram");
+            Text(null, "ProgramPath").IsReadOnly = true;
+            // The program is picked from the disk: its full path is both the path shown and the
+            // FileName that is launched.
+            Row(null, new Button { Content = "Browse..." }).Click += (s, e) =>
+            {
+                var dialog = new Microsoft.Win32.OpenFileDialog { Filter = "Programs (*.exe)|*.exe" };
+                if (dialog.ShowDialog() == true)
+                {
+                    ((LaunchProgramsModel)DataContext).FileName = dialog.FileName;
+                    ((LaunchProgramsModel)DataContext).ProgramPath = dialog.FileName;
+                }
+            };
+            Toggle(new RadioButton { Content = "Website" }, "SelectedWebsite");
+            websiteBox = Text(null, "SiteAddress");
         }
 
         public bool IsWebsiteBoxFocused() { return websiteBox.IsKeyboardFocused; }
@@ -71,24 +206,62 @@ namespace Ixtelin.Synapse3.ButtonAssignment
     }
 
     /// <summary>Shows the SensitivityModel in DataContext.</summary>
-    public class SensitivityType : UserControl, BtnAssignmentScreenInterface
+    public class SensitivityType : EditorRows, BtnAssignmentScreenInterface
     {
+        public SensitivityType()
+        {
+            Choice("Sensitivity", "SensitivityTypes", "Type", "SelectedType");
+            Toggle(new CheckBox { Content = "X/Y sensitivity" }, "Stage.IsXYSensitivityEnabled");
+            Text("X", "Stage.XValue");
+            Text("Y", "Stage.YValue");
+        }
+
         public MouseDPIModel GetMouseDPIModel => MouseDPIModel.Of((DataContext as SensitivityModel)?.Stage);
     }
 
-    /// <summary>Shows the InterdeviceModel in DataContext.</summary>
-    public class InterDevice : UserControl, BtnAssignmentScreenInterface
+    /// <summary>Shows the InterdeviceModel in DataContext: the device, the option and what the option acts on.</summary>
+    public class InterDevice : EditorRows, BtnAssignmentScreenInterface
     {
+        public InterDevice()
+        {
+            Choice("Device", "ConnectedDevices", "Device.Name", "SelectedDevice");
+            Choice("Option", "Options", "Option", "SelectedOption");
+            var sensitivity = Row(null, new SensitivityType());
+            sensitivity.SetBinding(DataContextProperty, new Binding("ObjSensitivityModel"));
+            ActionChoice(new Binding("SelectedOption.Option") { Converter = new ActionsOfOption() });
+            Choice("Profile", "DeviceProfiles", "Name", "SelectedProfile");
+            Choice("Keymap", "KeyMappingProfiles", "Name", "SelectedKeyMappingProfile");
+            Choice("Light pack", null, "Name", "SelectedLightPac").ItemsSource = new LightingEffectsClient().LoadLightPacsSync();
+            Toggle(new CheckBox { Content = "Switch the light pack with the profile" }, "SwitchLightpacsProfile");
+            Toggle(new CheckBox { Content = "Switch the light pack with the keymap" }, "SwitchLightpacsKeymap");
+        }
+
         public MouseDPIModel GetMouseDPIModel => MouseDPIModel.Of((DataContext as InterdeviceModel)?.ObjSensitivityModel?.Stage);
+
+        /// <summary>The actions of an option's text: none for the sensitivity option.</summary>
+        private class ActionsOfOption : IValueConverter
+        {
+            public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+            {
+                bool Is(string key) => Equals(value, Application.Current.TryFindResource(key)?.ToString());
+                return Is("INTERDEVICE_OPTION_SWITCHPROFILE") ? Actions(false) : Is("INTERDEVICE_OPTION_SWITCHKEYMAP") ? Actions(true) : null;
+            }
+
+            public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture) { throw new NotSupportedException(); }
+        }
     }
 
-    /// <summary>The keyboard-function editor: a panel whose TextBlock "txtKeyCode" shows the recorded key.</summary>
+    /// <summary>
+    /// The keyboard-function editor: a panel whose TextBlock "txtKeyCode" shows the recorded key,
+    /// bound TwoWay to the model's RebindKeyTo, so the key the plug-in writes there goes to the model.
+    /// </summary>
     public class KeyboardFunction : UserControl, BtnAssignmentScreenInterface
     {
         private readonly TextBlock txtKeyCode = new TextBlock { Name = "txtKeyCode", Focusable = true };
 
         public KeyboardFunction()
         {
+            txtKeyCode.SetBinding(TextBlock.TextProperty, new Binding("RebindKeyTo") { Mode = BindingMode.TwoWay });
             var panel = new StackPanel();
             NameScope.SetNameScope(panel, new NameScope());
             panel.Children.Add(txtKeyCode);
@@ -139,15 +312,14 @@ namespace Ixtelin.Synapse3.ButtonAssignment
     }
 
     /// <summary>
-    /// State of the keyboard-function editor: the key texts per button and layer, and the key being
-    /// recorded; enable/disable switch the editor's Save and Cancel buttons.
+    /// State of the keyboard-function editor: the key texts per button and layer; enable/disable
+    /// switch the editor's Save and Cancel buttons.
     /// </summary>
     public class KeyboardFunctionCommon
     {
         private readonly Action enableSave;
         private readonly Action disableSave;
         private readonly Dictionary<(string, bool), string> assignmentValues = new Dictionary<(string, bool), string>();
-        private string recordedKey;
 
         public KeyboardFunctionCommon(Action enableSave, Action disableSave)
         {
@@ -158,9 +330,9 @@ namespace Ixtelin.Synapse3.ButtonAssignment
         /// <summary>The stand-in editor has no other mode than recording a key.</summary>
         public bool IsKeyRecordingSelected() { return true; }
 
+        /// <summary>The key itself reaches the model through txtKeyCode's binding; this switches Save.</summary>
         public void SetTextBoxKey(string keyText)
         {
-            recordedKey = keyText;
             if (string.IsNullOrEmpty(keyText))
                 disableSave();
             else

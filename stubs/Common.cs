@@ -173,6 +173,9 @@ namespace Ixtelin.Synapse3.Common
 
         public static void RemoveCurrentPluginCallBack() { currentPluginCallBack = null; }
 
+        /// <summary>The host's save check, as before it closes: true when the plug-in asks to stay; false with no callback.</summary>
+        public static bool InvokeCurrentPluginCallBack() { return currentPluginCallBack?.Invoke(null) ?? false; }
+
         /// <summary>Saves the settings; the stand-in host keeps them in memory only.</summary>
         public static void UpdateSetting() { }
 

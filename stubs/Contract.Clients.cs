@@ -82,10 +82,14 @@ namespace Contract.DefaultMappingsLib
 
 namespace Contract.LightingEffectsLib
 {
+    /// <summary>Compares by Guid: the plug-in reopens a key with a new light pack of the saved Guid.</summary>
     public class LightingEffects
     {
         public Guid Guid { get; set; }
         public string Name { get; set; }
+
+        public override bool Equals(object obj) { return obj is LightingEffects other && other.Guid == Guid; }
+        public override int GetHashCode() { return Guid.GetHashCode(); }
     }
 
     /// <summary>Light packs installed for the device; the first is the active one.</summary>
@@ -161,6 +165,10 @@ namespace Contract.InterdeviceLib
         {
             return string.Compare(Device?.Name, other?.Device?.Name, StringComparison.CurrentCulture);
         }
+
+        /// <summary>By the device's handle, so that a copied model's pick matches its list.</summary>
+        public override bool Equals(object obj) { return obj is ConnectedDevice other && other.Device?.Handle == Device?.Handle; }
+        public override int GetHashCode() { return Device?.Handle.GetHashCode() ?? 0; }
     }
 }
 

@@ -27,15 +27,8 @@ namespace Contract.Common
             return (Profile)MemberwiseClone();
         }
 
-        public override bool Equals(object obj)
-        {
-            return obj is Profile other && other.ProfileId == ProfileId;
-        }
-
-        public override int GetHashCode()
-        {
-            return ProfileId.GetHashCode();
-        }
+        public override bool Equals(object obj) { return obj is Profile other && other.ProfileId == ProfileId; }
+        public override int GetHashCode() { return ProfileId.GetHashCode(); }
     }
 
     public delegate void ProfileChangedHandler(Device device, Guid profileId);

@@ -1,8 +1,11 @@
 // Stand-ins for the host program's panels that the plug-in's view holds (profile drop-down,
 // gaming mode, function keys, brightness, lighting, performance, display, turbo) and the view
 // models behind them. They are plain UserControls with the members the plug-in calls; the
-// panels' own drawing and device work belong to the host program.
+// profile drop-down lists and picks the plug-in's profiles and the turbo panel edits its model,
+// while the other panels' own drawing and device work belong to the host program.
 using System;
+using System.ComponentModel;
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
@@ -10,14 +13,53 @@ using Contract.Common;
 
 namespace Ixtelin.Synapse3.ProfileControl
 {
-    /// <summary>The profile drop-down: the host lists the profiles and calls back into the plug-in.</summary>
+    /// <summary>
+    /// The profile drop-down: it lists the profiles of the plug-in's view model in DataContext
+    /// (GetCharlotte4.GetProfileList, by ProfileNameLocal) and a pick sets GetCharlotte4.SelectedProfile,
+    /// unless InvokeProfileActions answers true, which keeps the current profile.
+    /// </summary>
     public class ProfileDropdown : UserControl
     {
+        private static readonly DependencyProperty SelectedProfileProperty =
+            DependencyProperty.Register("SelectedProfile", typeof(object), typeof(ProfileDropdown));
+
+        private readonly ComboBox profiles = new ComboBox { DisplayMemberPath = "ProfileNameLocal" };
+        /// <summary>Set while the drop-down itself changes the shown profile, so that it does not act on that.</summary>
+        private bool busy;
+
         public event Action ReloadProfiles;
         public event Action<bool> ResetProfile;
         public event Func<bool> InvokeProfileActions;
 
-        public void SetProfile(string name) { }
+        public ProfileDropdown()
+        {
+            profiles.SetBinding(ItemsControl.ItemsSourceProperty, new Binding("GetCharlotte4.GetProfileList"));
+            SetBinding(SelectedProfileProperty, new Binding("GetCharlotte4.SelectedProfile") { Mode = BindingMode.TwoWay });
+            profiles.SelectionChanged += Profiles_SelectionChanged;
+            Content = profiles;
+        }
+
+        /// <summary>Shows the profile of that ProfileNameLocal as picked, without acting on it.</summary>
+        public void SetProfile(string name)
+        {
+            bool wasBusy = busy;
+            busy = true;
+            profiles.SelectedItem = profiles.Items.Cast<object>().FirstOrDefault(p => Equals(TypeDescriptor.GetProperties(p)["ProfileNameLocal"]?.GetValue(p), name));
+            busy = wasBusy;
+        }
+
+        private void Profiles_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            object current = GetValue(SelectedProfileProperty);
+            if (busy || profiles.SelectedItem == null || profiles.SelectedItem == current)
+                return;
+            busy = true;
+            if (InvokeProfileActions?.Invoke() == true)
+                profiles.SelectedItem = current;
+            else
+                SetCurrentValue(SelectedProfileProperty, profiles.SelectedItem);
+            busy = false;
+        }
 
         public bool IsProfileWindowFocused() { return IsKeyboardFocusWithin; }
 
@@ -161,7 +203,7 @@ namespace Ixtelin.Synapse3.TurboMode
             var chkEnableTurbo = new CheckBox();
             var singleTickSlider = new Slider { Minimum = 1, Maximum = 20 };
             chkEnableTurbo.SetBinding(System.Windows.Controls.Primitives.ToggleButton.IsCheckedProperty, new Binding("IsEnabled"));
-            txtTurboSpeed.SetBinding(TextBox.TextProperty, new Binding("TurboSpeed"));
+            txtTurboSpeed.SetBinding(TextBox.TextProperty, new Binding("TurboSpeed") { UpdateSourceTrigger = UpdateSourceTrigger.PropertyChanged });
             singleTickSlider.SetBinding(Slider.ValueProperty, new Binding("TurboSpeed"));
             var panel = new StackPanel();
             NameScope.SetNameScope(this, new NameScope());

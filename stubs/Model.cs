@@ -3,7 +3,9 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.ComponentModel;
 using System.Linq;
+using System.Windows;
 using Contract.Common;
 using Contract.InterdeviceLib;
 using Contract.KeymappingsLib;
@@ -126,6 +128,10 @@ namespace Ixtelin.Synapse3.Model
     public class MouseFunctionModel : BaseModel
     {
         private FunctionItem selectedFunction;
+
+        /// <summary>Starts with the first entry selected, as the host's editor does.</summary>
+        public MouseFunctionModel() { selectedFunction = Functions[0]; }
+
         public List<FunctionItem> Functions { get; set; } = Texts(typeof(MouseAssignmentType))
             .Select(text => new FunctionItem { Function = text }).ToList();
         public FunctionItem SelectedFunction { get => selectedFunction; set => Set(ref selectedFunction, value); }
@@ -135,6 +141,9 @@ namespace Ixtelin.Synapse3.Model
     public class MultimediaModel : BaseModel
     {
         private FunctionItem selectedFunction;
+
+        public MultimediaModel() { selectedFunction = MultimediaFunctions[0]; }
+
         public List<FunctionItem> MultimediaFunctions { get; set; } = Texts(typeof(MultimediaAssignmentType))
             .Select(text => new FunctionItem { Function = text }).ToList();
         public FunctionItem SelectedFunction { get => selectedFunction; set => Set(ref selectedFunction, value); }
@@ -148,6 +157,9 @@ namespace Ixtelin.Synapse3.Model
     public class Windows8CharmsModel : BaseModel
     {
         private CharmItem selectedCharm;
+
+        public Windows8CharmsModel() { selectedCharm = CharmsList[0]; }
+
         public List<CharmItem> CharmsList { get; set; } = Texts(typeof(Windows8CharmsAssignmentType))
             .Select(text => new CharmItem { Name = text }).ToList();
         public CharmItem SelectedCharm { get => selectedCharm; set => Set(ref selectedCharm, value); }
@@ -161,14 +173,21 @@ namespace Ixtelin.Synapse3.Model
     public class WindowsShortcutsModel : BaseModel
     {
         private ShortcutItem selectedShortcut;
+
+        public WindowsShortcutsModel() { selectedShortcut = ShortcutsList[0]; }
+
         public List<ShortcutItem> ShortcutsList { get; set; } = Texts(typeof(WindowsShortcutAssignmentType))
             .Select(text => new ShortcutItem { Shourtcut = text }).ToList();
         public ShortcutItem SelectedShortcut { get => selectedShortcut; set => Set(ref selectedShortcut, value); }
     }
 
+    /// <summary>Compares by Type, so that a copied model's pick matches its list.</summary>
     public class SensitivityTypeItem
     {
         public string Type { get; set; }
+
+        public override bool Equals(object obj) { return obj is SensitivityTypeItem other && other.Type == Type; }
+        public override int GetHashCode() { return Type?.GetHashCode() ?? 0; }
     }
 
     public class SensitivityStage : ObservableObjectModel
@@ -256,15 +275,21 @@ namespace Ixtelin.Synapse3.Model
         public LightingEffects SelectedLightpac { get => selectedLightpac; set => Set(ref selectedLightpac, value); }
     }
 
+    /// <summary>Compares by Option: the plug-in reopens a key with a new option of the saved text.</summary>
     public class InterdeviceOptions
     {
         public string Option { get; set; }
+
+        public override bool Equals(object obj) { return obj is InterdeviceOptions other && other.Option == Option; }
+        public override int GetHashCode() { return Option?.GetHashCode() ?? 0; }
     }
 
     public class InterdeviceModel : BaseModel
     {
         private ConnectedDevice selectedDevice;
         private InterdeviceOptions selectedOption;
+        private SensitivityModel objSensitivityModel;
+        private List<Profile> deviceProfiles = new List<Profile>();
         private Profile selectedProfile;
         private Keymapping selectedKeyMappingProfile;
         private InterDevice_ProfileNavigationAssignment selectedProfileAction;
@@ -279,13 +304,44 @@ namespace Ixtelin.Synapse3.Model
         }
 
         public ObservableCollection<ConnectedDevice> ConnectedDevices { get; set; } = new ObservableCollection<ConnectedDevice>();
-        public ConnectedDevice SelectedDevice { get => selectedDevice; set => Set(ref selectedDevice, value); }
+        /// <summary>Selecting a connected device lists its profiles in DeviceProfiles, from the device service.</summary>
+        public ConnectedDevice SelectedDevice
+        {
+            get => selectedDevice;
+            set
+            {
+                Set(ref selectedDevice, value);
+                DeviceProfiles = value?.Enabled == true ? new ProfileControllerClient().GetProfilesByDeviceHandle(value.Device.Handle) : new List<Profile>();
+            }
+        }
         public bool IsSelectedDeviceMapped { get; set; }
         public bool ValuesToBeLoaded { get; set; }
-        public List<InterdeviceOptions> Options { get; set; } = new List<InterdeviceOptions>();
+        /// <summary>The host's texts of the three options, which the plug-in compares SelectedOption.Option with.</summary>
+        public List<InterdeviceOptions> Options { get; set; } = new[] { "INTERDEVICE_OPTION_SENSITIVITY", "INTERDEVICE_OPTION_SWITCHKEYMAP", "INTERDEVICE_OPTION_SWITCHPROFILE" }
+            .Select(key => new InterdeviceOptions { Option = Application.Current?.TryFindResource(key)?.ToString() }).ToList();
         public InterdeviceOptions SelectedOption { get => selectedOption; set => Set(ref selectedOption, value); }
-        public SensitivityModel ObjSensitivityModel { get; set; }
-        public List<Profile> DeviceProfiles { get; set; } = new List<Profile>();
+
+        /// <summary>A change of its type or stage is raised here as "IsSensitivityChanged".</summary>
+        public SensitivityModel ObjSensitivityModel
+        {
+            get => objSensitivityModel;
+            set
+            {
+                if (objSensitivityModel != null)
+                {
+                    objSensitivityModel.PropertyChanged -= SensitivityChanged;
+                    objSensitivityModel.Stage.PropertyChanged -= SensitivityChanged;
+                }
+                objSensitivityModel = value;
+                if (value != null)
+                {
+                    value.PropertyChanged += SensitivityChanged;
+                    value.Stage.PropertyChanged += SensitivityChanged;
+                }
+            }
+        }
+
+        public List<Profile> DeviceProfiles { get => deviceProfiles; set => Set(ref deviceProfiles, value); }
         public Profile SelectedProfile { get => selectedProfile; set => Set(ref selectedProfile, value); }
         public List<Keymapping> KeyMappingProfiles { get; set; } = new List<Keymapping>();
         public Keymapping SelectedKeyMappingProfile { get => selectedKeyMappingProfile; set => Set(ref selectedKeyMappingProfile, value); }
@@ -296,6 +352,8 @@ namespace Ixtelin.Synapse3.Model
         public bool SwitchLightpacsKeymap { get => switchLightpacsKeymap; set => Set(ref switchLightpacsKeymap, value); }
         [JsonIgnore]
         public bool IsCallBackFromEdit { get; set; }
+
+        private void SensitivityChanged(object sender, PropertyChangedEventArgs e) { OnPropertyChanged("IsSensitivityChanged"); }
     }
 }
 
