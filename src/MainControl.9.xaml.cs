@@ -192,6 +192,32 @@ namespace Ixtelin.Charlotte4.UI
                         {
                             if (objMapping.WindowsShortcutGroup.WindowsShortcutAssignment == WindowsShortcutAssignment.ShowDesktop)
                                 filteredButtonList.FirstOrDefault().AssignmentValue = UtilityFunctions.GetLocalizedValue(WindowsShortcutAssignmentType.ShowDesktop);
+                            else if (objMapping.WindowsShortcutGroup.WindowsShortcutAssignment == WindowsShortcutAssignment.OpenExplorer)
+                                filteredButtonList.FirstOrDefault().AssignmentValue = UtilityFunctions.GetLocalizedValue(WindowsShortcutAssignmentType.OpenExplorer);
+                            else if (objMapping.WindowsShortcutGroup.WindowsShortcutAssignment == WindowsShortcutAssignment.ShowAllOpenWindows)
+                                filteredButtonList.FirstOrDefault().AssignmentValue = UtilityFunctions.GetLocalizedValue(WindowsShortcutAssignmentType.ShowAllOpenWindows);
+                            else if (objMapping.WindowsShortcutGroup.WindowsShortcutAssignment == WindowsShortcutAssignment.MinimizeDesktopWindows)
+                                filteredButtonList.FirstOrDefault().AssignmentValue = UtilityFunctions.GetLocalizedValue(WindowsShortcutAssignmentType.MinimizeDesktopWindows);
+                            else if (objMapping.WindowsShortcutGroup.WindowsShortcutAssignment == WindowsShortcutAssignment.MinimizeAllWindows)
+                                filteredButtonList.FirstOrDefault().AssignmentValue = UtilityFunctions.GetLocalizedValue(WindowsShortcutAssignmentType.MinimizeAllWindows);
+                            else if (objMapping.WindowsShortcutGroup.WindowsShortcutAssignment == WindowsShortcutAssignment.CloseActiveWindow)
+                                filteredButtonList.FirstOrDefault().AssignmentValue = UtilityFunctions.GetLocalizedValue(WindowsShortcutAssignmentType.CloseActiveWindow);
+                            else if (objMapping.WindowsShortcutGroup.WindowsShortcutAssignment == WindowsShortcutAssignment.RenameFile)
+                                filteredButtonList.FirstOrDefault().AssignmentValue = UtilityFunctions.GetLocalizedValue(WindowsShortcutAssignmentType.RenameFile);
+                            else if (objMapping.WindowsShortcutGroup.WindowsShortcutAssignment == WindowsShortcutAssignment.ShowRun)
+                                filteredButtonList.FirstOrDefault().AssignmentValue = UtilityFunctions.GetLocalizedValue(WindowsShortcutAssignmentType.ShowRun);
+                            else if (objMapping.WindowsShortcutGroup.WindowsShortcutAssignment == WindowsShortcutAssignment.LockPC)
+                                filteredButtonList.FirstOrDefault().AssignmentValue = UtilityFunctions.GetLocalizedValue(WindowsShortcutAssignmentType.LockPC);
+                            else if (objMapping.WindowsShortcutGroup.WindowsShortcutAssignment == WindowsShortcutAssignment.MinimizeActiveWindow)
+                                filteredButtonList.FirstOrDefault().AssignmentValue = UtilityFunctions.GetLocalizedValue(WindowsShortcutAssignmentType.MinimizeActiveWindow);
+                            else if (objMapping.WindowsShortcutGroup.WindowsShortcutAssignment == WindowsShortcutAssignment.MaximizeActiveWindow)
+                                filteredButtonList.FirstOrDefault().AssignmentValue = UtilityFunctions.GetLocalizedValue(WindowsShortcutAssignmentType.MaximizeActiveWindow);
+                            else if (objMapping.WindowsShortcutGroup.WindowsShortcutAssignment == WindowsShortcutAssignment.Explorer)
+                                filteredButtonList.FirstOrDefault().AssignmentValue = UtilityFunctions.GetLocalizedValue(WindowsShortcutAssignmentType.Explorer);
+                            else if (objMapping.WindowsShortcutGroup.WindowsShortcutAssignment == WindowsShortcutAssignment.MinimizeAll)
+                                filteredButtonList.FirstOrDefault().AssignmentValue = UtilityFunctions.GetLocalizedValue(WindowsShortcutAssignmentType.MinimizeAll);
+                            else if (objMapping.WindowsShortcutGroup.WindowsShortcutAssignment == WindowsShortcutAssignment.Run)
+                                filteredButtonList.FirstOrDefault().AssignmentValue = UtilityFunctions.GetLocalizedValue(WindowsShortcutAssignmentType.Run);
                             else if (objMapping.WindowsShortcutGroup.WindowsShortcutAssignment == WindowsShortcutAssignment.AeroPeek)
                                 filteredButtonList.FirstOrDefault().AssignmentValue = UtilityFunctions.GetLocalizedValue(WindowsShortcutAssignmentType.AeroPeek);
                             else if (objMapping.WindowsShortcutGroup.WindowsShortcutAssignment == WindowsShortcutAssignment.FlipThrough3D)
@@ -231,6 +257,44 @@ namespace Ixtelin.Charlotte4.UI
                             // Title-cased with the thread culture, like the sensitivity and mouse
                             // texts.
                             filteredButtonList.FirstOrDefault().AssignmentValue = System.Threading.Thread.CurrentThread.CurrentCulture.TextInfo.ToTitleCase(filteredButtonList.FirstOrDefault().AssignmentValue);
+                        }
+                        else if (objMapping.MappingGroup == MappingGroup.Windows8Charm)
+                        {
+                            if (objMapping.Windows8CharmsGroup.Windows8CharmsAssignment == Windows8CharmsAssignment.Share)
+                                filteredButtonList.FirstOrDefault().AssignmentValue = UtilityFunctions.GetLocalizedValue(Windows8CharmsAssignmentType.Share);
+                            else if (objMapping.Windows8CharmsGroup.Windows8CharmsAssignment == Windows8CharmsAssignment.Search)
+                                filteredButtonList.FirstOrDefault().AssignmentValue = UtilityFunctions.GetLocalizedValue(Windows8CharmsAssignmentType.Search);
+                            else if (objMapping.Windows8CharmsGroup.Windows8CharmsAssignment == Windows8CharmsAssignment.Settings)
+                                filteredButtonList.FirstOrDefault().AssignmentValue = UtilityFunctions.GetLocalizedValue(Windows8CharmsAssignmentType.Settings);
+                            else if (objMapping.Windows8CharmsGroup.Windows8CharmsAssignment == Windows8CharmsAssignment.Devices)
+                                filteredButtonList.FirstOrDefault().AssignmentValue = UtilityFunctions.GetLocalizedValue(Windows8CharmsAssignmentType.Devices);
+                            else if (objMapping.Windows8CharmsGroup.Windows8CharmsAssignment == Windows8CharmsAssignment.Start)
+                                filteredButtonList.FirstOrDefault().AssignmentValue = UtilityFunctions.GetLocalizedValue(Windows8CharmsAssignmentType.Start);
+                            else if (objMapping.Windows8CharmsGroup.Windows8CharmsAssignment == Windows8CharmsAssignment.Confirm)
+                                filteredButtonList.FirstOrDefault().AssignmentValue = UtilityFunctions.GetLocalizedValue(Windows8CharmsAssignmentType.Confirm);
+                            else if (objMapping.Windows8CharmsGroup.Windows8CharmsAssignment == Windows8CharmsAssignment.Cancel)
+                                filteredButtonList.FirstOrDefault().AssignmentValue = UtilityFunctions.GetLocalizedValue(Windows8CharmsAssignmentType.Cancel);
+                            else if (objMapping.Windows8CharmsGroup.Windows8CharmsAssignment == Windows8CharmsAssignment.Dock)
+                                filteredButtonList.FirstOrDefault().AssignmentValue = UtilityFunctions.GetLocalizedValue(Windows8CharmsAssignmentType.DockWindows);
+                            else if (objMapping.Windows8CharmsGroup.Windows8CharmsAssignment == Windows8CharmsAssignment.Bookmark)
+                                filteredButtonList.FirstOrDefault().AssignmentValue = UtilityFunctions.GetLocalizedValue(Windows8CharmsAssignmentType.Bookmark);
+                            else if (objMapping.Windows8CharmsGroup.Windows8CharmsAssignment == Windows8CharmsAssignment.NextWindow)
+                                filteredButtonList.FirstOrDefault().AssignmentValue = UtilityFunctions.GetLocalizedValue(Windows8CharmsAssignmentType.NextWindow);
+                            else if (objMapping.Windows8CharmsGroup.Windows8CharmsAssignment == Windows8CharmsAssignment.PreviousWindow)
+                                filteredButtonList.FirstOrDefault().AssignmentValue = UtilityFunctions.GetLocalizedValue(Windows8CharmsAssignmentType.PreviousWindow);
+                            else if (objMapping.Windows8CharmsGroup.Windows8CharmsAssignment == Windows8CharmsAssignment.Reader)
+                                filteredButtonList.FirstOrDefault().AssignmentValue = UtilityFunctions.GetLocalizedValue(Windows8CharmsAssignmentType.Reader);
+                            else if (objMapping.Windows8CharmsGroup.Windows8CharmsAssignment == Windows8CharmsAssignment.Edge)
+                                filteredButtonList.FirstOrDefault().AssignmentValue = UtilityFunctions.GetLocalizedValue(Windows8CharmsAssignmentType.Edge);
+                            else if (objMapping.Windows8CharmsGroup.Windows8CharmsAssignment == Windows8CharmsAssignment.Wedge)
+                                filteredButtonList.FirstOrDefault().AssignmentValue = UtilityFunctions.GetLocalizedValue(Windows8CharmsAssignmentType.Wedge);
+
+                            foreach (AssignmentFunctions objAssignmentFunctions in filteredButtonList.FirstOrDefault().FunctionList)
+                            {
+                                objAssignmentFunctions.IsSelected = (objAssignmentFunctions.FunctionKey == "WINDOWS 8 CHARMS") ? true : false;
+                            }
+                            filteredButtonList.FirstOrDefault().ButtonAssignmentModel = new Windows8CharmsModel();
+                            filteredButtonList.FirstOrDefault().Assignment = UtilityFunctions.GetStringValue(AssignmentType.Windows8Charm);
                         }
                         else if (objMapping.MappingGroup == MappingGroup.InterDeviceMapping)
                         {
@@ -564,6 +628,10 @@ namespace Ixtelin.Charlotte4.UI
                                 filteredButtonList.FirstOrDefault().AssignmentValue = UtilityFunctions.GetLocalizedValue(MultimediaAssignmentType.Stop);
                             else if (objMapping.MultimediaGroup.MultimediaAssignment == MultimediaAssignment.WWW_Web_Home)
                                 filteredButtonList.FirstOrDefault().AssignmentValue = UtilityFunctions.GetLocalizedValue(MultimediaAssignmentType.Home);
+                            else if (objMapping.MultimediaGroup.MultimediaAssignment == MultimediaAssignment.MicrophoneMute)
+                                filteredButtonList.FirstOrDefault().AssignmentValue = UtilityFunctions.GetLocalizedValue(MultimediaAssignmentType.MuteMicrophone);
+                            else if (objMapping.MultimediaGroup.MultimediaAssignment == MultimediaAssignment.WebSearch)
+                                filteredButtonList.FirstOrDefault().AssignmentValue = UtilityFunctions.GetLocalizedValue(MultimediaAssignmentType.WebSearch);
 
                             foreach (AssignmentFunctions objAssignmentFunctions in filteredButtonList.FirstOrDefault().FunctionList)
                             {
@@ -579,9 +647,9 @@ namespace Ixtelin.Charlotte4.UI
                             if (objMapping.KeyGroup != null)
                             {
                                 // The text is the modifier name followed by the key name. The key
-                                // name is resolved with the Ctrl state from the modifier flags.
+                                // name is resolved with the Extended flag from the modifier flags.
                                 strAssignmentValue = RzKeyConverter.GetRzModifierName((int)objMapping.KeyGroup.KeyAssignment.Modifier);
-                                strAssignmentValue += _keyLib.GetKeyName(objMapping.KeyGroup.KeyAssignment.Scancode, objMapping.KeyGroup.KeyAssignment.Modifier.HasFlag(Modifier.Ctrl), objMapping.KeyGroup.KeyAssignment.VirtualKey);
+                                strAssignmentValue += _keyLib.GetKeyName(objMapping.KeyGroup.KeyAssignment.Scancode, objMapping.KeyGroup.KeyAssignment.Modifier.HasFlag(Modifier.Extended), objMapping.KeyGroup.KeyAssignment.VirtualKey);
                             }
 
                             filteredButtonList.FirstOrDefault().AssignmentValue = strAssignmentValue;

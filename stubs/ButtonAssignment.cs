@@ -344,9 +344,11 @@ namespace Ixtelin.Synapse3.ButtonAssignment
             assignmentValues[(buttonKey, mapping.IsHyperShift)] = text;
         }
 
+        /// <summary>The key's text on the layer; with no key given, of the key the ButtonAction setting holds, the one picked in the list.</summary>
         public string GetKeyboardFunctionAssignmentValue(ButtonKeyAssignment key)
         {
-            return assignmentValues.TryGetValue((key.ButtonKey, key.IsHyperShift), out var text) ? text : string.Empty;
+            string buttonKey = key.ButtonKey ?? ApplicationSetting.GetApplicationSettingInstance().ButtonAction;
+            return assignmentValues.TryGetValue((buttonKey, key.IsHyperShift), out var text) ? text : string.Empty;
         }
 
         /// <summary>Completes the key group of a keyboard mapping before it is saved.</summary>

@@ -64,9 +64,10 @@ namespace Contract.MappingsLib
         ThumbButton1
     }
 
+    /// <summary>0, the value of a new group, is no action.</summary>
     public enum MultimediaAssignment
     {
-        PlayPause,
+        PlayPause = 1,
         Music_Play = PlayPause,
         SpeakerMute,
         Music_Mute = SpeakerMute,

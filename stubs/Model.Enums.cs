@@ -148,11 +148,12 @@ namespace Ixtelin.Synapse3.Model
         Ignore = OnTheFly
     }
 
+    /// <summary>DEFAULT is the function-list name; Default is the Hypershift action's other name.</summary>
     public enum HyperShiftAssignmentType
     {
         DEFAULT,
-        Default = DEFAULT,
-        HyperShift
+        HyperShift,
+        Default = HyperShift
     }
 
     /// <summary>The same values as Contract.MappingsLib.MacroPlaybackOption; 4 is the play-sequence option.</summary>

@@ -144,7 +144,8 @@ namespace Ixtelin.Synapse3.Model
 
         public MultimediaModel() { selectedFunction = MultimediaFunctions[0]; }
 
-        public List<FunctionItem> MultimediaFunctions { get; set; } = Texts(typeof(MultimediaAssignmentType))
+        /// <summary>The actions a key can be saved with: the first ten, PlayPause … WebSearch.</summary>
+        public List<FunctionItem> MultimediaFunctions { get; set; } = Texts(typeof(MultimediaAssignmentType)).Take(10)
             .Select(text => new FunctionItem { Function = text }).ToList();
         public FunctionItem SelectedFunction { get => selectedFunction; set => Set(ref selectedFunction, value); }
     }
@@ -176,7 +177,8 @@ namespace Ixtelin.Synapse3.Model
 
         public WindowsShortcutsModel() { selectedShortcut = ShortcutsList[0]; }
 
-        public List<ShortcutItem> ShortcutsList { get; set; } = Texts(typeof(WindowsShortcutAssignmentType))
+        /// <summary>The shortcuts a key can be saved with: the first fourteen, ShowDesktop … Run.</summary>
+        public List<ShortcutItem> ShortcutsList { get; set; } = Texts(typeof(WindowsShortcutAssignmentType)).Take(14)
             .Select(text => new ShortcutItem { Shourtcut = text }).ToList();
         public ShortcutItem SelectedShortcut { get => selectedShortcut; set => Set(ref selectedShortcut, value); }
     }
