@@ -29,7 +29,7 @@ namespace Ixtelin.Synapse3.ButtonAssignment
     public class HypershiftControl : UserControl, BtnAssignmentScreenInterface { }
     public class DisableControl : UserControl, BtnAssignmentScreenInterface { }
 
-    /// <summary>An editor made of labelled rows, each bound to the model in DataContext.</summary>
+    /// <summary>An editor or panel made of labelled rows, each bound to the model in DataContext.</summary>
     public abstract class EditorRows : UserControl
     {
         private readonly StackPanel rows = new StackPanel();
@@ -67,11 +67,11 @@ namespace Ixtelin.Synapse3.ButtonAssignment
             return Row(label, box);
         }
 
-        /// <summary>A CheckBox or RadioButton bound TwoWay to the path.</summary>
-        protected void Toggle(ToggleButton box, string path)
+        /// <summary>A CheckBox or RadioButton bound TwoWay to the path, through the converter when one is given.</summary>
+        protected T Toggle<T>(T box, string path, IValueConverter converter = null) where T : ToggleButton
         {
-            box.SetBinding(ToggleButton.IsCheckedProperty, new Binding(path));
-            Row(null, box);
+            box.SetBinding(ToggleButton.IsCheckedProperty, new Binding(path) { Converter = converter });
+            return Row(null, box);
         }
 
         protected T Row<T>(string label, T element) where T : UIElement

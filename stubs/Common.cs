@@ -156,6 +156,12 @@ namespace Ixtelin.Synapse3.Common
         {
             return source as T;
         }
+
+        /// <summary>The value of the named property of an object whose type the caller can't name; null when it has none.</summary>
+        internal static object Property(this object source, string name)
+        {
+            return source == null ? null : TypeDescriptor.GetProperties(source)[name]?.GetValue(source);
+        }
     }
 
     public static class UtilityFunctions

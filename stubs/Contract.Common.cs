@@ -57,11 +57,31 @@ namespace Contract.Common
             {
                 if (!profiles.TryGetValue(handle, out var list))
                 {
-                    list = new[] { "Profile 1", "Profile 2" }.Select(name => new Profile { ProfileId = Guid.NewGuid(), Name = name, Device = new Device { Handle = handle } }).ToList();
+                    list = new[] { "Profile 1", "Profile 2" }.Select(name => NewProfile(handle, name)).ToList();
                     profiles[handle] = list;
                     active[handle] = list[0].ProfileId;
                 }
                 return list;
+            }
+        }
+
+        private static Profile NewProfile(long handle, string name)
+        {
+            return new Profile { ProfileId = Guid.NewGuid(), Name = name, Device = new Device { Handle = handle } };
+        }
+
+        /// <summary>Adds "Profile N", N the first number that no profile of the device has, without making it active.</summary>
+        public Profile Add(long handle)
+        {
+            var list = For(handle);
+            lock (profiles)
+            {
+                int number = 1;
+                while (list.Any(p => p.Name == "Profile " + number))
+                    number++;
+                var profile = NewProfile(handle, "Profile " + number);
+                list.Add(profile);
+                return profile;
             }
         }
 

@@ -209,6 +209,13 @@ namespace Contract.MappingsLib
                 return new Mappings { Device = new Device { Handle = handle }, Profile = profile, MappingList = list.Select(m => new Mapping(m)).ToList() };
         }
 
+        /// <summary>Puts the factory mappings of both layers back for the profile.</summary>
+        public void Reset(Profile profile)
+        {
+            lock (store)
+                store[(profile.Device?.Handle ?? 0, profile.ProfileId)] = Contract.DefaultMappingsLib.DefaultMappingClient.FactoryMappings();
+        }
+
         public bool Set(Mappings mappings)
         {
             var list = For(mappings.Device?.Handle ?? 0, mappings.Profile);

@@ -7,6 +7,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Data;
 using Keys = System.Windows.Forms.Keys;
 using Ixtelin.Synapse3.Common;
 using Contract.MappingsLib;
@@ -99,8 +100,16 @@ namespace Ixtelin.Synapse3.SaveRemappedButton
 
 namespace Ixtelin.Synapse3.DynamicTabMenuControl
 {
-    /// <summary>The host's main tab menu; its DataContext is a TabMenuVM.</summary>
-    public class TabMenu : UserControl { }
+    /// <summary>The host's main tab menu; its DataContext is a TabMenuVM, whose current plug-in's name it shows.</summary>
+    public class TabMenu : UserControl
+    {
+        public TabMenu()
+        {
+            var name = new TextBlock();
+            name.SetBinding(TextBlock.TextProperty, new Binding("CurentPlugin.Name"));
+            Content = name;
+        }
+    }
 }
 
 namespace Ixtelin.Synapse3.ViewModel
