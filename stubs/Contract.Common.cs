@@ -140,19 +140,23 @@ namespace Contract.Common
             { 0x53, "Delete" }, { 0x5B, "Windows" }, { 0x5C, "Right Windows" }, { 0x5D, "Menu" }
         };
 
-        public string GetKeyName(ushort scanCode, bool extended, string layout)
+        /// <summary>The scan code's name, an extended key's own name first; null when it has none.</summary>
+        private static string Name(ushort scanCode, bool extended)
         {
             if (extended && extendedNames.TryGetValue(scanCode, out var name))
                 return name;
-            return scanCode < names.Length && names[scanCode] != null ? names[scanCode] : "0x" + scanCode.ToString("X2");
+            return scanCode < names.Length ? names[scanCode] : null;
+        }
+
+        public string GetKeyName(ushort scanCode, bool extended, string layout)
+        {
+            return Name(scanCode, extended) ?? "0x" + scanCode.ToString("X2");
         }
 
         /// <summary>By scan code; a code with no name falls back to the virtual key's name.</summary>
         public string GetKeyName(ushort scanCode, bool extended, ushort virtualKey)
         {
-            if ((extended && extendedNames.ContainsKey(scanCode)) || (scanCode < names.Length && names[scanCode] != null))
-                return GetKeyName(scanCode, extended, (string)null);
-            return ((System.Windows.Forms.Keys)virtualKey).ToString();
+            return Name(scanCode, extended) ?? ((System.Windows.Forms.Keys)virtualKey).ToString();
         }
 
         public void Dispose() { }
