@@ -226,10 +226,11 @@ namespace Ixtelin.Synapse3.Common
 
         public static void UpdateProductNamePosition(bool isButtonListVisible, bool isButtonActionVisible) { }
 
-        /// <summary>Opens or closes a side panel of the customize view.</summary>
+        /// <summary>Opens or closes a side panel of the customize view. A closed panel is hidden but keeps its
+        /// place in layout, so its lists still have their item containers.</summary>
         public static void ShowHideButtonMapping(FrameworkElement panel, bool show, bool isButtonListVisible, bool isButtonActionVisible, FrameworkElement dummy = null, int width = 227)
         {
-            panel.Visibility = show ? Visibility.Visible : Visibility.Collapsed;
+            panel.Visibility = show ? Visibility.Visible : Visibility.Hidden;
             if (dummy != null)
                 dummy.Visibility = isButtonListVisible || isButtonActionVisible ? Visibility.Collapsed : Visibility.Visible;
         }
