@@ -70,7 +70,7 @@ namespace Ixtelin.Charlotte4.UI
                 // A keyboard assignment is shown as the default function entry. Both sides are
                 // upper-cased because FunctionName is compared with an upper-cased resource
                 // string.
-                if (objButtonModel.Assignment == Application.Current.TryFindResource("assignmentTypeKeyboard").ToString().ToUpper())
+                if (objButtonModel.Assignment.ToUpper() == Application.Current.TryFindResource("assignmentTypeKeyboard").ToString().ToUpper())
                 {
                     strButtonAction = Application.Current.TryFindResource("Function_DEFAULT").ToString().ToUpper();
                 }

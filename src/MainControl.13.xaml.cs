@@ -93,9 +93,9 @@ namespace Ixtelin.Charlotte4.UI
 
                 // clear selection in button assignment buttons, sensitivity, etc
                 selectedItemToUpdate = "";
-                // Assignment is compared against the upper-cased resource text here, so a Keyboard
-                // assignment stored in another casing falls through to the else branch.
-                if (objButton.Assignment == Application.Current.TryFindResource("assignmentTypeKeyboard").ToString().ToUpper())
+                // Assignment is compared with the resource text ignoring case, as in the check
+                // above.
+                if (objButton.Assignment.ToUpper() == Application.Current.TryFindResource("assignmentTypeKeyboard").ToString().ToUpper())
                 {
                     selectedItemToUpdate = Application.Current.TryFindResource("Function_DEFAULT").ToString().ToUpper();
                 }

@@ -30,11 +30,10 @@ namespace Ixtelin.Charlotte4.UI
         {
             if (objMacro.Type == MacroType.Sequence)
             {
-                // The check uses the current resource string, but a new option takes its text from
-                // the culture dictionary. If the two differ, a duplicate can be added on each
-                // call. Only sequence macros get the option with Id 4. Any other type has it
-                // removed.
-                if (options.Where(t => t.Option.Equals(Application.Current.TryFindResource("Play_Sequence").ToString())).Count() > 0)
+                // The check looks for the option by its Id, since a new option takes its text from
+                // the culture dictionary. Only sequence macros get the option with Id 4. Any other
+                // type has it removed.
+                if (options.Where(t => t.Id == 4).Count() > 0)
                     return;
                 // Only "en-US" reads the English dictionary, and every other culture reads
                 // OthersDictionary. First() throws if the key "Play_Sequence" is missing.

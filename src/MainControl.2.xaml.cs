@@ -48,11 +48,13 @@ namespace Ixtelin.Charlotte4.UI
         private void MainControl_Unloaded(object sender, RoutedEventArgs e)
         {
             // High-contrast reset path returns before any other teardown, so on that path events,
-            // clients, hooks and the DataContext are all left in place for the next load.
+            // clients, hooks and the DataContext are left in place for the next load. Only the
+            // device handler is detached, since the next load attaches it again.
             if (ApplicationSetting.GetApplicationSettingInstance().WindowsHighContrastTheme)
             {
                 //Reset windows high contrast theme
                 ApplicationSetting.GetApplicationSettingInstance().WindowsHighContrastTheme = false;
+                ApplicationSetting.GetApplicationSettingInstance().PlugedDevices.CollectionChanged -= this.PlugedDevices_CollectionChanged;
                 return;
             }
 
@@ -182,7 +184,7 @@ namespace Ixtelin.Charlotte4.UI
         private void MainControl_Loaded(object sender, RoutedEventArgs e)
         {
             // Subscribed on every load and removed on unload, so a load and unload pair leaves
-            // exactly one subscription, except when unload leaves early in high-contrast mode.
+            // exactly one subscription.
             ApplicationSetting.GetApplicationSettingInstance().PlugedDevices.CollectionChanged += PlugedDevices_CollectionChanged;
             RzLogger.UIPerformanceTimeLog("MainControl_Loaded Start");
             StackPanel stackPanel = (StackPanel)this.FindName("MainStack");
@@ -309,8 +311,9 @@ namespace Ixtelin.Charlotte4.UI
                 Charlotte4CustomizeViewControl.AssignmentBinding();
                 ButtonAssignmentList.ItemsSource = objCharlotte6VM.GetCharlotte4.SelectedProfile.GetSetButtonGroup;
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                RzLogger.WriteLine("Exception:" + ex);
             }
         }
 
@@ -503,8 +506,8 @@ namespace Ixtelin.Charlotte4.UI
                             SetKeyCodeVal(pressedKeyName);
                             EnableCancelSaveButton();
                         }
-                        StopKeyDownTimer();
                     }
+                    StopKeyDownTimer();
                 }
             }));
         }

@@ -95,20 +95,20 @@ namespace Ixtelin.Charlotte4.UI
                     objLocalKeyboardModel.IsEnabled = tempButtonModel.TurboModeKeyboard.IsEnabled;
                     objLocalKeyboardModel.TurboSpeed = tempButtonModel.TurboModeKeyboard.TurboSpeed;
                     TurboModeControl.DataContext = objLocalKeyboardModel;
-                    // The live model gets a new TurboModeModel copied from the local values, so
-                    // edits to the local model do not reach it. The old model, by contrast, holds
+                    // The old model gets a new TurboModeModel copied from the local values, so
+                    // edits to the local model do not reach it. The live model, by contrast, holds
                     // the same local object that is bound to the turbo control.
-                    KeyboardFunctionModel tempModel = (KeyboardFunctionModel)GetSetObjIBaseModel;
+                    KeyboardFunctionModel tempModel = (KeyboardFunctionModel)oldButtonActionBaseModel;
                     
                     
                     tempModel.TurboMode = new TurboModeModel();
                     tempModel.TurboMode.IsEnabled = objLocalKeyboardModel.IsEnabled;
                     tempModel.TurboMode.TurboSpeed = objLocalKeyboardModel.TurboSpeed;
 
-                    KeyboardFunctionModel tempOldModel = (KeyboardFunctionModel)oldButtonActionBaseModel;
-                    // The old model and the turbo control share this object, so later comparisons
+                    KeyboardFunctionModel tempLiveModel = (KeyboardFunctionModel)GetSetObjIBaseModel;
+                    // The live model and the turbo control share this object, so comparisons
                     // against the old model see the edited turbo values.
-                    tempOldModel.TurboMode = objLocalKeyboardModel;
+                    tempLiveModel.TurboMode = objLocalKeyboardModel;
 
                     // The turbo handlers are attached only while the keyboard editor is what the
                     // content host shows. Each one re-checks whether Save and Cancel should be
@@ -137,13 +137,13 @@ namespace Ixtelin.Charlotte4.UI
                     // settings and installs no key hook. Mapping state stays at 1.
                     TurboModeControl.DataContext = objLocalMouseModel;
                     
-                    MouseFunctionModel tempFuncModel = (MouseFunctionModel)GetSetObjIBaseModel;
+                    MouseFunctionModel tempFuncModel = (MouseFunctionModel)oldButtonActionBaseModel;
                     tempFuncModel.TurboMode = new TurboModeModel();
                     tempFuncModel.TurboMode.IsEnabled = objLocalMouseModel.IsEnabled;
                     tempFuncModel.TurboMode.TurboSpeed = objLocalMouseModel.TurboSpeed;
 
-                    MouseFunctionModel tempOldObj = (MouseFunctionModel)oldButtonActionBaseModel;
-                    tempOldObj.TurboMode = objLocalMouseModel;
+                    MouseFunctionModel tempLiveObj = (MouseFunctionModel)GetSetObjIBaseModel;
+                    tempLiveObj.TurboMode = objLocalMouseModel;
 
 
                     if (ButtonAssignmentContent.Content.GetType() == typeof(MouseFunction))

@@ -385,7 +385,7 @@ namespace Ixtelin.Charlotte4.UI
                     model.SelectedLightpac = effectsClient.GetActiveLightPacSync();
                 }
 
-                if (assignment != string.Empty)
+                if (assignment != string.Empty && objLightPacks != null)
                 {
                     IEnumerable<Contract.LightingEffectsLib.LightingEffects> lightPac = from P in objLightPacks
                                                                                         where P.Name == assignment

@@ -223,11 +223,11 @@ namespace Ixtelin.Charlotte4.UI
 				//Update the UI List if there is any change in keyboard/turbo
 				objLocalKeyboardModel.TurboSpeed = ((TurboModeModel)(TurboModeControl.DataContext)).TurboSpeed;
 				// The turbo values are also copied into the local model and into a new
-				// TurboModeModel on the current model, so the list view shows what was saved.
+				// TurboModeModel on the old model, so the saved values are the new baseline.
 				objLocalKeyboardModel.IsEnabled = ((TurboModeModel)(TurboModeControl.DataContext)).IsEnabled;
-				((KeyboardFunctionModel)(GetSetObjIBaseModel)).TurboMode = new TurboModeModel();
-				((KeyboardFunctionModel)(GetSetObjIBaseModel)).TurboMode.IsEnabled = objLocalKeyboardModel.IsEnabled;
-				((KeyboardFunctionModel)(GetSetObjIBaseModel)).TurboMode.TurboSpeed = objLocalKeyboardModel.TurboSpeed;
+				((KeyboardFunctionModel)(oldButtonActionBaseModel)).TurboMode = new TurboModeModel();
+				((KeyboardFunctionModel)(oldButtonActionBaseModel)).TurboMode.IsEnabled = objLocalKeyboardModel.IsEnabled;
+				((KeyboardFunctionModel)(oldButtonActionBaseModel)).TurboMode.TurboSpeed = objLocalKeyboardModel.TurboSpeed;
 				// The captured key fields are reset after use. The next keyboard save then falls
 				// back to the mapped key unless a new key is captured.
 				scanCode = 0;
@@ -252,9 +252,9 @@ namespace Ixtelin.Charlotte4.UI
 				//Update the UI List if there is any change in keyboard/turbo
 				objLocalMouseModel.TurboSpeed = ((TurboModeModel)(TurboModeControl.DataContext)).TurboSpeed;
 				objLocalMouseModel.IsEnabled = ((TurboModeModel)(TurboModeControl.DataContext)).IsEnabled;
-				((MouseFunctionModel)(GetSetObjIBaseModel)).TurboMode = new TurboModeModel();
-				((MouseFunctionModel)(GetSetObjIBaseModel)).TurboMode.IsEnabled = objLocalMouseModel.IsEnabled;
-				((MouseFunctionModel)(GetSetObjIBaseModel)).TurboMode.TurboSpeed = objLocalMouseModel.TurboSpeed;
+				((MouseFunctionModel)(oldButtonActionBaseModel)).TurboMode = new TurboModeModel();
+				((MouseFunctionModel)(oldButtonActionBaseModel)).TurboMode.IsEnabled = objLocalMouseModel.IsEnabled;
+				((MouseFunctionModel)(oldButtonActionBaseModel)).TurboMode.TurboSpeed = objLocalMouseModel.TurboSpeed;
 
 				// The displayed label is matched to the localized name, ignoring case with
 				// ToUpper. A label that matches none of these branches leaves MouseAssignment at
@@ -313,15 +313,13 @@ namespace Ixtelin.Charlotte4.UI
 				else if (((MouseFunctionModel)getSetObjIBaseModel).SelectedFunction.Function.ToUpper() == UtilityFunctions.GetLocalizedValue(MouseAssignmentType.FifthButton).ToUpper())
 				{
 					
-					// The fifth button is saved as Left and the fourth as Right. These are the
-					// same values used for scroll left and scroll right above.
-					objMapping.MouseGroup.MouseAssignment = MouseAssignment.Left;
+					objMapping.MouseGroup.MouseAssignment = MouseAssignment.FifthButton;
 				}
 
 				else if (((MouseFunctionModel)getSetObjIBaseModel).SelectedFunction.Function.ToUpper() == UtilityFunctions.GetLocalizedValue(MouseAssignmentType.FourthButton).ToUpper())
 				{
 					
-					objMapping.MouseGroup.MouseAssignment = MouseAssignment.Right;
+					objMapping.MouseGroup.MouseAssignment = MouseAssignment.FourthButton;
 				}
 
 

@@ -109,7 +109,7 @@ namespace Ixtelin.Charlotte4.UI
                     }
                     else if (getSetObjIBaseModel.GetType() == typeof(LaunchProgramsModel))
                     {
-                        if (objButton.AssignmentValue != ((LaunchProgramsModel)getSetObjIBaseModel).ProgramPath || objButton.AssignmentValue != ((LaunchProgramsModel)getSetObjIBaseModel).SiteAddress)
+                        if (objButton.AssignmentValue != ((LaunchProgramsModel)getSetObjIBaseModel).ProgramPath && objButton.AssignmentValue != ((LaunchProgramsModel)getSetObjIBaseModel).SiteAddress)
                         {
                             retValue = true;
                         }

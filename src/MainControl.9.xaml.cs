@@ -178,6 +178,10 @@ namespace Ixtelin.Charlotte4.UI
                                 filteredButtonList.FirstOrDefault().AssignmentValue = UtilityFunctions.GetLocalizedValue(MouseAssignmentType.MiddleClick);
                             else if (objMapping.MouseGroup.MouseAssignment == MouseAssignment.ThumbButton1)
                                 filteredButtonList.FirstOrDefault().AssignmentValue = UtilityFunctions.GetLocalizedValue(MouseAssignmentType.ThumbButton1);
+                            else if (objMapping.MouseGroup.MouseAssignment == MouseAssignment.FourthButton)
+                                filteredButtonList.FirstOrDefault().AssignmentValue = UtilityFunctions.GetLocalizedValue(MouseAssignmentType.FourthButton);
+                            else if (objMapping.MouseGroup.MouseAssignment == MouseAssignment.FifthButton)
+                                filteredButtonList.FirstOrDefault().AssignmentValue = UtilityFunctions.GetLocalizedValue(MouseAssignmentType.FifthButton);
 
                             filteredButtonList.FirstOrDefault().Assignment = UtilityFunctions.GetStringValue(AssignmentType.Mouse);
                             // Turbo state and speed are copied as stored. No range check is made
@@ -643,7 +647,8 @@ namespace Ixtelin.Charlotte4.UI
                         else if (objMapping.MappingGroup == MappingGroup.KeyboardMapping)
                         {
                             string strAssignmentValue = string.Empty;
-                            // With no key group, the assignment text stays empty.
+                            // With no key group, the assignment text stays empty and the turbo
+                            // settings are kept.
                             if (objMapping.KeyGroup != null)
                             {
                                 // The text is the modifier name followed by the key name. The key
@@ -662,8 +667,11 @@ namespace Ixtelin.Charlotte4.UI
                             }
                             filteredButtonList.FirstOrDefault().ButtonAssignmentModel = new KeyboardFunctionModel();
                             filteredButtonList.FirstOrDefault().Assignment = UtilityFunctions.GetStringValue(AssignmentType.KeyboardFunction);
-                            filteredButtonList.FirstOrDefault().TurboModeKeyboard.IsEnabled = objMapping.KeyGroup.TurboMode.IsTurbo;
-                            filteredButtonList.FirstOrDefault().TurboModeKeyboard.TurboSpeed = objMapping.KeyGroup.TurboMode.KeysPerSecond;
+                            if (objMapping.KeyGroup != null)
+                            {
+                                filteredButtonList.FirstOrDefault().TurboModeKeyboard.IsEnabled = objMapping.KeyGroup.TurboMode.IsTurbo;
+                                filteredButtonList.FirstOrDefault().TurboModeKeyboard.TurboSpeed = objMapping.KeyGroup.TurboMode.KeysPerSecond;
+                            }
                         }
                         else if (objMapping.MappingGroup == MappingGroup.DisableMapping)
                         {

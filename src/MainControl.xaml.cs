@@ -269,8 +269,9 @@ namespace Ixtelin.Charlotte4.UI
             objCharlotte6VM = new Charlotte5VM(customizeTabBusyAnimation, System.Threading.SynchronizationContext.Current);
             this.DataContext = objCharlotte6VM;
             dec = DeviceEventsClient.getInstance();
-            // The parameterless constructor also subscribes to this event, so building the control
-            // that way and then calling this method attaches the handler twice.
+            // The parameterless constructor also subscribes to this event, so the handler is
+            // removed first to keep a single subscription.
+            Application.Current.MainWindow.SizeChanged -= MainWindow_SizeChanged;
             Application.Current.MainWindow.SizeChanged += MainWindow_SizeChanged;
             dec.OnProfileChanged += Dec_OnProfileChanged;
             dec.OnMappingsChanged += Dec_OnMappingsChanged;
@@ -485,8 +486,7 @@ namespace Ixtelin.Charlotte4.UI
         private void Dec_OnMappingsChanged(Mappings mappings)
         {
             // Runs asynchronously on the UI thread because the event can arrive on another thread.
-            // Any failure while reloading is swallowed, which leaves the previous key status on
-            // screen.
+            // A failure while reloading is logged and leaves the previous key status on screen.
             Dispatcher.BeginInvoke(new Action(() =>
             {
                 try
@@ -495,8 +495,9 @@ namespace Ixtelin.Charlotte4.UI
                     LoadKeysStatus(objCharlotte6VM.SelectedProfile.IsDualMode);
                     Charlotte4CustomizeViewControl.AssignmentBinding();
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    RzLogger.WriteLine("Exception:" + ex);
                 }
             }));
         }

@@ -61,7 +61,9 @@ namespace Contract.MappingsLib
         ThirdClick,
         MiddleButton = ThirdClick,
         XYScroll,
-        ThumbButton1
+        ThumbButton1,
+        FourthButton,
+        FifthButton
     }
 
     /// <summary>0, the value of a new group, is no action.</summary>
