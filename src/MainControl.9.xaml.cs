@@ -653,8 +653,11 @@ namespace Ixtelin.Charlotte4.UI
                             {
                                 // The text is the modifier name followed by the key name. The key
                                 // name is resolved with the Extended flag from the modifier flags.
+                                // The turbo settings are read from the same group.
                                 strAssignmentValue = RzKeyConverter.GetRzModifierName((int)objMapping.KeyGroup.KeyAssignment.Modifier);
                                 strAssignmentValue += _keyLib.GetKeyName(objMapping.KeyGroup.KeyAssignment.Scancode, objMapping.KeyGroup.KeyAssignment.Modifier.HasFlag(Modifier.Extended), objMapping.KeyGroup.KeyAssignment.VirtualKey);
+                                filteredButtonList.FirstOrDefault().TurboModeKeyboard.IsEnabled = objMapping.KeyGroup.TurboMode.IsTurbo;
+                                filteredButtonList.FirstOrDefault().TurboModeKeyboard.TurboSpeed = objMapping.KeyGroup.TurboMode.KeysPerSecond;
                             }
 
                             filteredButtonList.FirstOrDefault().AssignmentValue = strAssignmentValue;
@@ -667,11 +670,6 @@ namespace Ixtelin.Charlotte4.UI
                             }
                             filteredButtonList.FirstOrDefault().ButtonAssignmentModel = new KeyboardFunctionModel();
                             filteredButtonList.FirstOrDefault().Assignment = UtilityFunctions.GetStringValue(AssignmentType.KeyboardFunction);
-                            if (objMapping.KeyGroup != null)
-                            {
-                                filteredButtonList.FirstOrDefault().TurboModeKeyboard.IsEnabled = objMapping.KeyGroup.TurboMode.IsTurbo;
-                                filteredButtonList.FirstOrDefault().TurboModeKeyboard.TurboSpeed = objMapping.KeyGroup.TurboMode.KeysPerSecond;
-                            }
                         }
                         else if (objMapping.MappingGroup == MappingGroup.DisableMapping)
                         {
