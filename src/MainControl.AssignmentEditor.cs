@@ -64,7 +64,7 @@ namespace Ixtelin.Charlotte4.UI
                 // Ends up as the first focused button across all groups, searched in group order.
                 // It keeps its value only if a group has no focused button.
                 ButtonModel tempButtonModel = new ButtonModel();
-                foreach (ButtonGroup item in this.objCharlotte6VM.SelectedProfile.GetSetButtonGroup)
+                foreach (ButtonGroup item in this.objCharlotte5VM.SelectedProfile.GetSetButtonGroup)
                 {
                     tempButtonModel = item.ButtonList.Where((ButtonModel button) => button.IsFocused).FirstOrDefault<ButtonModel>();
                     if (tempButtonModel != null)
@@ -115,11 +115,11 @@ namespace Ixtelin.Charlotte4.UI
                     // enabled.
                     if (ButtonAssignmentContent.Content.GetType() == typeof(KeyboardFunction))
                     {
-                        GetKeyCodeControl().KeyUp += new KeyEventHandler(MainControl_KeyUp);
-                        (TurboModeControl.FindName("chkEnableTurbo") as CheckBox).Checked += new RoutedEventHandler(this.MainControl_Checked);
-                        (TurboModeControl.FindName("chkEnableTurbo") as CheckBox).Unchecked += new RoutedEventHandler(this.MainControl_Checked);
-                        (TurboModeControl.FindName("txtTurboSpeed") as TextBox).TextChanged += new TextChangedEventHandler(this.MainControl_TextChanged);
-                        (TurboModeControl.FindName("singleTickSlider") as Slider).ValueChanged += new RoutedPropertyChangedEventHandler<double>(this.MainControl_ValueChanged);
+                        GetKeyCodeControl().KeyUp += new KeyEventHandler(KeyCodeControl_KeyUp);
+                        (TurboModeControl.FindName("chkEnableTurbo") as CheckBox).Checked += new RoutedEventHandler(this.TurboModeControl_Checked);
+                        (TurboModeControl.FindName("chkEnableTurbo") as CheckBox).Unchecked += new RoutedEventHandler(this.TurboModeControl_Checked);
+                        (TurboModeControl.FindName("txtTurboSpeed") as TextBox).TextChanged += new TextChangedEventHandler(this.TurboModeControl_TextChanged);
+                        (TurboModeControl.FindName("singleTickSlider") as Slider).ValueChanged += new RoutedPropertyChangedEventHandler<double>(this.TurboModeControl_ValueChanged);
                     }
 
                 }
@@ -148,10 +148,10 @@ namespace Ixtelin.Charlotte4.UI
 
                     if (ButtonAssignmentContent.Content.GetType() == typeof(MouseFunction))
                     {
-                        (TurboModeControl.FindName("chkEnableTurbo") as CheckBox).Checked += new RoutedEventHandler(this.MainControl_Checked);
-                        (TurboModeControl.FindName("chkEnableTurbo") as CheckBox).Unchecked += new RoutedEventHandler(this.MainControl_Checked);
-                        (TurboModeControl.FindName("txtTurboSpeed") as TextBox).TextChanged += new TextChangedEventHandler(this.MainControl_TextChanged);
-                        (TurboModeControl.FindName("singleTickSlider") as Slider).ValueChanged += new RoutedPropertyChangedEventHandler<double>(this.MainControl_ValueChanged);
+                        (TurboModeControl.FindName("chkEnableTurbo") as CheckBox).Checked += new RoutedEventHandler(this.TurboModeControl_Checked);
+                        (TurboModeControl.FindName("chkEnableTurbo") as CheckBox).Unchecked += new RoutedEventHandler(this.TurboModeControl_Checked);
+                        (TurboModeControl.FindName("txtTurboSpeed") as TextBox).TextChanged += new TextChangedEventHandler(this.TurboModeControl_TextChanged);
+                        (TurboModeControl.FindName("singleTickSlider") as Slider).ValueChanged += new RoutedPropertyChangedEventHandler<double>(this.TurboModeControl_ValueChanged);
                     }
 
                 }
@@ -189,19 +189,19 @@ namespace Ixtelin.Charlotte4.UI
 				this.btnButtonAssignmentCancel.IsEnabled = false;
 			}
 		}
-		private void MainControl_ValueChanged(object sender, RoutedPropertyChangedEventArgs<double> e)
+		private void TurboModeControl_ValueChanged(object sender, RoutedPropertyChangedEventArgs<double> e)
 		{
-			this.MainControl_Checked(null, null);
+			this.TurboModeControl_Checked(null, null);
 		}
-		private void MainControl_TextChanged(object sender, TextChangedEventArgs e)
+		private void TurboModeControl_TextChanged(object sender, TextChangedEventArgs e)
 		{
-			this.MainControl_Checked(null, null);
+			this.TurboModeControl_Checked(null, null);
 		}
 		/// <summary>
 		/// Shared check used by the turbo controls and key entry. The sender and arguments are
 		/// never read, so callers pass null.
 		/// </summary>
-		private void MainControl_Checked(object sender, RoutedEventArgs e)
+		private void TurboModeControl_Checked(object sender, RoutedEventArgs e)
 		{
 			if (this.ButtonAssignmentContent.Content != null)
 			{
@@ -229,9 +229,9 @@ namespace Ixtelin.Charlotte4.UI
 				}
 			}
 		}
-		private void MainControl_KeyUp(object sender, KeyEventArgs e)
+		private void KeyCodeControl_KeyUp(object sender, KeyEventArgs e)
 		{
-			this.MainControl_Checked(null, null);
+			this.TurboModeControl_Checked(null, null);
 		}
 		private void GlobalHook_MouseClick(object sender, System.Windows.Forms.MouseEventArgs e)
 		{
@@ -278,7 +278,7 @@ namespace Ixtelin.Charlotte4.UI
 				}
 				else
 				{
-					foreach (ButtonGroup item in objCharlotte6VM.SelectedProfile.GetSetButtonGroup)
+					foreach (ButtonGroup item in objCharlotte5VM.SelectedProfile.GetSetButtonGroup)
 					{
 						IEnumerable<ButtonModel> focusedButton = item.ButtonList.Where(P => P.IsFocused);
 						if (focusedButton.Count() > 0)

@@ -21,9 +21,9 @@ namespace Ixtelin.Charlotte4.UI
         /// <summary>
         /// Updates the assignment UI logic
         /// </summary>
-        /// <param name="cChoice"><see cref="string"/></param>
+        /// <param name="choice"><see cref="string"/></param>
         /// <param name="assignment"><see cref="IBaseModel"/></param>
-        public void UpdateAssignmentUI(string cChoice, string assignment)
+        public void UpdateAssignmentUI(string choice, string assignment)
         {
             // Both the message tag and the invalid-function notice are reset on every call, so
             // state from a previous choice never carries over.
@@ -32,7 +32,7 @@ namespace Ixtelin.Charlotte4.UI
 
             // The choice is matched case-insensitively against localized resource text. Each key
             // must exist, because TryFindResource returns null and ToString would then throw.
-            if (cChoice.ToUpper().Equals((Application.Current.TryFindResource("Function_DEFAULT").ToString().ToUpper())))
+            if (choice.ToUpper().Equals((Application.Current.TryFindResource("Function_DEFAULT").ToString().ToUpper())))
             {
                 DefaultModel model = new DefaultModel();
 
@@ -48,7 +48,7 @@ namespace Ixtelin.Charlotte4.UI
                 // state rather than a blank model.
                 oldButtonActionBaseModel = model.Copy<DefaultModel>() as IBaseModel;
             }
-            else if (cChoice.ToUpper().Equals((Application.Current.TryFindResource("Function_MOUSE_FUNCTION").ToString().ToUpper())))
+            else if (choice.ToUpper().Equals((Application.Current.TryFindResource("Function_MOUSE_FUNCTION").ToString().ToUpper())))
             {
                 MouseFunctionModel model = new MouseFunctionModel();
 
@@ -63,21 +63,21 @@ namespace Ixtelin.Charlotte4.UI
                 oldButtonActionBaseModel = model.Copy<MouseFunctionModel>() as IBaseModel;
                 (GetSetObjIBaseModel as MouseFunctionModel).PropertyChanged += MouseModel_PropertyChanged;
             }
-            else if (cChoice.ToUpper().Equals((Application.Current.TryFindResource("Function_KEYBOARD_FUNCTION").ToString().ToUpper())))
+            else if (choice.ToUpper().Equals((Application.Current.TryFindResource("Function_KEYBOARD_FUNCTION").ToString().ToUpper())))
             {
                 KeyboardFunctionModel model = new KeyboardFunctionModel();
                 // This branch does not read the assignment argument. The value comes from the
                 // current button name and whether the profile is in dual mode.
                 model.RebindKeyTo = _keyboardFunctionCommon.GetKeyboardFunctionAssignmentValue(new ButtonKeyAssignment
                 {
-                    ButtonKey = objCharlotte6VM.GetCharlotte4.ButtonActionName,
-                    IsHyperShift = objCharlotte6VM.GetCharlotte4.SelectedProfile.IsDualMode
+                    ButtonKey = objCharlotte5VM.GetCharlotte4.ButtonActionName,
+                    IsHyperShift = objCharlotte5VM.GetCharlotte4.SelectedProfile.IsDualMode
                 });
 
                 GetSetObjIBaseModel = model;
                 oldButtonActionBaseModel = model.Copy<KeyboardFunctionModel>() as IBaseModel;
             }
-            else if (cChoice.ToUpper().Equals((Application.Current.TryFindResource("Function_Text").ToString().ToUpper())))
+            else if (choice.ToUpper().Equals((Application.Current.TryFindResource("Function_Text").ToString().ToUpper())))
             {
                 TextFunctionModel model = new TextFunctionModel();
 
@@ -89,7 +89,7 @@ namespace Ixtelin.Charlotte4.UI
                 GetSetObjIBaseModel = model;
                 oldButtonActionBaseModel = model.Copy<TextFunctionModel>() as IBaseModel;
             }
-            else if (cChoice.ToUpper().Equals((Application.Current.TryFindResource("Function_SENSITIVITY").ToString().ToUpper())))
+            else if (choice.ToUpper().Equals((Application.Current.TryFindResource("Function_SENSITIVITY").ToString().ToUpper())))
             {
                 SensitivityModel model = new SensitivityModel(false);
 
@@ -120,14 +120,14 @@ namespace Ixtelin.Charlotte4.UI
 
                 GetSetObjIBaseModel = model;
                 oldButtonActionBaseModel = model.Copy<SensitivityModel>() as IBaseModel;
-                (GetSetObjIBaseModel as SensitivityModel).PropertyChanged += ObjSensitivityModel_PropertyChanged;
+                (GetSetObjIBaseModel as SensitivityModel).PropertyChanged += SensitivityModel_PropertyChanged;
             }
-            else if (cChoice.ToUpper().Equals((Application.Current.TryFindResource("Function_INTERDEVICE").ToString().ToUpper())))
+            else if (choice.ToUpper().Equals((Application.Current.TryFindResource("Function_INTERDEVICE").ToString().ToUpper())))
             {
                 // The interdevice assignment is pipe-separated: product ID, edition ID, option,
                 // then option-specific parts. The first two are parsed as UInt16, so a value above
                 // 65535 throws OverflowException and non-numeric text throws FormatException.
-                InterdeviceModel model = new InterdeviceModel(objCharlotte6VM.GetCharlotte4.SelectedProfile.IsDualMode);
+                InterdeviceModel model = new InterdeviceModel(objCharlotte5VM.GetCharlotte4.SelectedProfile.IsDualMode);
 
                 // assignment includes deviceId, edition id, and associated selected mapping
                 model.ConnectedDevices = Ixtelin.Synapse3.InterdeviceControl.InterdeviceHelper.GetConnectedDevices(false);
@@ -305,11 +305,11 @@ namespace Ixtelin.Charlotte4.UI
                 oldButtonActionBaseModel = model.Copy<InterdeviceModel>() as InterdeviceModel;
                 (GetSetObjIBaseModel as InterdeviceModel).PropertyChanged += InterdeviceModel_PropertyChanged;
             }
-            else if (cChoice.ToUpper().Equals(Application.Current.TryFindResource("Function_MACRO").ToString().ToUpper()))
+            else if (choice.ToUpper().Equals(Application.Current.TryFindResource("Function_MACRO").ToString().ToUpper()))
             {
                 UpdateMacroSettings(assignment);
             }
-            else if (cChoice.ToUpper().Equals(Application.Current.TryFindResource("Function_SWITCH_PROFILE").ToString().ToUpper()))
+            else if (choice.ToUpper().Equals(Application.Current.TryFindResource("Function_SWITCH_PROFILE").ToString().ToUpper()))
             {
                 SwitchProfileModel model = new SwitchProfileModel();
                 model.AllProfiles = objProfileControllerClient.GetProfilesByDeviceHandle(ApplicationSetting.GetApplicationSettingInstance().CurrentDevice.Handle);
@@ -374,7 +374,7 @@ namespace Ixtelin.Charlotte4.UI
                     (GetSetObjIBaseModel as SwitchProfileModel).PropertyChanged += SwitchProfileModel_PropertyChanged;
                 }
             }
-            else if (cChoice.ToUpper().Equals(Application.Current.TryFindResource("Function_Switch").ToString().ToUpper()))
+            else if (choice.ToUpper().Equals(Application.Current.TryFindResource("Function_Switch").ToString().ToUpper()))
             {
                 SwitchLightingModel model = new SwitchLightingModel();
                 model.AllLightpacs = objLightPacks;
@@ -405,7 +405,7 @@ namespace Ixtelin.Charlotte4.UI
                     (GetSetObjIBaseModel as SwitchLightingModel).PropertyChanged += SwitchLightingModel_PropertyChanged;
                 }
             }
-            else if (cChoice.ToUpper().Equals(Application.Current.TryFindResource("Function_LAUNCH_PROGRAM").ToString().ToUpper()))
+            else if (choice.ToUpper().Equals(Application.Current.TryFindResource("Function_LAUNCH_PROGRAM").ToString().ToUpper()))
             {
                 LaunchProgramsModel model = new LaunchProgramsModel();
 
@@ -440,7 +440,7 @@ namespace Ixtelin.Charlotte4.UI
                 // This replaces the blank snapshot made above with a copy of the parsed values.
                 oldButtonActionBaseModel = model.Copy<LaunchProgramsModel>() as IBaseModel;
             }
-            else if (cChoice.ToUpper().Equals(Application.Current.TryFindResource("Function_MULTIMEDIA").ToString().ToUpper()))
+            else if (choice.ToUpper().Equals(Application.Current.TryFindResource("Function_MULTIMEDIA").ToString().ToUpper()))
             {
                 MultimediaModel model = new MultimediaModel();
 
@@ -454,7 +454,7 @@ namespace Ixtelin.Charlotte4.UI
                 oldButtonActionBaseModel = model.Copy<MultimediaModel>() as IBaseModel;
                 (GetSetObjIBaseModel as MultimediaModel).PropertyChanged += MultimediaModel_PropertyChanged;
             }
-            else if (cChoice.ToUpper().Equals(Application.Current.TryFindResource("Function_WINDOWS_8_CHARMS").ToString().ToUpper()))
+            else if (choice.ToUpper().Equals(Application.Current.TryFindResource("Function_WINDOWS_8_CHARMS").ToString().ToUpper()))
             {
                 Windows8CharmsModel model = new Windows8CharmsModel();
 
@@ -466,9 +466,9 @@ namespace Ixtelin.Charlotte4.UI
 
                 GetSetObjIBaseModel = model;
                 oldButtonActionBaseModel = model.Copy<Windows8CharmsModel>() as IBaseModel;
-                (GetSetObjIBaseModel as Windows8CharmsModel).PropertyChanged += Window8CharmsModel_PropertyChanged;
+                (GetSetObjIBaseModel as Windows8CharmsModel).PropertyChanged += Windows8CharmsModel_PropertyChanged;
             }
-            else if (cChoice.ToUpper().Equals((Application.Current.TryFindResource("Function_WINDOWS_SHORTCUTS").ToString().ToUpper())))
+            else if (choice.ToUpper().Equals((Application.Current.TryFindResource("Function_WINDOWS_SHORTCUTS").ToString().ToUpper())))
             {
                 WindowsShortcutsModel model = new WindowsShortcutsModel();
 
@@ -480,16 +480,16 @@ namespace Ixtelin.Charlotte4.UI
 
                 GetSetObjIBaseModel = model;
                 oldButtonActionBaseModel = model.Copy<WindowsShortcutsModel>() as IBaseModel;
-                (GetSetObjIBaseModel as WindowsShortcutsModel).PropertyChanged += WindowShortcutsModel_PropertyChanged;
+                (GetSetObjIBaseModel as WindowsShortcutsModel).PropertyChanged += WindowsShortcutsModel_PropertyChanged;
             }
-            else if (cChoice.ToUpper().Equals(Application.Current.TryFindResource("Function_DISABLE").ToString().ToUpper()))
+            else if (choice.ToUpper().Equals(Application.Current.TryFindResource("Function_DISABLE").ToString().ToUpper()))
             {
                 DisableModel model = new DisableModel();
 
                 GetSetObjIBaseModel = model;
                 oldButtonActionBaseModel = model.Copy<DisableModel>() as IBaseModel;
             }
-            else if (cChoice.ToUpper().Equals(Application.Current.TryFindResource("Function_IXTELIN_HYPERSHIFT").ToString().ToUpper()))
+            else if (choice.ToUpper().Equals(Application.Current.TryFindResource("Function_IXTELIN_HYPERSHIFT").ToString().ToUpper()))
             {
                 HypershiftModel model = new HypershiftModel();
 

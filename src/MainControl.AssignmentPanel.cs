@@ -33,7 +33,7 @@ namespace Ixtelin.Charlotte4.UI
             ButtonModel objButton = null;
 
             // Get current button being modified
-            foreach (var objButtonGroup in this.objCharlotte6VM.SelectedProfile.GetSetButtonGroup)
+            foreach (var objButtonGroup in this.objCharlotte5VM.SelectedProfile.GetSetButtonGroup)
             {
                 // Only the first focused button across all groups is taken; if none is focused the
                 // whole restore is skipped and the Cancel/Save buttons stay enabled.
@@ -404,10 +404,10 @@ namespace Ixtelin.Charlotte4.UI
 
 
 
-            this.ButtonAssignmentList.ItemsSource = objCharlotte6VM.GetCharlotte4.SelectedProfile.GetSetButtonGroup;
+            this.ButtonAssignmentList.ItemsSource = objCharlotte5VM.GetCharlotte4.SelectedProfile.GetSetButtonGroup;
 
             // The first group holds the top-view image, so the group list must not be empty here.
-            objCharlotte6VM.GetCharlotte4.SelectedProfile.GetSetButtonGroup[0].GroupImage = topViewImage;
+            objCharlotte5VM.GetCharlotte4.SelectedProfile.GetSetButtonGroup[0].GroupImage = topViewImage;
         }
 
         private void ButtonAssignmentContent_PreviewMouseDown(object sender, MouseButtonEventArgs e)
@@ -425,7 +425,7 @@ namespace Ixtelin.Charlotte4.UI
         {
             if (cmbItem_Customized.IsSelected)
             {
-                foreach (var objButtonGroup in objCharlotte6VM.GetCharlotte4.SelectedProfile.GetSetButtonGroup)
+                foreach (var objButtonGroup in objCharlotte5VM.GetCharlotte4.SelectedProfile.GetSetButtonGroup)
                 {
                     // Groups with no mapped button are hidden in the Customized filter; the rest
                     // are shown again.
@@ -438,9 +438,9 @@ namespace Ixtelin.Charlotte4.UI
                     objButtonGroup.IsGroupVisible = true;
                 }
             }
-            else if (cmbItem_AllButtons.IsSelected && objCharlotte6VM != null)
+            else if (cmbItem_AllButtons.IsSelected && objCharlotte5VM != null)
             {
-                foreach (var objButtonGroup in objCharlotte6VM.GetCharlotte4.SelectedProfile.GetSetButtonGroup)
+                foreach (var objButtonGroup in objCharlotte5VM.GetCharlotte4.SelectedProfile.GetSetButtonGroup)
                 {
                     objButtonGroup.IsGroupVisible = true;
                 }
@@ -492,7 +492,7 @@ namespace Ixtelin.Charlotte4.UI
 
             ButtonModel objButton = null;
 
-            foreach (var item in this.objCharlotte6VM.SelectedProfile.GetSetButtonGroup)
+            foreach (var item in this.objCharlotte5VM.SelectedProfile.GetSetButtonGroup)
             {
                 objButton = item.ButtonList.Where(obj => obj.IsFocused == true).FirstOrDefault();
 
@@ -520,18 +520,18 @@ namespace Ixtelin.Charlotte4.UI
 
         private void UpdateDisabledKeys(bool isInGame = false)
         {
-            var isDisableWindowsKey = objCharlotte6VM.SelectedProfile.GetGamingMode.IsDisableWindowsKey;
-            var isDisableAltTab = objCharlotte6VM.SelectedProfile.GetGamingMode.IsDisableAltTab;
-            var isDisableAltF4 = objCharlotte6VM.SelectedProfile.GetGamingMode.IsDisableAltF4;
+            var isDisableWindowsKey = objCharlotte5VM.SelectedProfile.GetGamingMode.IsDisableWindowsKey;
+            var isDisableAltTab = objCharlotte5VM.SelectedProfile.GetGamingMode.IsDisableAltTab;
+            var isDisableAltF4 = objCharlotte5VM.SelectedProfile.GetGamingMode.IsDisableAltF4;
 
 
 
             // In gaming mode, or when in game, the Windows key follows the profile's disable
             // setting; otherwise it depends on the dual-mode state.
-            if (objCharlotte6VM.SelectedProfile.GetGamingMode.GamingModeState == (int)GamingModeState.Enabled || isInGame)
+            if (objCharlotte5VM.SelectedProfile.GetGamingMode.GamingModeState == (int)GamingModeState.Enabled || isInGame)
             {
                 var objButton =
-                    objCharlotte6VM.GetCharlotte4.SelectedProfile.GetSetButtonGroup[0].ButtonList.Where(p =>
+                    objCharlotte5VM.GetCharlotte4.SelectedProfile.GetSetButtonGroup[0].ButtonList.Where(p =>
                         p.ButtonKey == "Key_Window").FirstOrDefault();
 
                 // Throws if the first group has no Key_Window button.
@@ -542,7 +542,7 @@ namespace Ixtelin.Charlotte4.UI
             {
                 //To diable wintab's windows key when switching to dual profile
                 var objButton =
-                    objCharlotte6VM.GetCharlotte4.SelectedProfile.GetSetButtonGroup[0].ButtonList.Where(p =>
+                    objCharlotte5VM.GetCharlotte4.SelectedProfile.GetSetButtonGroup[0].ButtonList.Where(p =>
                         p.ButtonKey == "Key_Window").FirstOrDefault();
 
                 DisableHypershiftButtonInHypershiftMode(objButton);
@@ -553,7 +553,7 @@ namespace Ixtelin.Charlotte4.UI
             {
                 if (this.ButtonAssignmentList != null)
                 {
-                    this.ButtonAssignmentList.ItemsSource = this.objCharlotte6VM.GetCharlotte4.SelectedProfile.GetSetButtonGroup;
+                    this.ButtonAssignmentList.ItemsSource = this.objCharlotte5VM.GetCharlotte4.SelectedProfile.GetSetButtonGroup;
                 }
             });
         }
@@ -562,7 +562,7 @@ namespace Ixtelin.Charlotte4.UI
         {
             // The key is disabled only when it holds a Hypershift assignment in dual mode; every
             // other case enables it.
-            if (objCharlotte6VM.GetCharlotte4.SelectedProfile.IsDualMode)
+            if (objCharlotte5VM.GetCharlotte4.SelectedProfile.IsDualMode)
             {
                 if (objButton.ButtonAssignmentModel is HypershiftModel)
                 {
@@ -637,7 +637,7 @@ namespace Ixtelin.Charlotte4.UI
                 if (assignmentMacroValue.Length > 3)
                     objMacrosConfigrationModel.RepeatCount = Convert.ToInt16(assignmentMacroValue[3]);
 
-                UpdateMacroPaybackSettings(macro.FirstOrDefault(), objMacrosConfigrationModel.PlaybackOptions);
+                UpdateMacroPlaybackSettings(macro.FirstOrDefault(), objMacrosConfigrationModel.PlaybackOptions);
 
                 // Throws if the named macro is not among the available macros. Simple macros
                 // always use Loop playback, whatever id was stored.
@@ -650,7 +650,7 @@ namespace Ixtelin.Charlotte4.UI
             {
                 objMacrosConfigrationModel.SelectedMacro = objMacrosConfigrationModel.AvailableMacros.FirstOrDefault();
 
-                UpdateMacroPaybackSettings(objMacrosConfigrationModel.SelectedMacro, objMacrosConfigrationModel.PlaybackOptions);
+                UpdateMacroPlaybackSettings(objMacrosConfigrationModel.SelectedMacro, objMacrosConfigrationModel.PlaybackOptions);
 
                 if (objMacrosConfigrationModel.SelectedMacro.Type == Contract.MacroLib.MacroType.SimpleMacro)
                     objMacrosConfigrationModel.SelectedPlybackOption = objMacrosConfigrationModel.PlaybackOptions.Where(p => p.Id == (int)Playback.Loop).FirstOrDefault();

@@ -69,21 +69,21 @@ namespace Ixtelin.Charlotte4.UI
             this.DataContext.As<Charlotte5VM>().GetCharlotte4.IsCallFromUI = true;
         }
 
-        private void RefresButtonGroup(bool isHyperShift)
+        private void RefreshButtonGroup(bool isHyperShift)
         {
             // When no list was loaded, the existing button groups are reused as they are, but
             // visibility and defaults are still recomputed on them.
             if (btnGroupListJson != null)
-                objCharlotte6VM.SelectedProfile.GetSetButtonGroup = JsonConvert.DeserializeObject<ObservableCollection<ButtonGroup>>(btnGroupListJson);
+                objCharlotte5VM.SelectedProfile.GetSetButtonGroup = JsonConvert.DeserializeObject<ObservableCollection<ButtonGroup>>(btnGroupListJson);
 
-            Synapse3.ButtonAssignmentFunctionHelper.ButtonAssignmentFunctionHelper.HideFunctionBasedOnModulesInstalled(objCharlotte6VM.SelectedProfile.GetSetButtonGroup);
+            Synapse3.ButtonAssignmentFunctionHelper.ButtonAssignmentFunctionHelper.HideFunctionBasedOnModulesInstalled(objCharlotte5VM.SelectedProfile.GetSetButtonGroup);
 
             {
                 int defaultValueIndex;
                 TextInfo title = Thread.CurrentThread.CurrentCulture.TextInfo;
                 // Only the first button group gets visibility and default-label handling; the
                 // other groups keep their deserialized values.
-                foreach (ButtonModel objbtn in objCharlotte6VM.SelectedProfile.GetSetButtonGroup[0].ButtonList)
+                foreach (ButtonModel objbtn in objCharlotte5VM.SelectedProfile.GetSetButtonGroup[0].ButtonList)
                 {
                     defaultValueIndex = -1;
 
@@ -138,7 +138,7 @@ namespace Ixtelin.Charlotte4.UI
             }
 
             if (isHyperShift)
-                objCharlotte6VM.SelectedProfile.GetSetButtonGroup.ToList().ForEach((ButtonGroup p) => { p.ButtonList.ForEach((ButtonModel q) => { q.FunctionList.Where((AssignmentFunctions r) => r.FunctionName == UtilityFunctions.GetStringValue(HyperShiftAssignmentType.DEFAULT).ToUpper()).FirstOrDefault().IsDisabled = true; }); });
+                objCharlotte5VM.SelectedProfile.GetSetButtonGroup.ToList().ForEach((ButtonGroup p) => { p.ButtonList.ForEach((ButtonModel q) => { q.FunctionList.Where((AssignmentFunctions r) => r.FunctionName == UtilityFunctions.GetStringValue(HyperShiftAssignmentType.DEFAULT).ToUpper()).FirstOrDefault().IsDisabled = true; }); });
         }
 
         /// <summary>
@@ -215,7 +215,7 @@ namespace Ixtelin.Charlotte4.UI
                     // The save prompt appears only when a remap is in progress, it differs from
                     // the copy taken before editing, and the click did not come from the remap
                     // flow itself. Cancel keeps the current tab by marking the event handled.
-                    if (oldButtonActionBaseModel != null && GetSetObjIBaseModel != null && !IsFromRemap && !GetSetObjIBaseModel.Compare(oldButtonActionBaseModel))
+                    if (oldButtonActionBaseModel != null && GetSetObjIBaseModel != null && !isFromRemap && !GetSetObjIBaseModel.Compare(oldButtonActionBaseModel))
                     {
                         performSavedRemap = ShowSaveRemappedWindow();
                         if(performSavedRemap == "Cancel")
@@ -225,9 +225,9 @@ namespace Ixtelin.Charlotte4.UI
                             return;
                         }
                     }
-                    // IsFromRemap suppresses only one prompt and is cleared on every tab click
+                    // isFromRemap suppresses only one prompt and is cleared on every tab click
                     // that gets this far.
-                    IsFromRemap = false;
+                    isFromRemap = false;
                     if (this.IsMouseDown == false)
                     {
                         if (this.IsMouseUp == false)
@@ -280,9 +280,9 @@ namespace Ixtelin.Charlotte4.UI
                         // highlighted as if it were still being edited.
                         if(performSavedRemap == "DontSave")
                         {
-                            if (objCharlotte6VM?.SelectedProfile?.GetSetButtonGroup != null)
+                            if (objCharlotte5VM?.SelectedProfile?.GetSetButtonGroup != null)
                             {
-                                foreach (ButtonGroup b in objCharlotte6VM.SelectedProfile.GetSetButtonGroup)
+                                foreach (ButtonGroup b in objCharlotte5VM.SelectedProfile.GetSetButtonGroup)
                                 {
                                     b.ButtonList.ToList().ForEach(c =>
                                     {
@@ -318,7 +318,7 @@ namespace Ixtelin.Charlotte4.UI
                                 if (bLightingTab == true)
                                 {
                                     this.BrightnessControl.OnLoad(hasLogoLighting);
-                                    objCharlotte6VM.SystemLightingVM.OnLoad();
+                                    objCharlotte5VM.SystemLightingVM.OnLoad();
                                     this.LightingEffects.OnLoad();
                                     bLightingTab = false;
                                 }
@@ -339,8 +339,8 @@ namespace Ixtelin.Charlotte4.UI
                                 if (bPerformanceTab == true)
                                 {
                                     this.PerformanceCtl.OnLoad(_pluggedInPerformanceModel, _batteryPerformanceModel);
-                                    this.objCharlotte6VM.MuxControlWithRefreshRateVM.OnLoad();
-                                    this.objCharlotte6VM.ColorProfileVM.OnLoad();
+                                    this.objCharlotte5VM.MuxControlWithRefreshRateVM.OnLoad();
+                                    this.objCharlotte5VM.ColorProfileVM.OnLoad();
                                     bPerformanceTab = false;
                                 }
                                 this.ScreenRefreshCtl.OnLoad();

@@ -49,7 +49,7 @@ namespace Ixtelin.Charlotte4.UI
                 ApplicationSetting._instance.ButtonAction = objButtonModel.ButtonKey;
                 // Focus is cleared on every button in every group of the selected profile, so only
                 // the clicked button is left marked as focused.
-                foreach (var item in objCharlotte6VM.SelectedProfile.GetSetButtonGroup)
+                foreach (var item in objCharlotte5VM.SelectedProfile.GetSetButtonGroup)
                 {
                     item.ButtonList.ToList().ForEach(c => c.IsFocused = false);
                 }
@@ -394,13 +394,13 @@ namespace Ixtelin.Charlotte4.UI
             {
                 if (assignment == string.Empty)
                 {
-                    ((LaunchProgramsModel)this.GetSetObjIBaseModel).PropertyChanged += MainControl_PropertyChanged;
+                    ((LaunchProgramsModel)this.GetSetObjIBaseModel).PropertyChanged += LaunchProgramsModel_PropertyChanged;
                     DisableCancelSaveButton();
 
                 }
                 else
                 {
-                    ((LaunchProgramsModel)this.GetSetObjIBaseModel).PropertyChanged += MainControl_PropertyChanged;
+                    ((LaunchProgramsModel)this.GetSetObjIBaseModel).PropertyChanged += LaunchProgramsModel_PropertyChanged;
                     EnableCancelSaveButton();
                 }
             }
@@ -438,7 +438,7 @@ namespace Ixtelin.Charlotte4.UI
         /// This is valid when a program is selected with a non-empty path, or a website is selected
         /// with a non-empty address.
         /// </summary>
-        void MainControl_PropertyChanged(object sender, PropertyChangedEventArgs e)
+        void LaunchProgramsModel_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
             if (!string.IsNullOrEmpty((sender as LaunchProgramsModel)?.ProgramPath) && (sender as LaunchProgramsModel).SelectedProgram
                 || ((sender as LaunchProgramsModel).SelectedWebsite && !string.IsNullOrEmpty((sender as LaunchProgramsModel)?.SiteAddress)))
@@ -451,7 +451,7 @@ namespace Ixtelin.Charlotte4.UI
         /// Any change of sensitivity type counts as a savable edit. The on-the-fly area follows the
         /// new type.
         /// </summary>
-        void ObjSensitivityModel_PropertyChanged(object sender, PropertyChangedEventArgs e)
+        void SensitivityModel_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
             if (e.PropertyName == "SelectedType")
             {

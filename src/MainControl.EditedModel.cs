@@ -95,7 +95,7 @@ namespace Ixtelin.Charlotte4.UI
                         AvailableMacros = ((MacrosConfigrationModel)value).AvailableMacros,
                         RepeatCount = ((MacrosConfigrationModel)value).RepeatCount
                     };
-                    ((MacrosConfigrationModel)this.getSetObjIBaseModel).PropertyChanged += MainControl_PropertyChanged1;
+                    ((MacrosConfigrationModel)this.getSetObjIBaseModel).PropertyChanged += MacrosConfigurationModel_MacroChanged;
                 }
                 else if (value.GetType() == typeof(LaunchProgramsModel))
                 {
@@ -191,7 +191,7 @@ namespace Ixtelin.Charlotte4.UI
         /// Handles changes on the macro copy. "NewMacro" binds the recorded macro to the focused
         /// button and returns at once. "SelectedMacro" resets the playback defaults.
         /// </summary>
-        private void MainControl_PropertyChanged1(object sender, PropertyChangedEventArgs e)
+        private void MacrosConfigurationModel_MacroChanged(object sender, PropertyChangedEventArgs e)
         {
             if (e.PropertyName == "NewMacro")
             {
@@ -206,28 +206,28 @@ namespace Ixtelin.Charlotte4.UI
 
                 // A focused button is required. If none is focused, objButtonModel is null when
                 // the HID filter below runs.
-                foreach (var list in objCharlotte6VM.SelectedProfile.GetSetButtonGroup)
+                foreach (var list in objCharlotte5VM.SelectedProfile.GetSetButtonGroup)
                 {
                     objButtonModel = list.ButtonList.Where(obj => obj.IsFocused).FirstOrDefault();
                     if (objButtonModel != null)
                         break;
                 }
-                var filterM = new List<Mapping>();
+                var filteredMappings = new List<Mapping>();
                 // A button's mappings are matched by both HID id and HID page, so a button is
                 // identified by the pair, not by the id alone.
-                filterM = objKeyMappingList.MappingList.Where(
+                filteredMappings = objKeyMappingList.MappingList.Where(
                     (Mapping p) => (((Mapping)p).KeyInput.HID_Id == Convert.ToUInt16(objButtonModel.HID) && ((Mapping)p).KeyInput.HID_Page == Convert.ToUInt16(objButtonModel.PageID))
                 ).ToList();
-                var selectedMapping = filterM.FirstOrDefault();
+                var selectedMapping = filteredMappings.FirstOrDefault();
 
                 // In dual mode a button can have both a normal and a secondary-layer mapping. The
                 // secondary-layer one takes precedence when present; otherwise the first match is
                 // used.
-                if (objCharlotte6VM.GetCharlotte4.SelectedProfile.IsDualMode)
+                if (objCharlotte5VM.GetCharlotte4.SelectedProfile.IsDualMode)
                 {
-                    if (filterM.Where(p => p.IsHyperShift).Count() > 0)
+                    if (filteredMappings.Where(p => p.IsHyperShift).Count() > 0)
                     {
-                        selectedMapping = filterM.Where(p => p.IsHyperShift).FirstOrDefault();
+                        selectedMapping = filteredMappings.Where(p => p.IsHyperShift).FirstOrDefault();
                     }
                 }
 
@@ -256,7 +256,7 @@ namespace Ixtelin.Charlotte4.UI
             {
                 // Playback settings are refreshed for the new macro before a default option is
                 // chosen from PlaybackOptions.
-                UpdateMacroPaybackSettings(((MacrosConfigrationModel)sender).SelectedMacro, ((MacrosConfigrationModel)sender).PlaybackOptions);
+                UpdateMacroPlaybackSettings(((MacrosConfigrationModel)sender).SelectedMacro, ((MacrosConfigrationModel)sender).PlaybackOptions);
                 // On-the-fly macros default to the option with Id 4, which is null if the list has
                 // no such entry. All other macros take the first option, so PlaybackOptions must
                 // not be empty.
@@ -290,7 +290,7 @@ namespace Ixtelin.Charlotte4.UI
                 this.lastSelectedButtonModel = null;
 
                 ButtonModel objButtonModel = null;
-                foreach (var list in objCharlotte6VM.SelectedProfile.GetSetButtonGroup)
+                foreach (var list in objCharlotte5VM.SelectedProfile.GetSetButtonGroup)
                 {
                     objButtonModel = list.ButtonList.Where(obj => obj.IsFocused).FirstOrDefault();
                     if (objButtonModel != null)

@@ -188,7 +188,7 @@ namespace Ixtelin.Charlotte4.UI
             btnButtonAssignmentCancel.IsEnabled = true;
         }
 
-        private void Window8CharmsModel_PropertyChanged(object sender, PropertyChangedEventArgs e)
+        private void Windows8CharmsModel_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
             if (e.PropertyName == "SelectedCharm")
             {
@@ -196,7 +196,7 @@ namespace Ixtelin.Charlotte4.UI
             }
         }
 
-        private void WindowShortcutsModel_PropertyChanged(object sender, PropertyChangedEventArgs e)
+        private void WindowsShortcutsModel_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
             if (e.PropertyName == "SelectedShortcut")
             {

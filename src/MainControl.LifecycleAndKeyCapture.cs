@@ -120,7 +120,7 @@ namespace Ixtelin.Charlotte4.UI
             GamingModeControl.UpdateDisableKeys -= this.GamingModeControl_UpdateDisableKeys;
             FunctionKeyControl.FunctionKeyModeChanged -= this.FunctionKeyControl_FunctionKeyModeChanged;
 
-            objCharlotte6VM.MuxControlWithRefreshRateVM.GpuModeChanged -= MuxCtl_GpuModeChanged;
+            objCharlotte5VM.MuxControlWithRefreshRateVM.GpuModeChanged -= MuxCtl_GpuModeChanged;
             custProfile.ReloadProfiles -= this.ReloadProfiles;
             custProfile.ResetProfile -= this.ResetProfile;
             custProfile.InvokeProfileActions -= this.CustProfile_InvokeProfileActions;
@@ -136,7 +136,7 @@ namespace Ixtelin.Charlotte4.UI
                 dec.OnEventResetOnboardMemChanged -= this.Dec_OnEventResetOnboardMemChanged;
             }
 
-            objCharlotte6VM.GetCharlotte4.PropertyChanged -= this.GetCharlotte4_PropertyChanged;
+            objCharlotte5VM.GetCharlotte4.PropertyChanged -= this.GetCharlotte4_PropertyChanged;
 
             bCustomizeTab = false;
             bLightingTab = false;
@@ -167,7 +167,7 @@ namespace Ixtelin.Charlotte4.UI
             BrightnessControl?.Unload();
             GamingModeControl?.Unload();
             ScreenRefreshCtl?.Unload();
-            objCharlotte6VM.MuxControlWithRefreshRateVM?.Unload();
+            objCharlotte5VM.MuxControlWithRefreshRateVM?.Unload();
             GameModeCtl?.Unload();
             ColorCtl?.Unload();
             ((UserControl)this.Charlotte4CustomizeViewControl).DataContext = null;
@@ -229,7 +229,7 @@ namespace Ixtelin.Charlotte4.UI
                         {
                             if (buttonModel.IsInterDeviceNotConnected)
                             {
-                                LoadKeysStatus(objCharlotte6VM.GetCharlotte4.SelectedProfile.IsDualMode);
+                                LoadKeysStatus(objCharlotte5VM.GetCharlotte4.SelectedProfile.IsDualMode);
                                 Charlotte4CustomizeViewControl.AssignmentBinding();
                                 return;
                             }
@@ -246,7 +246,7 @@ namespace Ixtelin.Charlotte4.UI
                         {
                             if (buttonModel.ButtonAssignmentModel is InterdeviceModel)
                             {
-                                LoadKeysStatus(objCharlotte6VM.GetCharlotte4.SelectedProfile.IsDualMode);
+                                LoadKeysStatus(objCharlotte5VM.GetCharlotte4.SelectedProfile.IsDualMode);
                                 Charlotte4CustomizeViewControl.AssignmentBinding();
                                 return;
                             }
@@ -267,25 +267,25 @@ namespace Ixtelin.Charlotte4.UI
                 objProfileList = objProfileControllerClient.GetProfilesByDeviceHandle(ApplicationSetting.GetApplicationSettingInstance().CurrentDevice.Handle);
                 // Except uses Profile equality, so only profiles not already wrapped are added;
                 // profiles deleted on the device are not removed from the list here.
-                foreach (Profile o in objProfileList.Except(objCharlotte6VM.GetProfileList.Select(x => x.DeviceProfile)).ToList())
+                foreach (Profile o in objProfileList.Except(objCharlotte5VM.GetProfileList.Select(x => x.DeviceProfile)).ToList())
                 {
                     Charlotte4Profile objCharlotte4Profile = new Charlotte4Profile();
                     objCharlotte4Profile.DeviceProfile = o;
                     objCharlotte4Profile.ProfileNameLocal = o.Name;
-                    objCharlotte6VM.GetCharlotte4.GetProfileList.Add(objCharlotte4Profile);
+                    objCharlotte5VM.GetCharlotte4.GetProfileList.Add(objCharlotte4Profile);
                 }
                 // Replaced with a new collection sorted by local name, so bindings to the old
                 // instance do not see later changes.
-                objCharlotte6VM.GetProfileList = new ObservableCollection<Charlotte4Profile>(objCharlotte6VM.GetCharlotte4.GetProfileList.OrderBy(o => o.ProfileNameLocal));
+                objCharlotte5VM.GetProfileList = new ObservableCollection<Charlotte4Profile>(objCharlotte5VM.GetCharlotte4.GetProfileList.OrderBy(o => o.ProfileNameLocal));
             }
         }
 
         private void GamingModeControl_UpdateDisableKeys(int state, bool windowsKey, bool isAltTabKey, bool isAltF4Key, bool isGameRunning)
         {
-            objCharlotte6VM.SelectedProfile.GetGamingMode.GamingModeState = state;
-            objCharlotte6VM.SelectedProfile.GetGamingMode.IsDisableWindowsKey = windowsKey;
-            objCharlotte6VM.SelectedProfile.GetGamingMode.IsDisableAltTab = isAltTabKey;
-            objCharlotte6VM.SelectedProfile.GetGamingMode.IsDisableAltF4 = isAltF4Key;
+            objCharlotte5VM.SelectedProfile.GetGamingMode.GamingModeState = state;
+            objCharlotte5VM.SelectedProfile.GetGamingMode.IsDisableWindowsKey = windowsKey;
+            objCharlotte5VM.SelectedProfile.GetGamingMode.IsDisableAltTab = isAltTabKey;
+            objCharlotte5VM.SelectedProfile.GetGamingMode.IsDisableAltF4 = isAltF4Key;
             UpdateDisabledKeys(isGameRunning);
             // Exceptions from the rebinding are swallowed so a failed view update does not
             // interrupt the gaming-mode change.
@@ -307,9 +307,9 @@ namespace Ixtelin.Charlotte4.UI
             try
             {
                 objKeyMappingList = objMappingClient.GetByDeviceHandle(ApplicationSetting.GetApplicationSettingInstance().CurrentDevice.Handle);
-                LoadKeysStatus(objCharlotte6VM.GetCharlotte4.SelectedProfile.IsDualMode);
+                LoadKeysStatus(objCharlotte5VM.GetCharlotte4.SelectedProfile.IsDualMode);
                 Charlotte4CustomizeViewControl.AssignmentBinding();
-                ButtonAssignmentList.ItemsSource = objCharlotte6VM.GetCharlotte4.SelectedProfile.GetSetButtonGroup;
+                ButtonAssignmentList.ItemsSource = objCharlotte5VM.GetCharlotte4.SelectedProfile.GetSetButtonGroup;
             }
             catch (Exception ex)
             {

@@ -39,7 +39,7 @@ namespace Ixtelin.Charlotte4.UI
             // Resets the button groups for this layer before any mapping is written into them. The
             // loop below only sets flags and values for keys that have a mapping, so state left
             // over from an earlier load would otherwise stay on unmapped keys.
-            RefresButtonGroup(isHyperShift);            
+            RefreshButtonGroup(isHyperShift);            
             // Only mappings whose HyperShift flag matches the requested layer are applied, so the
             // two layers never overwrite each other's buttons.
             foreach (Mapping objMapping in objKeyMappingList.MappingList.Where(ctrl => ctrl.IsHyperShiftMapping == isHyperShift))
@@ -48,7 +48,7 @@ namespace Ixtelin.Charlotte4.UI
                 // non-default mapping stops the search at the first group where its key is found
                 // (see the break below). A default mapping keeps going and updates the matching
                 // key in every group.
-                foreach (ButtonGroup objButtonGroup in objCharlotte6VM.GetCharlotte4.SelectedProfile.GetSetButtonGroup)
+                foreach (ButtonGroup objButtonGroup in objCharlotte5VM.GetCharlotte4.SelectedProfile.GetSetButtonGroup)
                 {
                     var filteredButtonList = new List<ButtonModel>();
                     
@@ -582,32 +582,32 @@ namespace Ixtelin.Charlotte4.UI
                             {
                                 objAssignmentFunctions.IsSelected = (objAssignmentFunctions.FunctionKey == "MACRO") ? true : false; ;
                             }
-                            var objMacroBotModel = new MacrosConfigrationModel() { RepeatCount = objMapping.MacroGroup.RepeatCount };
+                            var objMacroModel = new MacrosConfigrationModel() { RepeatCount = objMapping.MacroGroup.RepeatCount };
                             // The playback option id is the enum's integer value. The switch below
                             // only adds the text. An option not listed there keeps its default
                             // Option text.
-                            objMacroBotModel.SelectedPlybackOption.Id = (int)objMapping.MacroGroup.MacroPlaybackOption;
+                            objMacroModel.SelectedPlybackOption.Id = (int)objMapping.MacroGroup.MacroPlaybackOption;
                             switch (objMapping.MacroGroup.MacroPlaybackOption)
                             {
                                 case MacroPlaybackOption.PlayForInfinity:
-                                    objMacroBotModel.SelectedPlybackOption.Option = UtilityFunctions.GetStringValue(PlayBackOptionsEnum.PlayForInfinity);
+                                    objMacroModel.SelectedPlybackOption.Option = UtilityFunctions.GetStringValue(PlayBackOptionsEnum.PlayForInfinity);
                                     break;
                                 case MacroPlaybackOption.PlayPressAndReleaseOrder:
-                                    objMacroBotModel.SelectedPlybackOption.Option = UtilityFunctions.GetStringValue(PlayBackOptionsEnum.PlayPressAndReleaseOrder);
+                                    objMacroModel.SelectedPlybackOption.Option = UtilityFunctions.GetStringValue(PlayBackOptionsEnum.PlayPressAndReleaseOrder);
                                     break;
                                 case MacroPlaybackOption.PlayRepeatedlyWhenClicked:
-                                    objMacroBotModel.SelectedPlybackOption.Option = UtilityFunctions.GetStringValue(PlayBackOptionsEnum.PlayRepeatedlyWhenClicked);
+                                    objMacroModel.SelectedPlybackOption.Option = UtilityFunctions.GetStringValue(PlayBackOptionsEnum.PlayRepeatedlyWhenClicked);
                                     break;
                                 case MacroPlaybackOption.PlayRepeatedlyWhenHeld:
-                                    objMacroBotModel.SelectedPlybackOption.Option = UtilityFunctions.GetStringValue(PlayBackOptionsEnum.PlayRepeatedlyWhenHeld);
+                                    objMacroModel.SelectedPlybackOption.Option = UtilityFunctions.GetStringValue(PlayBackOptionsEnum.PlayRepeatedlyWhenHeld);
                                     break;
                                 case MacroPlaybackOption.PlayUntilClickedAgain:
-                                    objMacroBotModel.SelectedPlybackOption.Option = UtilityFunctions.GetStringValue(PlayBackOptionsEnum.PlayUntilClickedAgain);
+                                    objMacroModel.SelectedPlybackOption.Option = UtilityFunctions.GetStringValue(PlayBackOptionsEnum.PlayUntilClickedAgain);
                                     break;
                             }
                             UtilityFunctions.ConvertDevice(ApplicationSetting.GetApplicationSettingInstance().CurrentDevice);
                             filteredButtonList.FirstOrDefault().IsMacro = true;
-                            filteredButtonList.FirstOrDefault().ButtonAssignmentModel = objMacroBotModel;
+                            filteredButtonList.FirstOrDefault().ButtonAssignmentModel = objMacroModel;
                             filteredButtonList.FirstOrDefault().Assignment = UtilityFunctions.GetStringValue(AssignmentType.MacroProfile);
                         }
                         else if (objMapping.MappingGroup == MappingGroup.Multimedia)
@@ -724,7 +724,7 @@ namespace Ixtelin.Charlotte4.UI
                                     objAssignmentFunctions.IsSelected = false;
                                     continue;
                                 }
-                                if (objCharlotte6VM.GetCharlotte4.SelectedProfile.IsDualMode)
+                                if (objCharlotte5VM.GetCharlotte4.SelectedProfile.IsDualMode)
                                 {
                                     filteredButtonList.FirstOrDefault().IsDisabled = true;
                                 }
@@ -732,7 +732,7 @@ namespace Ixtelin.Charlotte4.UI
                             }
 
                             // In case HyperShift mapping has set, but currently profile is Dual mode
-                            if (objCharlotte6VM.GetCharlotte4.SelectedProfile.IsDualMode)
+                            if (objCharlotte5VM.GetCharlotte4.SelectedProfile.IsDualMode)
                             {
                                 filteredButtonList.FirstOrDefault().IsDisabled = true;
                             }
@@ -759,14 +759,14 @@ namespace Ixtelin.Charlotte4.UI
             // focus.
             if (lastSelectedButtonModel != null)
             {
-                foreach (ButtonGroup objButtonGroup in objCharlotte6VM.GetCharlotte4.SelectedProfile.GetSetButtonGroup)
+                foreach (ButtonGroup objButtonGroup in objCharlotte5VM.GetCharlotte4.SelectedProfile.GetSetButtonGroup)
                 {
-                    var btnMdl = objButtonGroup.ButtonList.Where(x => x.ButtonKey == lastSelectedButtonModel.ButtonKey).FirstOrDefault();
-                    if (btnMdl != null)
+                    var matchingButton = objButtonGroup.ButtonList.Where(x => x.ButtonKey == lastSelectedButtonModel.ButtonKey).FirstOrDefault();
+                    if (matchingButton != null)
                     {
-                        btnMdl.IsFocused = true;
+                        matchingButton.IsFocused = true;
                         // The function list shown is the one from the last group that has the key.
-                        ButtonAssignmentFunctions.ItemsSource = btnMdl.FunctionList;
+                        ButtonAssignmentFunctions.ItemsSource = matchingButton.FunctionList;
                         // The selected function comes from the earlier button model, not from the
                         // loaded mapping, so the user's last choice overrides the selection made
                         // above. If nothing was selected there, the selection from the mapping is
@@ -774,7 +774,7 @@ namespace Ixtelin.Charlotte4.UI
                         var lastSelectedFunction = lastSelectedButtonModel.FunctionList.FirstOrDefault(x => x.IsSelected == true);
                         if (lastSelectedFunction!=null)
                         {
-                            foreach (AssignmentFunctions objAssignmentFunctions in btnMdl.FunctionList)
+                            foreach (AssignmentFunctions objAssignmentFunctions in matchingButton.FunctionList)
                             {
                                 objAssignmentFunctions.IsSelected = (objAssignmentFunctions.FunctionKey == lastSelectedFunction.FunctionKey) ? true : false;
                             }

@@ -70,9 +70,9 @@ namespace Ixtelin.Charlotte4.UI
                                 // Device is set on a new Profile, but the next line replaces the
                                 // whole object, so the device value is not carried into what Set
                                 // receives.
-                                Profile prevProfile = new Profile();
-                                prevProfile.Device = UtilityFunctions.ConvertDevice(ApplicationSetting.GetApplicationSettingInstance().CurrentDevice);
-                                prevProfile = ((Charlotte4)sender).SelectedProfile.DeviceProfile;
+                                Profile selectedProfile = new Profile();
+                                selectedProfile.Device = UtilityFunctions.ConvertDevice(ApplicationSetting.GetApplicationSettingInstance().CurrentDevice);
+                                selectedProfile = ((Charlotte4)sender).SelectedProfile.DeviceProfile;
                                 
                                 ApplicationSetting._instance.ActiveProfile = ((Charlotte4)sender).SelectedProfile.DeviceProfile;
 
@@ -80,9 +80,9 @@ namespace Ixtelin.Charlotte4.UI
                                 // holds this profile, so the service call is skipped; a UI change
                                 // is applied locally only if Set on the profile controller returns
                                 // true.
-                                if (!((Charlotte4)sender).IsCallFromUI || objProfileControllerClient.Set(prevProfile))
+                                if (!((Charlotte4)sender).IsCallFromUI || objProfileControllerClient.Set(selectedProfile))
                                 {
-                                    objCurrentSelectedProfile = prevProfile;
+                                    objCurrentSelectedProfile = selectedProfile;
                                     var tabItemName = string.Empty;
                                     // The selected tab is read on the UI thread; awaiting the
                                     // dispatcher operation guarantees tabItemName is filled before
@@ -125,7 +125,7 @@ namespace Ixtelin.Charlotte4.UI
                                                 await Dispatcher.BeginInvoke((Action)(() =>
                                                {
                                                    BrightnessControl.OnLoad(hasLogoLighting);
-                                                   objCharlotte6VM.SystemLightingVM.OnLoad();
+                                                   objCharlotte5VM.SystemLightingVM.OnLoad();
                                                    LightingEffects.OnLoad();
                                                    // Each handler is removed before it is added so that
                                                    // repeated profile changes never attach
@@ -150,8 +150,8 @@ namespace Ixtelin.Charlotte4.UI
                                                 {
                                                     PerformanceCtl.OnLoad(_pluggedInPerformanceModel, _batteryPerformanceModel);
                                                     ScreenRefreshCtl.OnLoad();
-                                                    objCharlotte6VM.MuxControlWithRefreshRateVM.OnLoad();
-                                                    objCharlotte6VM.ColorProfileVM.OnLoad();
+                                                    objCharlotte5VM.MuxControlWithRefreshRateVM.OnLoad();
+                                                    objCharlotte5VM.ColorProfileVM.OnLoad();
                                                     // Same remove-then-add pairing as on the lighting
                                                     // tab, so each dropdown event fires its handler
                                                     // exactly once.
@@ -249,7 +249,7 @@ namespace Ixtelin.Charlotte4.UI
                                         // Focus is cleared on every other button so only the
                                         // selected one stays highlighted; ToList gives ForEach a
                                         // list to iterate.
-                                        foreach (var objProfileButtonGroup in objCharlotte6VM.SelectedProfile.GetSetButtonGroup)
+                                        foreach (var objProfileButtonGroup in objCharlotte5VM.SelectedProfile.GetSetButtonGroup)
                                             objProfileButtonGroup.ButtonList.ToList().ForEach(c => { c.IsFocused = c.ButtonKey == objButtonModel.ButtonKey; });
 
                                         objButtonModel.IsFocused = true;
@@ -350,19 +350,19 @@ namespace Ixtelin.Charlotte4.UI
                                                 // Inter-device details start with product id,
                                                 // edition id and option; more fields follow
                                                 // depending on the option.
-                                                var Interdeviceinfo = ((InterdeviceModel)(objButtonModel.ButtonAssignmentModel)).SelectedDevice.Device.Product_ID.ToString();
-                                                Interdeviceinfo += "|" + ((InterdeviceModel)(objButtonModel.ButtonAssignmentModel)).SelectedDevice.Device.Edition_ID.ToString();
-                                                Interdeviceinfo += "|" + ((InterdeviceModel)(objButtonModel.ButtonAssignmentModel)).SelectedOption.Option.ToString();
+                                                var interdeviceInfo = ((InterdeviceModel)(objButtonModel.ButtonAssignmentModel)).SelectedDevice.Device.Product_ID.ToString();
+                                                interdeviceInfo += "|" + ((InterdeviceModel)(objButtonModel.ButtonAssignmentModel)).SelectedDevice.Device.Edition_ID.ToString();
+                                                interdeviceInfo += "|" + ((InterdeviceModel)(objButtonModel.ButtonAssignmentModel)).SelectedOption.Option.ToString();
 
                                                 if (((InterdeviceModel)(objButtonModel.ButtonAssignmentModel)).SelectedOption.Option == Application.Current.TryFindResource("INTERDEVICE_OPTION_SENSITIVITY").ToString())
                                                 {
-                                                    Interdeviceinfo += "|" + objButtonModel.AssignmentValue;
+                                                    interdeviceInfo += "|" + objButtonModel.AssignmentValue;
 
                                                     if (objButtonModel.AssignmentValue.ToUpper() == UtilityFunctions.GetLocalizedValue(SensitivityAssignmentType.SENSITIVITYSWITCHER).ToUpper())
                                                     {
-                                                        Interdeviceinfo += "|" + ((InterdeviceModel)(objButtonModel.ButtonAssignmentModel)).ObjSensitivityModel.Stage.IsXYSensitivityEnabled;
-                                                        Interdeviceinfo += "|" + ((InterdeviceModel)(objButtonModel.ButtonAssignmentModel)).ObjSensitivityModel.Stage.XValue;
-                                                        Interdeviceinfo += "|" + ((InterdeviceModel)(objButtonModel.ButtonAssignmentModel)).ObjSensitivityModel.Stage.YValue;
+                                                        interdeviceInfo += "|" + ((InterdeviceModel)(objButtonModel.ButtonAssignmentModel)).ObjSensitivityModel.Stage.IsXYSensitivityEnabled;
+                                                        interdeviceInfo += "|" + ((InterdeviceModel)(objButtonModel.ButtonAssignmentModel)).ObjSensitivityModel.Stage.XValue;
+                                                        interdeviceInfo += "|" + ((InterdeviceModel)(objButtonModel.ButtonAssignmentModel)).ObjSensitivityModel.Stage.YValue;
                                                     }
                                                 }
                                                 else
@@ -380,13 +380,13 @@ namespace Ixtelin.Charlotte4.UI
                                                                 {
                                                                     if (((InterdeviceModel)(objButtonModel.ButtonAssignmentModel)).SelectedLightPac.Guid != Guid.Empty)
                                                                     {
-                                                                        Interdeviceinfo += "|SWITCHKEYMAP|" + ((InterdeviceModel)(objButtonModel.ButtonAssignmentModel)).SelectedKeyMappingProfile.Id+"|"+((InterdeviceModel)(objButtonModel.ButtonAssignmentModel)).SelectedLightPac.Guid;
+                                                                        interdeviceInfo += "|SWITCHKEYMAP|" + ((InterdeviceModel)(objButtonModel.ButtonAssignmentModel)).SelectedKeyMappingProfile.Id+"|"+((InterdeviceModel)(objButtonModel.ButtonAssignmentModel)).SelectedLightPac.Guid;
                                                                     }
                                                                     else
-                                                                        Interdeviceinfo += "|SWITCHKEYMAP|" + ((InterdeviceModel)(objButtonModel.ButtonAssignmentModel)).SelectedKeyMappingProfile.Id;
+                                                                        interdeviceInfo += "|SWITCHKEYMAP|" + ((InterdeviceModel)(objButtonModel.ButtonAssignmentModel)).SelectedKeyMappingProfile.Id;
                                                                 }
                                                                 else
-                                                                    Interdeviceinfo += "|SWITCHKEYMAP|" + ((InterdeviceModel)(objButtonModel.ButtonAssignmentModel)).SelectedKeyMappingProfile.Id;
+                                                                    interdeviceInfo += "|SWITCHKEYMAP|" + ((InterdeviceModel)(objButtonModel.ButtonAssignmentModel)).SelectedKeyMappingProfile.Id;
                                                                 break;
                                                             // All four navigation actions share the same format:
                                                             // a KEYMAPNAVIGATION marker followed by the assigned
@@ -395,7 +395,7 @@ namespace Ixtelin.Charlotte4.UI
                                                             case InterDevice_ProfileNavigationAssignment.SwitchKeyMapProfile_Previous:
                                                             case InterDevice_ProfileNavigationAssignment.SwitchKeyMapProfile_StepThroughNext:
                                                             case InterDevice_ProfileNavigationAssignment.SwitchKeyMapProfile_StepThroughPrevious:
-                                                                Interdeviceinfo += "|KEYMAPNAVIGATION|" + objButtonModel.AssignmentValue;
+                                                                interdeviceInfo += "|KEYMAPNAVIGATION|" + objButtonModel.AssignmentValue;
                                                                 break;
                                                         }
                                                     }
@@ -411,13 +411,13 @@ namespace Ixtelin.Charlotte4.UI
                                                                 {
                                                                     if (((InterdeviceModel)(objButtonModel.ButtonAssignmentModel)).SelectedLightPac.Guid != Guid.Empty)
                                                                     {
-                                                                        Interdeviceinfo += "|SWITCHPROFILE|" + ((InterdeviceModel)(objButtonModel.ButtonAssignmentModel)).SelectedProfile.ProfileId + "|" + ((InterdeviceModel)(objButtonModel.ButtonAssignmentModel)).SelectedLightPac.Guid;
+                                                                        interdeviceInfo += "|SWITCHPROFILE|" + ((InterdeviceModel)(objButtonModel.ButtonAssignmentModel)).SelectedProfile.ProfileId + "|" + ((InterdeviceModel)(objButtonModel.ButtonAssignmentModel)).SelectedLightPac.Guid;
                                                                     }
                                                                     else
-                                                                        Interdeviceinfo += "|SWITCHPROFILE|" + ((InterdeviceModel)(objButtonModel.ButtonAssignmentModel)).SelectedProfile.ProfileId;
+                                                                        interdeviceInfo += "|SWITCHPROFILE|" + ((InterdeviceModel)(objButtonModel.ButtonAssignmentModel)).SelectedProfile.ProfileId;
                                                                 }
                                                                 else
-                                                                    Interdeviceinfo += "|SWITCHPROFILE|" + ((InterdeviceModel)(objButtonModel.ButtonAssignmentModel)).SelectedProfile.ProfileId;
+                                                                    interdeviceInfo += "|SWITCHPROFILE|" + ((InterdeviceModel)(objButtonModel.ButtonAssignmentModel)).SelectedProfile.ProfileId;
                                                                 break;
                                                             // Next, previous and both step-through actions are
                                                             // all written as a PROFILENAVIGATION marker followed
@@ -426,12 +426,12 @@ namespace Ixtelin.Charlotte4.UI
                                                             case InterDevice_ProfileNavigationAssignment.Previous:
                                                             case InterDevice_ProfileNavigationAssignment.StepThroughNext:
                                                             case InterDevice_ProfileNavigationAssignment.StepThroughPrevious:
-                                                                Interdeviceinfo += "|PROFILENAVIGATION|" + objButtonModel.AssignmentValue;
+                                                                interdeviceInfo += "|PROFILENAVIGATION|" + objButtonModel.AssignmentValue;
                                                                 break;
                                                         }
                                                     }
                                                 }
-                                                DisplayUI(objButtonModel.Assignment, Interdeviceinfo);
+                                                DisplayUI(objButtonModel.Assignment, interdeviceInfo);
                                             }
                                             else
                                             {
@@ -477,7 +477,7 @@ namespace Ixtelin.Charlotte4.UI
                 objKeyMappingList = objMappingClient.GetByDeviceHandle(ApplicationSetting.GetApplicationSettingInstance().CurrentDevice.Handle);
 
                 // Adding possibility to load dual mode dummy keys all the time
-                if (objCharlotte6VM.GetCharlotte4.SelectedProfile.IsDualMode)
+                if (objCharlotte5VM.GetCharlotte4.SelectedProfile.IsDualMode)
                 {
                     LoadKeysStatus(true);
                 }
@@ -486,7 +486,7 @@ namespace Ixtelin.Charlotte4.UI
                     LoadKeysStatus(false);
                 }
 
-                foreach (var objProfileButtonGroup in objCharlotte6VM.SelectedProfile.GetSetButtonGroup)
+                foreach (var objProfileButtonGroup in objCharlotte5VM.SelectedProfile.GetSetButtonGroup)
                     objProfileButtonGroup.ButtonList.ToList().ForEach(c => { c.IsFocused = false; });
 
                 try
@@ -499,7 +499,7 @@ namespace Ixtelin.Charlotte4.UI
 
                 // The first button group always gets the top view image, so the profile needs at
                 // least one button group.
-                objCharlotte6VM.GetCharlotte4.SelectedProfile.GetSetButtonGroup[0].GroupImage = topViewImage;
+                objCharlotte5VM.GetCharlotte4.SelectedProfile.GetSetButtonGroup[0].GroupImage = topViewImage;
 
                 // The list panel closes before the action panel; each call receives both current
                 // flags, so the order affects the arguments passed.
@@ -530,14 +530,14 @@ namespace Ixtelin.Charlotte4.UI
             }
         }
 
-        private void Button_MouseEnter(object sender, MouseEventArgs e)
+        private void helpbtn_MouseEnter(object sender, MouseEventArgs e)
         {
             helpbtn_toolTip.IsOpen = true;
             helpbtn_toolTip.PlacementTarget = helpbtn;
             helpbtn_toolTip.Placement = PlacementMode.Right;
         }
 
-        private void Button_MouseLeave(object sender, MouseEventArgs e)
+        private void helpbtn_MouseLeave(object sender, MouseEventArgs e)
         {
             helpbtn_toolTip.IsOpen = false;
         }
@@ -599,7 +599,7 @@ namespace Ixtelin.Charlotte4.UI
                 // off the UI thread.
                 this.Dispatcher.Invoke(new Action(() =>
                 {
-                    objCharlotte6VM.GetProfileList.Clear();
+                    objCharlotte5VM.GetProfileList.Clear();
                 }));
 
                 objProfileList = objProfileControllerClient.GetProfilesByDeviceHandle(currentDevice.Handle);
@@ -609,7 +609,7 @@ namespace Ixtelin.Charlotte4.UI
                     var objCharlotte4Profile = new Charlotte4Profile() { DeviceProfile = objProfile, ProfileNameLocal = objProfile.Name };
                     this.Dispatcher.Invoke(new Action(() =>
                         {
-                            objCharlotte6VM.GetCharlotte4.GetProfileList.Add(objCharlotte4Profile);
+                            objCharlotte5VM.GetCharlotte4.GetProfileList.Add(objCharlotte4Profile);
                         }));
                     if (objProfile.ProfileId == objActiveDeviceProfile.ProfileId)
                     {
@@ -617,7 +617,7 @@ namespace Ixtelin.Charlotte4.UI
                         // Setting SelectedProfile raises the property change handled above; since
                         // objCurrentSelectedProfile already matches, that handler does not reload
                         // again.
-                        objCharlotte6VM.GetCharlotte4.SelectedProfile = objCharlotte4Profile;
+                        objCharlotte5VM.GetCharlotte4.SelectedProfile = objCharlotte4Profile;
 
                         this.Dispatcher.Invoke(new Action(() =>
                         {
@@ -644,7 +644,7 @@ namespace Ixtelin.Charlotte4.UI
                 }
 
                 //Sorts the list in ascending order if any profile is added from the dropdown.
-                objCharlotte6VM.GetProfileList = new ObservableCollection<Charlotte4Profile>(objCharlotte6VM.GetCharlotte4.GetProfileList.OrderBy(o => o.ProfileNameLocal));
+                objCharlotte5VM.GetProfileList = new ObservableCollection<Charlotte4Profile>(objCharlotte5VM.GetCharlotte4.GetProfileList.OrderBy(o => o.ProfileNameLocal));
             }
         }
 

@@ -36,7 +36,7 @@ namespace Ixtelin.Charlotte4.UI
 
             // The first button with IsFocused set, across all groups in group order, is the one
             // edited. The break stops the search so that later groups cannot override it.
-            foreach (ButtonGroup objButtongroup in objCharlotte6VM.SelectedProfile.GetSetButtonGroup)
+            foreach (ButtonGroup objButtongroup in objCharlotte5VM.SelectedProfile.GetSetButtonGroup)
             {
                 objButtonModel = objButtongroup.ButtonList.Where(obj => obj.IsFocused).FirstOrDefault();
                 if (objButtonModel != null)
@@ -75,7 +75,7 @@ namespace Ixtelin.Charlotte4.UI
             // When the key has several mappings, the first one is used by default. In dual mode, a
             // Hypershift (secondary-layer) mapping is preferred when one exists.
             Contract.MappingsLib.Mapping objMap = objMappinglocal.FirstOrDefault();
-            if (objCharlotte6VM.GetCharlotte4.SelectedProfile.IsDualMode)
+            if (objCharlotte5VM.GetCharlotte4.SelectedProfile.IsDualMode)
             {
                 if (objMappinglocal.Where(p => p.IsHyperShift == true).Count() > 0)
                 {
@@ -88,7 +88,7 @@ namespace Ixtelin.Charlotte4.UI
             // single edited mapping to Set.
             Contract.MappingsLib.Mappings objMappings = new Contract.MappingsLib.Mappings();
             objMappings.Device = UtilityFunctions.ConvertDevice(ApplicationSetting.GetApplicationSettingInstance().CurrentDevice);
-            objMappings.Profile = objCharlotte6VM.GetCharlotte4.SelectedProfile.DeviceProfile;
+            objMappings.Profile = objCharlotte5VM.GetCharlotte4.SelectedProfile.DeviceProfile;
 
             // The new mapping is built from the existing one, so fields not touched by the branch
             // below carry over. With no existing mapping, objMap is null here.
@@ -890,7 +890,7 @@ namespace Ixtelin.Charlotte4.UI
 
             // The mapping's layer follows the profile's dual mode. In dual mode it is written as a
             // Hypershift mapping.
-            if (objCharlotte6VM.GetCharlotte4.SelectedProfile.IsDualMode)
+            if (objCharlotte5VM.GetCharlotte4.SelectedProfile.IsDualMode)
             {
                 objMapping.IsHyperShift = true;
             }
@@ -910,15 +910,15 @@ namespace Ixtelin.Charlotte4.UI
             // key's secondary-layer entry is reset to the default keyboard mapping for that key,
             // and the whole list is saved. FirstOrDefault is dereferenced without a null check, so
             // this relies on such an entry existing.
-            if (!objCharlotte6VM.GetCharlotte4.SelectedProfile.IsDualMode && objButtonModel.ButtonAssignmentModel != null && objButtonModel.ButtonAssignmentModel.GetType() == typeof(HypershiftModel))
+            if (!objCharlotte5VM.GetCharlotte4.SelectedProfile.IsDualMode && objButtonModel.ButtonAssignmentModel != null && objButtonModel.ButtonAssignmentModel.GetType() == typeof(HypershiftModel))
             {
-                IEnumerable<Contract.MappingsLib.Mapping> objMappinglocal2 = new List<Contract.MappingsLib.Mapping>();
-                objMappinglocal2 = objKeyMappingList.MappingList.Where(p => p.KeyInput.HID_Id == Convert.ToUInt16(objButtonModel.HID) && p.KeyInput.HID_Page == Convert.ToUInt16(objButtonModel.PageID) && p.IsHyperShift == true);
-                objMappinglocal2.FirstOrDefault().MappingGroup = MappingGroup.Keyboard;
-                Contract.MappingsLib.Mapping objDefaultMapping = _defaultMappings.MappingList.Where(p => p.IsSameKey(objMappinglocal2.FirstOrDefault())).FirstOrDefault();
-                objMappinglocal2.FirstOrDefault().KeyGroup = objDefaultMapping?.KeyGroup;
-                objMappinglocal2.FirstOrDefault().IsDefault = true;
-                objMappinglocal2.FirstOrDefault().IsHyperShift = true;
+                IEnumerable<Contract.MappingsLib.Mapping> objHyperShiftMappings = new List<Contract.MappingsLib.Mapping>();
+                objHyperShiftMappings = objKeyMappingList.MappingList.Where(p => p.KeyInput.HID_Id == Convert.ToUInt16(objButtonModel.HID) && p.KeyInput.HID_Page == Convert.ToUInt16(objButtonModel.PageID) && p.IsHyperShift == true);
+                objHyperShiftMappings.FirstOrDefault().MappingGroup = MappingGroup.Keyboard;
+                Contract.MappingsLib.Mapping objDefaultMapping = _defaultMappings.MappingList.Where(p => p.IsSameKey(objHyperShiftMappings.FirstOrDefault())).FirstOrDefault();
+                objHyperShiftMappings.FirstOrDefault().KeyGroup = objDefaultMapping?.KeyGroup;
+                objHyperShiftMappings.FirstOrDefault().IsDefault = true;
+                objHyperShiftMappings.FirstOrDefault().IsHyperShift = true;
                 objMappingClient.Set(objKeyMappingList);
                 objKeyMappingList = objMappingClient.GetByDeviceHandle(((Contract.Common.Device)ApplicationSetting.GetApplicationSettingInstance().CurrentDevice).Handle);
             }
@@ -926,7 +926,7 @@ namespace Ixtelin.Charlotte4.UI
             // Outside dual mode, a new Hypershift assignment must also exist on the secondary
             // layer. If that entry is missing, the same mapping is sent again with IsHyperShift
             // set. If it exists, that entry is switched to Hypershift in the full list.
-            if (!objCharlotte6VM.GetCharlotte4.SelectedProfile.IsDualMode && objMapping.MappingGroup == MappingGroup.HyperShift)
+            if (!objCharlotte5VM.GetCharlotte4.SelectedProfile.IsDualMode && objMapping.MappingGroup == MappingGroup.HyperShift)
             {
                 IEnumerable<Contract.MappingsLib.Mapping> objMappingShift = new List<Contract.MappingsLib.Mapping>();
                 objMappingShift = objKeyMappingList.MappingList.Where(p => p.KeyInput.HID_Id == Convert.ToUInt16(objButtonModel.HID) && p.KeyInput.HID_Page == Convert.ToUInt16(objButtonModel.PageID) && p.IsHyperShift == true);
@@ -948,7 +948,7 @@ namespace Ixtelin.Charlotte4.UI
 
             // The key states are reloaded for the layer that matches the profile's dual mode.
             // After that the button's binding is refreshed.
-            if (objCharlotte6VM.GetCharlotte4.SelectedProfile.IsDualMode)
+            if (objCharlotte5VM.GetCharlotte4.SelectedProfile.IsDualMode)
             {
                 LoadKeysStatus(true);
 

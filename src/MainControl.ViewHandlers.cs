@@ -26,7 +26,7 @@ namespace Ixtelin.Charlotte4.UI
     /// </summary>
     public partial class MainControl : UserControl, CommonNavigationalPropertiesInterface, IMacro
     {
-        private void UpdateMacroPaybackSettings(Macro objMacro, ObservableCollection<PlaybackOption> options)
+        private void UpdateMacroPlaybackSettings(Macro objMacro, ObservableCollection<PlaybackOption> options)
         {
             if (objMacro.Type == MacroType.Sequence)
             {
@@ -258,11 +258,11 @@ namespace Ixtelin.Charlotte4.UI
                 // The flag is cleared before the restart runs, so a later close that is not from
                 // the button counts as a cancel.
                 fromRestart = false;
-                objCharlotte6VM.MuxControlWithRefreshRateVM.Restart();
+                objCharlotte5VM.MuxControlWithRefreshRateVM.Restart();
             }
             else
             {
-                objCharlotte6VM.MuxControlWithRefreshRateVM.Cancel();
+                objCharlotte5VM.MuxControlWithRefreshRateVM.Cancel();
             }
         }
 

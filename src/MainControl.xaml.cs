@@ -102,7 +102,7 @@ namespace Ixtelin.Charlotte4.UI
 
         private List<LightingEffects> objLightPacks;
         private bool hasLogoLighting;
-        private bool IsFromRemap;
+        private bool isFromRemap;
         private bool isCancelRemap;
         private bool isFromWheel;
         private bool fromRestart;
@@ -123,7 +123,7 @@ namespace Ixtelin.Charlotte4.UI
         private KeyHelper _keyHelper;
         private TurboModeModel objLocalMouseModel;
         private TurboModeModel objLocalKeyboardModel;
-        private Charlotte5VM objCharlotte6VM;
+        private Charlotte5VM objCharlotte5VM;
         private const string topViewImage = "pack://application:,,,/Ixtelin.Synapse3.CommonResources;component/Images/PluginImages/Charlotte4_top@1x.png";
         private const int CH5 = 595;
         private const int CH6 = 621;
@@ -164,8 +164,8 @@ namespace Ixtelin.Charlotte4.UI
             lastSelectedButtonModel = null;
             // The view model captures the synchronization context of the thread building this
             // control, so that it can post back to that thread.
-            objCharlotte6VM = new Charlotte5VM(customizeTabBusyAnimation, System.Threading.SynchronizationContext.Current);
-            this.DataContext = objCharlotte6VM;
+            objCharlotte5VM = new Charlotte5VM(customizeTabBusyAnimation, System.Threading.SynchronizationContext.Current);
+            this.DataContext = objCharlotte5VM;
             objProfileControllerClient = new ProfileControllerClient();
             objMappingClient = new MappingClient();
             objKeyMappingList = new Mappings();
@@ -203,7 +203,7 @@ namespace Ixtelin.Charlotte4.UI
             try
             {
                 LoadProfiles();
-                if (objCharlotte6VM.GetCharlotte4.SelectedProfile == null)
+                if (objCharlotte5VM.GetCharlotte4.SelectedProfile == null)
                 {
                     return;
                 }
@@ -211,7 +211,7 @@ namespace Ixtelin.Charlotte4.UI
                 // line is harmless when no subscription exists.
                 ApplicationSetting.GetApplicationSettingInstance().PlugedDevices.CollectionChanged -= PlugedDevices_CollectionChanged;
 
-                ApplicationSetting._instance.ActiveProfile = objCharlotte6VM.GetCharlotte4.SelectedProfile.DeviceProfile;
+                ApplicationSetting._instance.ActiveProfile = objCharlotte5VM.GetCharlotte4.SelectedProfile.DeviceProfile;
                 // Started without awaiting, as in Worker_DoWork. _defaultMappings is filled in
                 // later, whenever the call completes.
                 Task.Run(() => SetDefaultMappings());
@@ -227,7 +227,7 @@ namespace Ixtelin.Charlotte4.UI
         {
             // Key labels are rebuilt for the new language, using the selected profile's dual-mode
             // flag.
-            LoadKeysStatus(objCharlotte6VM.GetCharlotte4.SelectedProfile.IsDualMode);
+            LoadKeysStatus(objCharlotte5VM.GetCharlotte4.SelectedProfile.IsDualMode);
 
             if (null != GetSetObjIBaseModel)
             {
@@ -266,8 +266,8 @@ namespace Ixtelin.Charlotte4.UI
             isMouseUp = false;
             lastSelectedButtonModel = null;
             objLightPacks = new List<LightingEffects>();
-            objCharlotte6VM = new Charlotte5VM(customizeTabBusyAnimation, System.Threading.SynchronizationContext.Current);
-            this.DataContext = objCharlotte6VM;
+            objCharlotte5VM = new Charlotte5VM(customizeTabBusyAnimation, System.Threading.SynchronizationContext.Current);
+            this.DataContext = objCharlotte5VM;
             dec = DeviceEventsClient.getInstance();
             // The parameterless constructor also subscribes to this event, so the handler is
             // removed first to keep a single subscription.
@@ -282,7 +282,7 @@ namespace Ixtelin.Charlotte4.UI
             objKeyMappingList = new Mappings();
             objCurrentSelectedProfile = new Profile();
             objMacroClient = new MacroClient();
-            IsFromRemap = false;
+            isFromRemap = false;
             objLocalMouseModel = new TurboModeModel();
             objLocalKeyboardModel = new TurboModeModel();
             _keyHelper = new KeyHelper();
@@ -293,11 +293,11 @@ namespace Ixtelin.Charlotte4.UI
 
             Charlotte4CustomizeViewControl = TopViewFactory.GetObject(ApplicationSetting._instance.CurrentDevice);
             LoadButtonGroups();
-            (Charlotte4CustomizeViewControl as UserControl).DataContext = objCharlotte6VM;
+            (Charlotte4CustomizeViewControl as UserControl).DataContext = objCharlotte5VM;
             UtilityFunctions.LanguageChange += UtilityFunctions_LanguageChanged;
             try
             {
-                (objCharlotte6VM.GetCharlotte4 as ObservableObjectModel).PropertyChanged += GetCharlotte4_PropertyChanged;
+                (objCharlotte5VM.GetCharlotte4 as ObservableObjectModel).PropertyChanged += GetCharlotte4_PropertyChanged;
                 // Failures while hooking property changes or finding the cover grid are logged
                 // together with the device name. Initialisation carries on afterwards.
                 Application.Current.MainWindow.FindElementByName<Grid>("bottomProductCover").Margin = new Thickness(0, 0, 0, 0);
@@ -315,7 +315,7 @@ namespace Ixtelin.Charlotte4.UI
             custProfile.ResetProfile += ResetProfile;
             custProfile.InvokeProfileActions += CustProfile_InvokeProfileActions;
             FunctionKeyControl.FunctionKeyModeChanged += FunctionKeyControl_FunctionKeyModeChanged;
-            objCharlotte6VM.MuxControlWithRefreshRateVM.GpuModeChanged += MuxCtl_GpuModeChanged;
+            objCharlotte5VM.MuxControlWithRefreshRateVM.GpuModeChanged += MuxCtl_GpuModeChanged;
             BrightnessControl.UncheckBatterySlider += BrightnessControl_UncheckBatterySlider;
 
             var worker = new BackgroundWorker();
@@ -368,7 +368,7 @@ namespace Ixtelin.Charlotte4.UI
         }
         private void BrightnessControl_UncheckBatterySlider()
         {
-            objCharlotte6VM.SystemLightingVM.UncheckBatterySlider();
+            objCharlotte5VM.SystemLightingVM.UncheckBatterySlider();
         }
 
         private bool CheckForDirtyChange()
@@ -416,20 +416,20 @@ namespace Ixtelin.Charlotte4.UI
             {
                 LoadProfiles();
                 // With no selected profile, nothing below can bind, so the load ends early.
-                if (objCharlotte6VM.GetCharlotte4.SelectedProfile == null)
+                if (objCharlotte5VM.GetCharlotte4.SelectedProfile == null)
                 {
                     return;
                 }
 
                 // Set before the brightness control loads, so the first brightness update for this
                 // profile can animate.
-                objCharlotte6VM.GetCharlotte4.SelectedProfile.GetBrightness.IsAnimation = true;
+                objCharlotte5VM.GetCharlotte4.SelectedProfile.GetBrightness.IsAnimation = true;
 
-                ApplicationSetting._instance.ActiveProfile = objCharlotte6VM.GetCharlotte4.SelectedProfile.DeviceProfile;
-                var currentProfileIndex = objCharlotte6VM.GetCharlotte4.SelectedProfile;
+                ApplicationSetting._instance.ActiveProfile = objCharlotte5VM.GetCharlotte4.SelectedProfile.DeviceProfile;
+                var currentProfile = objCharlotte5VM.GetCharlotte4.SelectedProfile;
                 // This repeats the null check on the same value, so after the first check it never
                 // returns here.
-                if (currentProfileIndex == null) return;
+                if (currentProfile == null) return;
                 // This is started without awaiting, so _defaultMappings stays unassigned until the
                 // service call returns. Code that runs straight after this line cannot rely on it.
                 Task.Run(() => SetDefaultMappings());
@@ -441,7 +441,7 @@ namespace Ixtelin.Charlotte4.UI
                 // thread, after both blocks have completed.
                 Dispatcher.Invoke(() =>
                 {
-                    LoadKeysStatus(objCharlotte6VM.GetCharlotte4.SelectedProfile.IsDualMode);
+                    LoadKeysStatus(objCharlotte5VM.GetCharlotte4.SelectedProfile.IsDualMode);
                     Charlotte4CustomizeViewControl.AssignmentBinding();
                 });
                 
@@ -450,16 +450,16 @@ namespace Ixtelin.Charlotte4.UI
                     // SelectedProfile is read again inside the UI-thread block. It can change or
                     // become null between the earlier check on the worker and the time this
                     // delegate runs.
-                    if (objCharlotte6VM.GetCharlotte4.SelectedProfile == null)
+                    if (objCharlotte5VM.GetCharlotte4.SelectedProfile == null)
                         return;
 
-                    GamingModeControl.DataContext = objCharlotte6VM.GetCharlotte4.SelectedProfile.GetGamingMode;
-                    GamingModeControl.GetSetProfile = objCharlotte6VM.GetCharlotte4.SelectedProfile.DeviceProfile;
-                    FunctionKeyControl.DataContext = objCharlotte6VM.GetCharlotte4.SelectedProfile.GetFunctionKeyMode;
-                    FunctionKeyControl.GetSetProfile = objCharlotte6VM.GetCharlotte4.SelectedProfile.DeviceProfile;
-                    BrightnessControl.GetSetProfile = objCharlotte6VM.GetCharlotte4.SelectedProfile.DeviceProfile;
-                    objCharlotte6VM.SystemLightingVM.GetSetProfile = objCharlotte6VM.GetCharlotte4.SelectedProfile.DeviceProfile;
-                    LightingEffects.DataContext = objCharlotte6VM.GetCharlotte4.SelectedProfile.GetLighting;
+                    GamingModeControl.DataContext = objCharlotte5VM.GetCharlotte4.SelectedProfile.GetGamingMode;
+                    GamingModeControl.GetSetProfile = objCharlotte5VM.GetCharlotte4.SelectedProfile.DeviceProfile;
+                    FunctionKeyControl.DataContext = objCharlotte5VM.GetCharlotte4.SelectedProfile.GetFunctionKeyMode;
+                    FunctionKeyControl.GetSetProfile = objCharlotte5VM.GetCharlotte4.SelectedProfile.DeviceProfile;
+                    BrightnessControl.GetSetProfile = objCharlotte5VM.GetCharlotte4.SelectedProfile.DeviceProfile;
+                    objCharlotte5VM.SystemLightingVM.GetSetProfile = objCharlotte5VM.GetCharlotte4.SelectedProfile.DeviceProfile;
+                    LightingEffects.DataContext = objCharlotte5VM.GetCharlotte4.SelectedProfile.GetLighting;
                 });
 
                 // These calls run on the background thread, after the DataContext and
@@ -467,11 +467,11 @@ namespace Ixtelin.Charlotte4.UI
                 GamingModeControl.OnLoad();
                 FunctionKeyControl.OnLoad();
                 BrightnessControl.OnLoad(hasLogoLighting);
-                objCharlotte6VM.SystemLightingVM.OnLoad();
+                objCharlotte5VM.SystemLightingVM.OnLoad();
                 LightingEffects.OnLoad();
                 PerformanceCtl.OnLoad(this._pluggedInPerformanceModel, this._batteryPerformanceModel);
-                objCharlotte6VM.MuxControlWithRefreshRateVM.OnLoad();
-                objCharlotte6VM.ColorProfileVM.OnLoad();
+                objCharlotte5VM.MuxControlWithRefreshRateVM.OnLoad();
+                objCharlotte5VM.ColorProfileVM.OnLoad();
                 Dispatcher.Invoke(() =>
                 {
                     customizeTabBusyAnimation.Visibility = Visibility.Hidden;
@@ -492,7 +492,7 @@ namespace Ixtelin.Charlotte4.UI
                 try
                 {
                     objKeyMappingList = objMappingClient.GetByDeviceHandle(ApplicationSetting.GetApplicationSettingInstance().CurrentDevice.Handle);
-                    LoadKeysStatus(objCharlotte6VM.SelectedProfile.IsDualMode);
+                    LoadKeysStatus(objCharlotte5VM.SelectedProfile.IsDualMode);
                     Charlotte4CustomizeViewControl.AssignmentBinding();
                 }
                 catch (Exception ex)

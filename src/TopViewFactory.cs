@@ -5,14 +5,14 @@ namespace Ixtelin.Charlotte4.UI
 {
     public class TopViewFactory
     {
-        public static ICustomizeView GetObject(DeviceInfo objdevice)
+        public static ICustomizeView GetObject(DeviceInfo device)
         {
-            ICustomizeView pobjtopview = TopViewLoader.GetCommonTopViewControl(objdevice);
+            ICustomizeView topView = TopViewLoader.GetCommonTopViewControl(device);
             // Falls back to the device-specific view when no shared preview exists for this
             // device.
-            if (pobjtopview == null)
-                pobjtopview = new Charlotte5CustomizeView();
-            return pobjtopview;
+            if (topView == null)
+                topView = new Charlotte5CustomizeView();
+            return topView;
 
         }
     }
