@@ -173,7 +173,7 @@ namespace Ixtelin.Charlotte4.UI
             }
             catch (Exception ex)
             {
-                RzLogger.WriteLogs("Device Name: " + ((Contract.Common.Device)ApplicationSetting.GetApplicationSettingInstance().CurrentDevice).Name + Environment.NewLine + "Exception: " + Environment.NewLine + ex.ToString());
+                RzLogger.WriteLogs("Device Name: " + ApplicationSetting.GetApplicationSettingInstance().CurrentDevice.Name + Environment.NewLine + "Exception: " + Environment.NewLine + ex.ToString());
             }
         }
 
@@ -388,7 +388,7 @@ namespace Ixtelin.Charlotte4.UI
             }
             catch (Exception ex)
             {
-                RzLogger.WriteLogs("Device Name: " + ((Contract.Common.Device)ApplicationSetting.GetApplicationSettingInstance().CurrentDevice).Name + Environment.NewLine + "Exception: " + Environment.NewLine + ex.ToString());
+                RzLogger.WriteLogs("Device Name: " + ApplicationSetting.GetApplicationSettingInstance().CurrentDevice.Name + Environment.NewLine + "Exception: " + Environment.NewLine + ex.ToString());
             }
         }
 

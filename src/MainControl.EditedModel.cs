@@ -16,11 +16,10 @@ using Contract.DefaultMappingsLib;
 
 namespace Ixtelin.Charlotte4.UI
 {
-    using System.Windows.Markup;
     using Ixtelin.Synapse3.TurboMode;
     using Ixtelin.Synapse3.CommonPerformance;
 
-    public partial class MainControl : UserControl, CommonNavigationalPropertiesInterface, IMacro, IComponentConnector, IStyleConnector
+    public partial class MainControl : UserControl, CommonNavigationalPropertiesInterface, IMacro
     {
         #region ObjectProperty
 
@@ -179,7 +178,7 @@ namespace Ixtelin.Charlotte4.UI
                 // exists, the copy is stored but nothing displays it.
                 if (this.ButtonAssignmentContent != null)
                 {
-                    this.ButtonAssignmentContent.DataContext = (object)this.GetSetObjIBaseModel;
+                    this.ButtonAssignmentContent.DataContext = this.GetSetObjIBaseModel;
                 }
             }
         }
@@ -199,8 +198,6 @@ namespace Ixtelin.Charlotte4.UI
                 // Mappings are read again from the device for each new macro, so the list written
                 // back below reflects the device's current state.
                 objKeyMappingList = objMappingClient.GetByDeviceHandle(deviceinfo.Handle);
-                ObservableCollection<ButtonGroup> buttonsGroup = new ObservableCollection<ButtonGroup>();
-                buttonsGroup = ((Charlotte5VM)this.DataContext).SelectedProfile.GetSetButtonGroup;
 
                 ButtonModel objButtonModel = new ButtonModel();
 
@@ -212,11 +209,10 @@ namespace Ixtelin.Charlotte4.UI
                     if (objButtonModel != null)
                         break;
                 }
-                var filteredMappings = new List<Mapping>();
                 // A button's mappings are matched by both HID id and HID page, so a button is
                 // identified by the pair, not by the id alone.
-                filteredMappings = objKeyMappingList.MappingList.Where(
-                    (Mapping p) => (((Mapping)p).KeyInput.HID_Id == Convert.ToUInt16(objButtonModel.HID) && ((Mapping)p).KeyInput.HID_Page == Convert.ToUInt16(objButtonModel.PageID))
+                var filteredMappings = objKeyMappingList.MappingList.Where(
+                    (Mapping p) => (p.KeyInput.HID_Id == Convert.ToUInt16(objButtonModel.HID) && p.KeyInput.HID_Page == Convert.ToUInt16(objButtonModel.PageID))
                 ).ToList();
                 var selectedMapping = filteredMappings.FirstOrDefault();
 

@@ -498,8 +498,6 @@ namespace Ixtelin.Charlotte4.UI
                         }
                         else if (objMapping.MappingGroup == MappingGroup.TextFunction)
                         {
-                            var objAssModel = new TextFunctionModel();
-
                             foreach (AssignmentFunctions objAssignmentFunctions in filteredButtonList.FirstOrDefault().FunctionList)
                             {
                                 objAssignmentFunctions.IsSelected = (objAssignmentFunctions.FunctionKey == "TEXT FUNCTION") ? true : false;

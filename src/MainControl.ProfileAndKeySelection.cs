@@ -263,7 +263,7 @@ namespace Ixtelin.Charlotte4.UI
                                         catch (Exception ex)
                                         { }
 
-                                        ButtonAssignmentFunctions.ItemsSource = objButtonModel.FunctionList as IEnumerable;
+                                        ButtonAssignmentFunctions.ItemsSource = objButtonModel.FunctionList;
                                         // Exactly one function should end up selected: the one
                                         // whose name matches the assignment, or the DEFAULT entry
                                         // when a keyboard assignment is blank.

@@ -58,10 +58,9 @@ namespace Ixtelin.Charlotte4.UI
             }
 
 
-            IEnumerable<Contract.MappingsLib.Mapping> objMappinglocal = new List<Contract.MappingsLib.Mapping>();
             // The query is lazy. It is re-run each time Count or FirstOrDefault is called on it,
             // so it always reflects the current objKeyMappingList.
-            objMappinglocal = objKeyMappingList.MappingList.Where(p => p.KeyInput.HID_Id == Convert.ToUInt16(objButtonModel.HID) && p.KeyInput.HID_Page == Convert.ToUInt16(objButtonModel.PageID));
+            IEnumerable<Contract.MappingsLib.Mapping> objMappinglocal = objKeyMappingList.MappingList.Where(p => p.KeyInput.HID_Id == Convert.ToUInt16(objButtonModel.HID) && p.KeyInput.HID_Page == Convert.ToUInt16(objButtonModel.PageID));
 
             // Applies only when this exact customize-view type is loaded. If no mapping exists for
             // HID 50 on that layout, the key is looked up as HID 49 instead. The button model
@@ -904,7 +903,7 @@ namespace Ixtelin.Charlotte4.UI
             // Sends the edited mapping, then reloads the full list. The blocks below search the
             // reloaded list.
             objMappingClient.Set(objMappings);
-			objKeyMappingList = objMappingClient.GetByDeviceHandle(((Contract.Common.Device)ApplicationSetting.GetApplicationSettingInstance().CurrentDevice).Handle);
+			objKeyMappingList = objMappingClient.GetByDeviceHandle(ApplicationSetting.GetApplicationSettingInstance().CurrentDevice.Handle);
 
             // Outside dual mode, this runs if the button was previously assigned Hypershift. The
             // key's secondary-layer entry is reset to the default keyboard mapping for that key,
@@ -912,15 +911,14 @@ namespace Ixtelin.Charlotte4.UI
             // this relies on such an entry existing.
             if (!objCharlotte5VM.GetCharlotte4.SelectedProfile.IsDualMode && objButtonModel.ButtonAssignmentModel != null && objButtonModel.ButtonAssignmentModel.GetType() == typeof(HypershiftModel))
             {
-                IEnumerable<Contract.MappingsLib.Mapping> objHyperShiftMappings = new List<Contract.MappingsLib.Mapping>();
-                objHyperShiftMappings = objKeyMappingList.MappingList.Where(p => p.KeyInput.HID_Id == Convert.ToUInt16(objButtonModel.HID) && p.KeyInput.HID_Page == Convert.ToUInt16(objButtonModel.PageID) && p.IsHyperShift == true);
+                IEnumerable<Contract.MappingsLib.Mapping> objHyperShiftMappings = objKeyMappingList.MappingList.Where(p => p.KeyInput.HID_Id == Convert.ToUInt16(objButtonModel.HID) && p.KeyInput.HID_Page == Convert.ToUInt16(objButtonModel.PageID) && p.IsHyperShift == true);
                 objHyperShiftMappings.FirstOrDefault().MappingGroup = MappingGroup.Keyboard;
                 Contract.MappingsLib.Mapping objDefaultMapping = _defaultMappings.MappingList.Where(p => p.IsSameKey(objHyperShiftMappings.FirstOrDefault())).FirstOrDefault();
                 objHyperShiftMappings.FirstOrDefault().KeyGroup = objDefaultMapping?.KeyGroup;
                 objHyperShiftMappings.FirstOrDefault().IsDefault = true;
                 objHyperShiftMappings.FirstOrDefault().IsHyperShift = true;
                 objMappingClient.Set(objKeyMappingList);
-                objKeyMappingList = objMappingClient.GetByDeviceHandle(((Contract.Common.Device)ApplicationSetting.GetApplicationSettingInstance().CurrentDevice).Handle);
+                objKeyMappingList = objMappingClient.GetByDeviceHandle(ApplicationSetting.GetApplicationSettingInstance().CurrentDevice.Handle);
             }
 
             // Outside dual mode, a new Hypershift assignment must also exist on the secondary
@@ -928,20 +926,19 @@ namespace Ixtelin.Charlotte4.UI
             // set. If it exists, that entry is switched to Hypershift in the full list.
             if (!objCharlotte5VM.GetCharlotte4.SelectedProfile.IsDualMode && objMapping.MappingGroup == MappingGroup.HyperShift)
             {
-                IEnumerable<Contract.MappingsLib.Mapping> objMappingShift = new List<Contract.MappingsLib.Mapping>();
-                objMappingShift = objKeyMappingList.MappingList.Where(p => p.KeyInput.HID_Id == Convert.ToUInt16(objButtonModel.HID) && p.KeyInput.HID_Page == Convert.ToUInt16(objButtonModel.PageID) && p.IsHyperShift == true);
+                IEnumerable<Contract.MappingsLib.Mapping> objMappingShift = objKeyMappingList.MappingList.Where(p => p.KeyInput.HID_Id == Convert.ToUInt16(objButtonModel.HID) && p.KeyInput.HID_Page == Convert.ToUInt16(objButtonModel.PageID) && p.IsHyperShift == true);
                 if (objMappingShift.Count() == 0)
                 {
                     objMapping.IsHyperShift = true;
                     objMappingClient.Set(objMappings);
-                    objKeyMappingList = objMappingClient.GetByDeviceHandle(((Contract.Common.Device)ApplicationSetting.GetApplicationSettingInstance().CurrentDevice).Handle);
+                    objKeyMappingList = objMappingClient.GetByDeviceHandle(ApplicationSetting.GetApplicationSettingInstance().CurrentDevice.Handle);
                 }
                 else
                 {
                     objMappingShift.FirstOrDefault().IsDefault = false;
                     objMappingShift.FirstOrDefault().MappingGroup = MappingGroup.HyperShift;
                     objMappingClient.Set(objKeyMappingList);
-                    objKeyMappingList = objMappingClient.GetByDeviceHandle(((Contract.Common.Device)ApplicationSetting.GetApplicationSettingInstance().CurrentDevice).Handle);
+                    objKeyMappingList = objMappingClient.GetByDeviceHandle(ApplicationSetting.GetApplicationSettingInstance().CurrentDevice.Handle);
                 }
             }
 
