@@ -10,7 +10,6 @@ using Ixtelin.Synapse3.SwitchProfile;
 using Ixtelin.Synapse3.ViewModel;
 using Synapse3.Macros.Common.Utilities;
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
